@@ -1,0 +1,9 @@
+namespace Saltr.UnitySdk.Domain.Model.Matrix.Matcher
+{
+    public enum SLTMatchPatternType
+    {
+        Asimetric,
+        Simetric,
+        Permanent
+    }
+}

@@ -1,0 +1,7 @@
+namespace Saltr.UnitySdk.Domain
+{
+    /// <summary>
+    /// Feature types.
+    /// </summary>
+    public enum SLTFeatureType { Generic = 0, LevelCollection = 1 }
+}

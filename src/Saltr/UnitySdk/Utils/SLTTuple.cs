@@ -1,0 +1,21 @@
+using SmartLocalization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml.Serialization;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace Saltr.UnitySdk.Utils
+{
+    /// <summary>
+    /// Non-generic entry point so the type arguments are inferred from the arguments at the call
+    /// site.
+    /// </summary>
+    public static class SLTTuple
+    {
+        public static SLTTuple<T1, T2> New<T1, T2>(T1 first, T2 second)
+        {
+            var tuple = new SLTTuple<T1, T2>(first, second);
+            return tuple;
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+
+namespace Welnora.Core.Utils
+{
+    public static class Generic
+    {
+        /// <summary>
+        /// Returns null for null input or for anything that cannot be cast to Dictionary&lt;string,
+        /// object&gt;. The failed cast throws, and the catch turns that into null.
+        /// </summary>
+        public static Dictionary<string, object> ToDictionaryOrNull(this object obj)
+        {
+            var dicEvents = new Dictionary<string, object>();
+            if (obj == null) return null;
+            try
+            {
+                dicEvents = (Dictionary<string, object>)obj;
+                return dicEvents;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        public static object GetValue(this Dictionary<string, object> dictionary, string key)
+        {
+            if (dictionary == null) return null;
+            if (dictionary.ContainsKey(key)) return dictionary[key];
+            return null;
+        }
+
+        /// <summary>
+        /// Returns null for a null dictionary, a missing key, or a stored value that is not of the
+        /// requested class type.
+        /// </summary>
+        public static Type GetValue<Type>(this Dictionary<string, object> dictionary, string key) where Type : class
+        {
+            if (dictionary == null) return null;
+            if (dictionary.ContainsKey(key)) return dictionary[key] as Type;
+            return null;
+        }
+
+        /// <summary>
+        /// Parses obj.ToString() as an Int32. Null, non-integer text such as "3.5", or a value
+        /// outside Int32 range gives back the fallback. "42" gives 42.
+        /// </summary>
+        public static int ToIntegerOr(this object obj, int value)
+        {
+            var result = value;
+            var valueString = string.Empty;
+            if (obj == null) return result;
+            try
+            {
+                valueString = obj.ToString();
+                result = Int32.Parse(valueString);
+                return result;
+            }
+            catch (Exception)
+            {
+                return result;
+            }
+        }
+    }
+
+}

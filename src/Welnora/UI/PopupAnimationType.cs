@@ -1,0 +1,19 @@
+using Welnora.Core.EventControl;
+using Welnora.Core.Localization;
+using Welnora.Core.Serialization;
+using Welnora.Core.Utils;
+using Welnora.Rush;
+using UnityEngine;
+
+namespace Welnora.UI
+{
+	/// <summary>
+	/// None is 0, so default(PopupAnimationType) means no animation.
+	/// </summary>
+	public enum PopupAnimationType
+	{
+		None,
+		Fade,
+		Scale,
+	}
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Welnora.UI
+{
+/*
+	Loads image from splash screens based on device model and immediately returns texture.
+*/
+	public class UISplashImage : MonoBehaviour
+	{
+		private const string ResourceSplashPath = "SplashScreens";
+		
+		private const string IPadSplashName = "Default@2x~ipad";
+		private const string IPodSplashName = "Default-568@2x";
+		private const string DefaultSplashName = "Default_iphone6plus";
+
+		private Image _renderer;
+
+		/// <summary>
+		/// Load sprite matching device resolution.
+		/// </summary>
+		public void Init()
+		{
+			_renderer = transform.GetChild(0).GetComponent<Image>();
+			SetCorrectImage();
+		}
+
+		private void SetCorrectImage()
+		{
+			Sprite sprite;
+			string path = ResourceSplashPath + "/";
+
+			if (SystemInfo.deviceModel.Contains("iPad"))
+			{
+				// The current model is an iPad
+				path += IPadSplashName;
+			}
+			else if (SystemInfo.deviceModel.Contains("iPod"))
+			{
+				// The current model is an iPod
+				path += IPodSplashName;
+			}
+			else
+			{
+				// Assume that device model is an iPhone
+				path += DefaultSplashName;
+			}
+
+			sprite = Resources.Load<Sprite>(path);
+			_renderer.sprite = sprite;
+		}
+
+		/// <summary>
+		/// Unloads sprite and destroys game object.
+		/// </summary>
+		public void UnloadSpriteAndDestroy()
+		{
+			Sprite sprite = _renderer.sprite;
+			_renderer.sprite = null;
+			Resources.UnloadAsset(sprite);
+			Destroy(gameObject);
+		}
+	}
+}
