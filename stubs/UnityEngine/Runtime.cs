@@ -1,0 +1,214 @@
+// Stand-in for the engine's static services: Time (a simulated clock), Input (what the host
+// pressed this frame), Screen, SystemInfo, Application, Debug, Random (seedable), PlayerPrefs
+// (kept in a file under persistentDataPath) and Resources (assets the host registered, and text
+// files from the resource folder).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        static float _levelLoadTime;
+        public static float time { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float unscaledTime => time;
+        public static float unscaledDeltaTime => deltaTime;
+        public static float realtimeSinceStartup => time;
+        public static float timeSinceLevelLoad => time - _levelLoadTime;
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float timeScale { get; set; } = 1f;
+        public static int frameCount { get; private set; }
+        internal static void Advance(float dt) { deltaTime = dt * timeScale; time += deltaTime; frameCount++; }
+        internal static void OnLevelLoaded() => _levelLoadTime = time;
+        internal static void Reset() { time = 0; deltaTime = 0; frameCount = 0; _levelLoadTime = 0; }
+    }
+
+    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, L = 108, R = 114, S = 115, Mouse0 = 323 }
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public TouchPhase phase;
+    }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> _keysDown = new HashSet<KeyCode>();
+        static readonly List<Touch> _touches = new List<Touch>();
+        public static Vector3 mousePosition { get; private set; }
+        public static bool GetKeyDown(KeyCode key) => _keysDown.Contains(key);
+        public static bool GetKey(KeyCode key) => _keysDown.Contains(key);
+        public static bool GetMouseButtonDown(int button) => button == 0 && _touches.Any(t => t.phase == TouchPhase.Began);
+        public static bool GetMouseButton(int button) => GetMouseButtonDown(button);
+        public static bool GetMouseButtonUp(int button) => false;
+        public static int touchCount => _touches.Count;
+        public static Touch GetTouch(int index) => _touches[index];
+        internal static void PressKey(KeyCode key) => _keysDown.Add(key);
+        internal static void Tap(Vector2 position)
+        {
+            mousePosition = position;
+            _touches.Add(new Touch { fingerId = _touches.Count, position = position, phase = TouchPhase.Began });
+        }
+        internal static void EndFrame() { _keysDown.Clear(); _touches.Clear(); }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1080;
+        public static int height { get; set; } = 1920;
+        public static float dpi => 420f;
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceModel { get; set; } = "Stand-in Phone";
+        public static string deviceUniqueIdentifier { get; set; } = "stand-in-device";
+        public static string operatingSystem => "Android OS (stand-in)";
+        public static int systemMemorySize => 4096;
+    }
+
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
+        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
+        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish,
+        Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+    }
+
+    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
+
+    public static class Application
+    {
+        static string _persistentDataPath;
+        public static bool isPlaying => true;
+        public static bool isEditor => false;
+        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        public static string version => "1.0.0";
+
+        /// <summary>A folder under the current directory, unless the host set another.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                var path = _persistentDataPath ?? Path.Combine(Directory.GetCurrentDirectory(), "userdata");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+            internal set { _persistentDataPath = value; PlayerPrefs.Unload(); }
+        }
+
+        public static void OpenURL(string url) => EngineHost.Print("[OpenURL] " + url);
+        public static void Quit() { EngineHost.QuitRequested = true; EngineHost.Print("[Quit]"); }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => EngineHost.Log("Log", message);
+        public static void Log(object message, Object context) => EngineHost.Log("Log", message);
+        public static void LogWarning(object message) => EngineHost.Log("Warning", message);
+        public static void LogWarning(object message, Object context) => EngineHost.Log("Warning", message);
+        public static void LogError(object message) => EngineHost.Log("Error", message);
+        public static void LogError(object message, Object context) => EngineHost.Log("Error", message);
+        public static void LogException(Exception e) => EngineHost.Report(e);
+    }
+
+    public static class Random
+    {
+        static System.Random _random = new System.Random();
+        public static void InitState(int seed) => _random = new System.Random(seed);
+        public static float value => (float)_random.NextDouble();
+        public static int Range(int min, int max) => max <= min ? min : _random.Next(min, max);
+        public static float Range(float min, float max) => min + (float)_random.NextDouble() * (max - min);
+    }
+
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> _values;
+        static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.txt");
+
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                if (_values != null) return _values;
+                _values = new Dictionary<string, string>();
+                if (File.Exists(FilePath))
+                    foreach (var line in File.ReadAllLines(FilePath))
+                    {
+                        var tab = line.IndexOf('\t');
+                        if (tab > 0) _values[Unescape(line.Substring(0, tab))] = Unescape(line.Substring(tab + 1));
+                    }
+                return _values;
+            }
+        }
+
+        static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n");
+        static string Unescape(string s)
+        {
+            var sb = new StringBuilder();
+            for (int i = 0; i < s.Length; i++)
+            {
+                if (s[i] == '\\' && i + 1 < s.Length) { i++; sb.Append(s[i] == 't' ? '\t' : s[i] == 'n' ? '\n' : s[i]); }
+                else sb.Append(s[i]);
+            }
+            return sb.ToString();
+        }
+
+        static void Set(string key, string value) { Values[key] = value; Save(); }
+        public static void Save() => File.WriteAllLines(FilePath, Values.Select(p => Escape(p.Key) + "\t" + Escape(p.Value)));
+        internal static void Unload() => _values = null;
+
+        public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
+        public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
+        public static void SetString(string key, string value) => Set(key, value ?? "");
+        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+    }
+
+    public class TextAsset : Object
+    {
+        readonly byte[] _bytes;
+        public TextAsset(string name, byte[] bytes) { this.name = name; _bytes = bytes; }
+        public string text => Encoding.UTF8.GetString(_bytes);
+        public byte[] bytes => _bytes;
+    }
+
+    public static class Resources
+    {
+        internal static readonly Dictionary<string, Object> Registered = new Dictionary<string, Object>();
+        internal static string Folder;
+
+        /// <summary>A registered asset, else a text file (.json, .txt, .bytes) under the resource folder.</summary>
+        public static Object Load(string path)
+        {
+            if (Registered.TryGetValue(path, out var o)) return o;
+            if (Folder == null) return null;
+            foreach (var ext in new[] { ".json", ".txt", ".bytes" })
+            {
+                var file = Path.Combine(Folder, path + ext);
+                if (File.Exists(file))
+                {
+                    var asset = new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));
+                    Registered[path] = asset;
+                    return asset;
+                }
+            }
+            return null;
+        }
+        public static Object Load(string path, Type type) { var o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
+        public static T Load<T>(string path) where T : Object => Load(path) as T;
+        public static void UnloadAsset(Object asset) { }
+    }
+}
