@@ -2,14 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Welnora.Rush.Gameplay;
-using Welnora.Rush.Level;
 using Welnora.Rush.Managers;
 using DG.Tweening;
-using Welnora.Rush.Tutorial;
-using Welnora.Rush.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using GameAnalyticsSDK;
 using Welnora.Core.Utils;
 using Random = UnityEngine.Random;
 

@@ -1,5 +1,4 @@
 using System;
-using Welnora.Configs;
 using Welnora.Rush.Managers;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using UnityEngine;
+using Welnora.Core.Utils;
 
 /// <summary>
 /// Wraps Util helpers and exposes 2D accessors on the transform. The position setters leave z

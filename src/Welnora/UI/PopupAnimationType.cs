@@ -1,6 +1,3 @@
-using Welnora.Core.EventControl;
-using Welnora.Core.Localization;
-using Welnora.Core.Serialization;
 using Welnora.Core.Utils;
 using Welnora.Rush;
 using UnityEngine;

@@ -257,7 +257,7 @@ namespace Welnora.UI {
     {
       _heroItem = SkinItems.Instance.GetSkinItemById(skinPair.heroSkinId);
       _enemyItem = SkinItems.Instance.GetSkinItemById(skinPair.enemySkinId);
-      skinNamesText.text = skinPair.SkinPairName();
+      skinNamesText.text = skinPair.SkinPairName(SkinPopup.VSFontSize);
       SetPairsUnlockedSprites();
     }
 

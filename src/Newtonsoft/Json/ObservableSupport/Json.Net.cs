@@ -5,6 +5,7 @@ using Newtonsoft.Json.Utilities;
 using System.Security;
 using System.Text;
 using System.ComponentModel;
+using System.Collections.Specialized;
 
 namespace Newtonsoft.Json.ObservableSupport
 {
@@ -49,6 +50,8 @@ namespace Newtonsoft.Json.Schema
 
 namespace Newtonsoft.Json.Converters
 {
+    internal interface IXmlNode { }
+
     /// <summary>
     /// Represents an XML declaration.
     /// </summary>

@@ -34,12 +34,12 @@ namespace Welnora.Core.AppData
                 if (resultsJson == null || !resultsJson.Any())
                     return false;
 
-                var firstResultJson = resultsJson.First().toDictionaryOrNull();
+                var firstResultJson = resultsJson.First().ToDictionaryOrNull();
                 // Both keys must be present in the first entry; later entries are never looked at.
                 if (firstResultJson != null && firstResultJson.ContainsKey("trackViewUrl") && firstResultJson.ContainsKey("version"))
                 {
-                    TrackUrl = resultsJson.First().toDictionaryOrNull()["trackViewUrl"].ToString();
-                    Version = resultsJson.First().toDictionaryOrNull()["version"].ToString();
+                    TrackUrl = resultsJson.First().ToDictionaryOrNull()["trackViewUrl"].ToString();
+                    Version = resultsJson.First().ToDictionaryOrNull()["version"].ToString();
                     return true;
                 }
             }

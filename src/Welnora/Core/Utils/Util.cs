@@ -33,13 +33,13 @@ namespace Welnora.Core.Utils {
         }
 
         /* child methods */
-        public static Element GetChild<Element>(GameObject parent, string name) where Element : Component {
+        public static Element GetChild<Element>(this GameObject parent, string name) where Element : Component {
             GameObject child = GetChild(parent, name);
             return child ? child.GetComponent<Element>() : null;
         }
 
         /* return a child by name */
-        public static GameObject GetChild(GameObject parent, string name) {
+        public static GameObject GetChild(this GameObject parent, string name) {
             Transform obj = parent.transform.Find(name);
             return obj ? obj.gameObject : null;
         }

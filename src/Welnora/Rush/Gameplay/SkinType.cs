@@ -1,7 +1,5 @@
 using DG.Tweening;
-using Pathfinding;
 using Welnora.Core.Utils;
-using Welnora.Rush.Gameplay.Hero;
 using UnityEngine;
 
 namespace Welnora.Rush.Gameplay

@@ -1,4 +1,3 @@
-using Welnora.Core.EventControl;
 using UnityEngine;
 
 namespace Welnora.Rush.Gameplay

@@ -1,5 +1,3 @@
-using GoogleMobileAds.Api;
-using Welnora.Core.EventControl;
 using UnityEngine;
 
 namespace Welnora.Rush.Managers

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System.Collections.Generic;
-using Welnora.Rush.Models;
 
 namespace Welnora.Rush.Utils {
     public static class GameSettings {
