@@ -1,4 +1,5 @@
 using UnityEngine;
+using Welnora.Core.Utils;
 
 public class OrientationDependentScale : MonoBehaviour
 {

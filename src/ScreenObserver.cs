@@ -1,6 +1,7 @@
 using System;
 
 using UnityEngine;
+using Welnora.Core.Utils;
 
 public static class ScreenObserver {
 	public static event System.Action<Orientation> OrientationChanged = (a) => { return ; };

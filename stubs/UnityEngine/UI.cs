@@ -114,7 +114,9 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
         public bool interactable { get; set; } = true;
+        public Transition transition { get; set; } = Transition.ColorTint;
         public Graphic targetGraphic { get; set; }
         public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
 
@@ -134,7 +136,12 @@ namespace UnityEngine.UI
             return true;
         }
 
-        public virtual void OnPointerDown(PointerEventData eventData) { }
+        /// <summary>With an animation transition, pressing sets the animator's "Pressed" trigger.</summary>
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            var animator = GetComponent<Animator>();
+            if (transition == Transition.Animation && animator != null && IsInteractable()) animator.SetTrigger("Pressed");
+        }
         public virtual void OnPointerUp(PointerEventData eventData) { }
     }
 

@@ -1,0 +1,124 @@
+// The player: starts the game as the device would (the loader scene, then the main scene) and reads
+// typed commands from standard input, acting as the user and printing what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Welnora.Rush.Managers;
+using Welnora.Rush.Utils;
+
+namespace Player
+{
+    public static class Program
+    {
+        static bool Quit;
+        const string Help = "commands: left | right | press <path> | toggle <path> on|off | answer <button text> | back | pause | resume | wait <seconds> | screen | quit";
+
+        public static int Main(string[] args)
+        {
+            var resources = args.Length > 0 ? args[0] : Path.Combine(FindRepoRoot(), "src", "Resources");
+            Start(resources, null);
+            Console.WriteLine(Help);
+            string line;
+            while (!Quit && !EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                var reply = Execute(line.Trim());
+                if (reply != null) Console.WriteLine(reply);
+            }
+            return 0;
+        }
+
+        static string FindRepoRoot()
+        {
+            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                if (File.Exists(Path.Combine(dir.FullName, "Rush.sln"))) return dir.FullName;
+            return Directory.GetCurrentDirectory();
+        }
+
+        /// <summary>Starts the game from the loader scene and runs until the start screen is up.</summary>
+        public static void Start(string resourceFolder, string dataFolder)
+        {
+            EngineHost.Reset(dataFolder);
+            Scenes.Register(resourceFolder);
+            EngineHost.LoadScene("Loader");
+            EngineHost.Run(2f);
+        }
+
+        /// <summary>One typed command; returns what to print.</summary>
+        public static string Execute(string command)
+        {
+            var parts = command.Split(new[] { ' ' }, 2);
+            var arg = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0])
+            {
+                case "": return null;
+                case "left": EngineHost.Tap(new Vector2(Screen.width * 0.25f, Screen.height / 2f)); break;
+                case "right": EngineHost.Tap(new Vector2(Screen.width * 0.75f, Screen.height / 2f)); break;
+                case "press":
+                    var button = EngineHost.Find(arg)?.GetComponent<Selectable>();
+                    if (button == null) return "no button at " + arg;
+                    if (!EngineHost.Press(button)) return "not pressable: " + arg;
+                    break;
+                case "toggle":
+                    var words = arg.Split(' ');
+                    var toggle = EngineHost.Find(words[0])?.GetComponent<Toggle>();
+                    if (toggle == null) return "no toggle at " + words[0];
+                    if (!EngineHost.SetToggle(toggle, words.Length > 1 && words[1] == "on")) return "not settable: " + words[0];
+                    break;
+                case "answer":
+                    if (NativeDialogs.Instance == null || !NativeDialogs.Instance.Answer(arg)) return "no such answer: " + arg;
+                    break;
+                case "back": EngineHost.PressKey(KeyCode.Escape); break;
+                case "pause": EngineHost.Pause(true); return null;
+                case "resume": EngineHost.Pause(false); break;
+                case "wait":
+                    EngineHost.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                    return null;
+                case "screen": return PrintScreen();
+                case "quit": Quit = true; return null;
+                default: return Help;
+            }
+            EngineHost.Run(0.5f);
+            return null;
+        }
+
+        /// <summary>The active panels of the UI with their texts, buttons and pictures, then the run.</summary>
+        public static string PrintScreen()
+        {
+            var lines = new List<string>();
+            var ui = EngineHost.Find("UI");
+            foreach (Transform panel in ui.transform)
+            {
+                if (!panel.gameObject.activeInHierarchy || panel.name == "EventSystem") continue;
+                var items = new List<string>();
+                Describe(panel, "", items);
+                if (items.Count > 0) lines.Add("== " + panel.name + Environment.NewLine + string.Join(Environment.NewLine, items));
+            }
+            if (GameplayManager.Instance != null && GameplayManager.Instance.IsGameStarted)
+                lines.Add("== Run: score " + ScoreManager.Score + ", hero at row " + Welnora.Rush.Gameplay.Hero.Instance.Row + " col " + Welnora.Rush.Gameplay.Hero.Instance.Col);
+            if (GameplayManager.Instance != null) lines.Add("Gems: " + ScoreManager.GemsBalance + "   Best score: " + ScoreManager.BestScore);
+            return string.Join(Environment.NewLine, lines);
+        }
+
+        static void Describe(Transform t, string path, List<string> items)
+        {
+            foreach (Transform child in t)
+            {
+                if (!child.gameObject.activeSelf) continue;
+                var childPath = path + child.name;
+                var text = child.GetComponent<Text>();
+                if (text != null && !string.IsNullOrEmpty(text.text)) items.Add("  " + childPath + ": \"" + text.text + "\"");
+                var toggle = child.GetComponent<Toggle>();
+                var selectable = child.GetComponent<Selectable>();
+                if (toggle != null) items.Add("  [" + childPath + "] " + (toggle.isOn ? "on" : "off") + (toggle.IsInteractable() ? "" : " (disabled)"));
+                else if (selectable != null) items.Add("  [" + childPath + "]" + (selectable.IsInteractable() ? "" : " (disabled)"));
+                var image = child.GetComponent<Image>();
+                if (image != null && image.sprite != null && image.GetComponent<Selectable>() == null) items.Add("  " + childPath + ": <" + image.sprite.name + ">");
+                Describe(child, childPath + "/", items);
+            }
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Linq;
+using Welnora.Rush.Utils;
+using UnityEngine;
+
+namespace Welnora.Rush.Managers
+{
+    /// <summary>
+    /// Picks the colour theme of a run among the visible ones. Pool prefabs of a theme are named after the
+    /// theme index: "TileLight" in theme 3 is "TileLight3".
+    /// </summary>
+    public class ThemeManager : MonoBehaviour
+    {
+        public static ThemeManager Instance { get; private set; }
+
+        [SerializeField]
+        private List<ThemeSettings> _themes = new List<ThemeSettings>();
+
+        public int ThemeId { get; private set; }
+
+        public Dictionary<int, Color> ConvertedCustomColors { get; private set; }
+
+        private void Awake()
+        {
+            Instance = this;
+            ConvertedCustomColors = GameSettings.CustomColors.ToDictionary(pair => int.Parse(pair.Key), pair => Tools.MakeColor(pair.Value.ToString()));
+        }
+
+        public void ChangeTheme()
+        {
+            var visibleThemes = Enumerable.Range(0, _themes.Count)
+                .Where(id => !GameSettings.ThemesVisibility.ContainsKey(id.ToString()) || (bool)GameSettings.ThemesVisibility[id.ToString()])
+                .ToList();
+            if (visibleThemes.Count > 0)
+            {
+                ThemeId = visibleThemes[Random.Range(0, visibleThemes.Count)];
+            }
+        }
+
+        public string GetNameByTheme(string name)
+        {
+            return name + ThemeId;
+        }
+
+        public float GetTutorialFadeLimit()
+        {
+            return _themes[ThemeId].tutorialFadeLimit;
+        }
+    }
+}
