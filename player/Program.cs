@@ -98,9 +98,34 @@ namespace Player
                 if (items.Count > 0) lines.Add("== " + panel.name + Environment.NewLine + string.Join(Environment.NewLine, items));
             }
             if (GameplayManager.Instance != null && GameplayManager.Instance.IsGameStarted)
+            {
                 lines.Add("== Run: score " + ScoreManager.Score + ", hero at row " + Welnora.Rush.Gameplay.Hero.Instance.Row + " col " + Welnora.Rush.Gameplay.Hero.Instance.Col);
+                lines.AddRange(Board());
+            }
             if (GameplayManager.Instance != null) lines.Add("Gems: " + ScoreManager.GemsBalance + "   Best score: " + ScoreManager.BestScore);
             return string.Join(Environment.NewLine, lines);
+        }
+
+        /// <summary>The rows ahead of the hero as they stand on the board: H hero, # tile, * gem, X obstacle, = slider, O pipe.</summary>
+        static IEnumerable<string> Board()
+        {
+            var hero = Welnora.Rush.Gameplay.Hero.Instance;
+            var cells = new Dictionary<(int, int), char>();
+            var board = EngineHost.Find("GameplayManager/Board").transform;
+            foreach (var (part, mark) in new[] { ("TileCreator", '#'), ("Slider", '='), ("Pipes", 'O'), ("Gems", '*'), ("Obstacles", 'X') })
+                foreach (Transform item in board.Find(part))
+                {
+                    if (!item.gameObject.activeSelf) continue;
+                    var p = item.localPosition;
+                    cells[(Mathf.RoundToInt(p.y / Welnora.Rush.Gameplay.BoardCreator.TileVerticalStepSize), Mathf.RoundToInt(p.x / Welnora.Rush.Gameplay.BoardCreator.TileHorizontalStepSize))] = mark;
+                }
+            for (var row = hero.Row + 6; row >= hero.Row - 1; row--)
+            {
+                var line = "   ";
+                for (var col = hero.Col - 5; col <= hero.Col + 5; col++)
+                    line += row == hero.Row && col == hero.Col ? 'H' : cells.TryGetValue((row, col), out var c) ? c : '.';
+                yield return line;
+            }
         }
 
         static void Describe(Transform t, string path, List<string> items)
@@ -113,10 +138,11 @@ namespace Player
                 if (text != null && !string.IsNullOrEmpty(text.text)) items.Add("  " + childPath + ": \"" + text.text + "\"");
                 var toggle = child.GetComponent<Toggle>();
                 var selectable = child.GetComponent<Selectable>();
-                if (toggle != null) items.Add("  [" + childPath + "] " + (toggle.isOn ? "on" : "off") + (toggle.IsInteractable() ? "" : " (disabled)"));
-                else if (selectable != null) items.Add("  [" + childPath + "]" + (selectable.IsInteractable() ? "" : " (disabled)"));
                 var image = child.GetComponent<Image>();
-                if (image != null && image.sprite != null && image.GetComponent<Selectable>() == null) items.Add("  " + childPath + ": <" + image.sprite.name + ">");
+                var picture = image != null && image.sprite != null ? " <" + image.sprite.name + ">" : "";
+                if (toggle != null) items.Add("  [" + childPath + "] " + (toggle.isOn ? "on" : "off") + (toggle.IsInteractable() ? "" : " (disabled)"));
+                else if (selectable != null) items.Add("  [" + childPath + "]" + (selectable.IsInteractable() ? "" : " (disabled)") + picture);
+                else if (picture != "") items.Add("  " + childPath + ":" + picture);
                 Describe(child, childPath + "/", items);
             }
         }

@@ -106,7 +106,7 @@ namespace UnityEngine
                 foreach (var item in (IList)v) list.Add(MapValue(item, engineField, map, out _));
                 return list;
             }
-            if (type.IsDefined(typeof(SerializableAttribute), false) && !(v is IEnumerable))
+            if (type.IsSerializable && !(v is IEnumerable))
             {
                 var copy = Activator.CreateInstance(type, true);
                 CopyFields(v, copy, map);

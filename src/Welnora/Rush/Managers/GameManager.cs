@@ -86,6 +86,7 @@ namespace Welnora.Rush.Managers
             var startPopup = _uiManager.LevelStartPopup;
             startPopup.InitCharacters();
             startPopup.Show();
+            _uiManager.TutorialHint.SetActive(true);
             startPopup.EnableExclamationBadge(CheckNewAvailableSkin());
             startPopup.EnableButtons();
             _uiManager.GemUI.UpdateGemCountText(ScoreManager.GemsBalance);
@@ -106,18 +107,19 @@ namespace Welnora.Rush.Managers
         private void StartGame()
         {
             isHighscoreAchieved = false;
+            _uiManager.TutorialHint.SetActive(false);
             _uiManager.HelpUI.Show();
             var tutorialManager = TutorialManager.Instance;
             if (tutorialManager.IsTutorialTurnToShow())
             {
                 SwitchInputToTutorial();
-                _gameplayManager.StartGame();
+                _gameplayManager.StartGame(true);
                 tutorialManager.ShowTutorial();
             }
             else
             {
                 SwitchInputToGameplay();
-                _gameplayManager.StartGame();
+                _gameplayManager.StartGame(false);
                 _uiManager.ScoreUI.Show();
                 tutorialManager.ShowStaticTutorial();
             }

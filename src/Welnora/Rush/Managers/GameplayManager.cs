@@ -25,6 +25,7 @@ namespace Welnora.Rush.Managers
         private const int RowsAhead = 12;
         private const int DefaultTilesCount = 13;
         private const int ObstacleOrderOverBlocker = 10;
+        private static readonly TileDirection[] TutorialPath = { TileDirection.Right, TileDirection.Left, TileDirection.Right, TileDirection.Left };
 
         public static GameplayManager Instance { get; private set; }
 
@@ -102,8 +103,20 @@ namespace Welnora.Rush.Managers
             MoveCamera(true);
         }
 
-        public void StartGame()
+        /// <summary>
+        /// With the tutorial, the board begins with the path of the tutorial's taps (right, left, right, left).
+        /// </summary>
+        public void StartGame(bool withTutorial)
         {
+            if (withTutorial)
+            {
+                foreach (var direction in TutorialPath)
+                {
+                    _lastRow++;
+                    _lastCol += (int)direction;
+                    _cells[Key(_lastRow, _lastCol)] = RushCellType.Tile;
+                }
+            }
             ScoreManager.Score = 0;
             UIManager.Instance.ScoreUI.UpdateScore(0);
             _isHeroMoving = false;
