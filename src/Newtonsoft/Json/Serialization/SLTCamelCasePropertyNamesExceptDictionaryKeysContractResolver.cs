@@ -17,7 +17,7 @@ namespace Newtonsoft.Json.Serialization
             JsonDictionaryContract contract = base.CreateDictionaryContract(objectType);
             // Identity resolver: returning the name unchanged is what stops the base class from
             // camel-casing keys.
-            contract.PropertyNameResolver = (propertyName) =>
+            contract.DictionaryKeyResolver = (propertyName) =>
             {
                 return propertyName;
             };

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Saltr.UnitySdk.Domain;
 using UnityEngine;
 using Saltr.UnitySdk.Network;
-using Saltr.UnitySdk.Network.Mime;
 
 namespace Saltr.UnitySdk.ApiCall {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Saltr.UnitySdk.Domain;
-using MiniJSON;
 using UnityEngine;
 
 namespace Saltr.UnitySdk.ApiCall {

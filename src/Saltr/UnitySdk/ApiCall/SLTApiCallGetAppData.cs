@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Saltr.UnitySdk.Domain;
 using Saltr.UnitySdk.Network;
-using MiniJSON;
 using Newtonsoft.Json;
 
 namespace Saltr.UnitySdk.ApiCall {

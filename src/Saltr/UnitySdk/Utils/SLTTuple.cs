@@ -19,3 +19,18 @@ namespace Saltr.UnitySdk.Utils
         }
     }
 }
+
+namespace Saltr.UnitySdk.Utils
+{
+    public class SLTTuple<T1, T2>
+    {
+        public SLTTuple(T1 first, T2 second)
+        {
+            First = first;
+            Second = second;
+        }
+
+        public T1 First { get; private set; }
+        public T2 Second { get; private set; }
+    }
+}

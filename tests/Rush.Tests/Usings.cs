@@ -1,0 +1,4 @@
+global using Xunit;
+
+// The engine stand-in is static: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
