@@ -30,9 +30,9 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            var request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, Redirect(url)) { Content = form?.Content };
             try
             {
+                var request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, Redirect(url)) { Content = form?.Content };
                 using (var response = Client.Send(request))
                 using (var body = new MemoryStream())
                 {
