@@ -58,13 +58,13 @@ namespace Player
                 case "left": EngineHost.Tap(new Vector2(Screen.width * 0.25f, Screen.height / 2f)); break;
                 case "right": EngineHost.Tap(new Vector2(Screen.width * 0.75f, Screen.height / 2f)); break;
                 case "press":
-                    var button = EngineHost.Find(arg)?.GetComponent<Selectable>();
+                    var button = Find(arg)?.GetComponent<Selectable>();
                     if (button == null) return "no button at " + arg;
                     if (!EngineHost.Press(button)) return "not pressable: " + arg;
                     break;
                 case "toggle":
                     var words = arg.Split(' ');
-                    var toggle = EngineHost.Find(words[0])?.GetComponent<Toggle>();
+                    var toggle = Find(words[0])?.GetComponent<Toggle>();
                     if (toggle == null) return "no toggle at " + words[0];
                     if (!EngineHost.SetToggle(toggle, words.Length > 1 && words[1] == "on")) return "not settable: " + words[0];
                     break;
@@ -83,6 +83,22 @@ namespace Player
             }
             EngineHost.Run(0.5f);
             return null;
+        }
+
+        /// <summary>An object by its path from a root; "Name[2]" is the third child of that name.</summary>
+        public static GameObject Find(string path)
+        {
+            var parts = path.Trim('/').Split('/');
+            var t = EngineHost.Find(parts[0])?.transform;
+            foreach (var part in parts.Skip(1))
+            {
+                if (t == null) return null;
+                var open = part.IndexOf('[');
+                var name = open < 0 ? part : part.Substring(0, open);
+                var index = open < 0 ? 0 : int.Parse(part.Substring(open + 1, part.Length - open - 2));
+                t = t.Cast<Transform>().Where(c => c.name == name).Skip(index).FirstOrDefault();
+            }
+            return t?.gameObject;
         }
 
         /// <summary>The active panels of the UI with their texts, buttons and pictures, then the run.</summary>
@@ -130,10 +146,12 @@ namespace Player
 
         static void Describe(Transform t, string path, List<string> items)
         {
-            foreach (Transform child in t)
+            var children = t.Cast<Transform>().ToList();
+            foreach (var child in children)
             {
                 if (!child.gameObject.activeSelf) continue;
-                var childPath = path + child.name;
+                var twins = children.Where(c => c.name == child.name).ToList();
+                var childPath = path + child.name + (twins.Count > 1 ? "[" + twins.IndexOf(child) + "]" : "");
                 var text = child.GetComponent<Text>();
                 if (text != null && !string.IsNullOrEmpty(text.text)) items.Add("  " + childPath + ": \"" + text.text + "\"");
                 var toggle = child.GetComponent<Toggle>();

@@ -5,6 +5,7 @@ using Welnora.Rush.Gameplay;
 using Welnora.Rush.Skin;
 using Welnora.Rush.Utils;
 using Welnora.UI;
+using Welnora.Utils;
 using UnityEngine;
 
 namespace Welnora.Rush.Managers
@@ -26,6 +27,7 @@ namespace Welnora.Rush.Managers
         private GameplayManager _gameplayManager;
         private RushSaltr _rushSaltr;
         private UpdateChecker _updateChecker;
+        private bool _isRunPlayed;
 
         private void Awake()
         {
@@ -67,6 +69,42 @@ namespace Welnora.Rush.Managers
             startPopup.SettingsFreeSpaceClickEvent += OnSettingsFreeSpaceClick;
             startPopup.BtnLeaderboardClickEvent += ShowLeaderboard;
             startPopup.BtnRateClickEvent += OpenRatePage;
+            startPopup.BtnSkinsClickEvent += () => ShowSkinPopup(startPopup);
+            startPopup.BtnLanguageClickEvent += ShowLanguagePopup;
+
+            var levelEndPopup = _uiManager.LevelEndPopup;
+            levelEndPopup.FreeSpaceClickEvent += Replay;
+            levelEndPopup.BtnRestartClickEvent += GoHome;
+            levelEndPopup.BtnSkinsClickEvent += () => ShowSkinPopup(levelEndPopup);
+            levelEndPopup.BtnRateClickEvent += OpenRatePage;
+            levelEndPopup.BtnLeaderboardClickEvent += ShowLeaderboard;
+            levelEndPopup.BtnShareClickEvent += Share;
+            levelEndPopup.RewardVideoWatchedEvent += OnRewardVideoWatched;
+
+            var skinPopup = _uiManager.SkinPopup;
+            skinPopup.BtnBackClickEvent += HideSkinPopup;
+            skinPopup.BtnPlusClickEvent += () => skinPopup.Hide(PopupAnimationType.Fade, () => ShowBuyGemsPopup(skinPopup));
+            skinPopup.LockedSkinPairSelectedEvent += skinPair => skinPopup.Hide(PopupAnimationType.Fade, () =>
+            {
+                skinPopup.Deactivate();
+                _uiManager.SkinPreviewPopup.Show(skinPair);
+            });
+
+            var skinPreviewPopup = _uiManager.SkinPreviewPopup;
+            skinPreviewPopup.BtnBackClickEvent += () => ReturnToSkinPopup(skinPreviewPopup);
+            skinPreviewPopup.NotEnoughGemsEvent += skinPair => ShowBuyGemsPopup(skinPreviewPopup);
+            skinPreviewPopup.BtnPlayClickEvent += PlayWithSkinPair;
+
+            var buyGemsPopup = _uiManager.BuyGemsPopup;
+            buyGemsPopup.BtnBackClickEvent += HideBuyGemsPopup;
+            buyGemsPopup.PopupHiddenEvent += HideBuyGemsPopup;
+
+            var settingsPopup = _uiManager.SettingsPopup;
+            settingsPopup.BtnLanguageClickEvent += ShowLanguagePopup;
+
+            var languagePopup = _uiManager.LanguagePopup;
+            languagePopup.LanguageSelectedEvent += ChangeLanguage;
+            languagePopup.BtnCloseClickEvent += HideLanguagePopup;
 
             _uiManager.HelpUI.BtnHelpClickEvent += () => TutorialManager.Instance.ResetShownCount();
 
@@ -93,6 +131,87 @@ namespace Welnora.Rush.Managers
             _uiManager.GemUI.Show();
         }
 
+        private void ShowSkinPopup(Welnora.UI.Popup fromPopup)
+        {
+            SkinPopup.lastOpenedPopup = fromPopup;
+            _uiManager.SkinPopup.Show(ScoreManager.GemsBalance, PopupAnimationType.Scale);
+        }
+
+        private void HideSkinPopup()
+        {
+            var skinPopup = _uiManager.SkinPopup;
+            skinPopup.Hide(PopupAnimationType.Scale, () =>
+            {
+                skinPopup.Deactivate();
+                if (SkinPopup.lastOpenedPopup == _uiManager.LevelStartPopup)
+                {
+                    ShowStartPopup();
+                }
+                else
+                {
+                    _uiManager.LevelEndPopup.ShowAnim();
+                }
+            });
+        }
+
+        private void ReturnToSkinPopup(Welnora.UI.Popup fromPopup)
+        {
+            fromPopup.Deactivate();
+            _uiManager.SkinPopup.Show(ScoreManager.GemsBalance, PopupAnimationType.Fade, null, true);
+        }
+
+        private void ShowBuyGemsPopup(Welnora.UI.Popup fromPopup)
+        {
+            var buyGemsPopup = _uiManager.BuyGemsPopup;
+            buyGemsPopup.lastOpenedPopup = fromPopup;
+            buyGemsPopup.Show(ScoreManager.GemsBalance, true);
+        }
+
+        private void HideBuyGemsPopup()
+        {
+            var buyGemsPopup = _uiManager.BuyGemsPopup;
+            buyGemsPopup.Hide(true, () =>
+            {
+                if (buyGemsPopup.lastOpenedPopup == _uiManager.SkinPopup)
+                {
+                    ReturnToSkinPopup(_uiManager.SkinPopup);
+                }
+                else
+                {
+                    _uiManager.SkinPreviewPopup.EnableInteractability(true);
+                }
+            });
+        }
+
+        private void PlayWithSkinPair(SkinPair skinPair)
+        {
+            SkinManager.Instance.SelectSkinPair(skinPair.Id);
+            ApplySkinPair();
+            _uiManager.SkinPreviewPopup.Deactivate();
+            _uiManager.LevelEndPopup.Reset();
+            StartGame();
+        }
+
+        private void ShowLanguagePopup()
+        {
+            _uiManager.LanguagePopup.UpdateTexts();
+            _uiManager.LanguagePopup.Show();
+        }
+
+        private void HideLanguagePopup()
+        {
+            _uiManager.LanguagePopup.Deactivate();
+            _uiManager.LevelStartPopup.EnableButtons();
+        }
+
+        private void ChangeLanguage(Language language)
+        {
+            RushLangManager.ChangeLanguage(language);
+            _uiManager.UpdateTexts();
+            TutorialManager.Instance.UpdateTexts();
+            HideLanguagePopup();
+        }
+
         private void OnPlayClick()
         {
             var startPopup = _uiManager.LevelStartPopup;
@@ -104,8 +223,40 @@ namespace Welnora.Rush.Managers
             });
         }
 
+        private void Replay()
+        {
+            _uiManager.LevelEndPopup.Reset();
+            StartGame();
+        }
+
+        private void GoHome()
+        {
+            _uiManager.LevelEndPopup.Reset();
+            _gameplayManager.Restart();
+            ApplySkinPair();
+            ShowStartPopup();
+        }
+
+        private void Share()
+        {
+            UserActivity.Instance.ShareScreenshot(LanguageTexts.Common.ShareMessage, RateUrl);
+            RushAnalytics.Instance.TrackShare(SkinManager.Instance.CurrentSkinPair, isHighscoreAchieved);
+        }
+
+        private void OnRewardVideoWatched(string adState)
+        {
+            SoomlaScript.Instance.GiveGems(GameSettings.RewardedVideoGemCount);
+            RushAnalytics.Instance.TrackVideoAd(GameSettings.RewardedVideoGemCount);
+        }
+
         private void StartGame()
         {
+            if (_isRunPlayed)
+            {
+                _gameplayManager.Restart();
+                ApplySkinPair();
+            }
+            _isRunPlayed = true;
             isHighscoreAchieved = false;
             _uiManager.TutorialHint.SetActive(false);
             _uiManager.HelpUI.Show();
@@ -169,7 +320,29 @@ namespace Welnora.Rush.Managers
             RushAnalytics.Instance.TrackGameComplete(score, isHighscoreAchieved, ScoreManager.GemsBalance, SkinManager.Instance.CurrentSkinPair);
             PlayerPrefsUtils.IncreaseGameplayCount();
             _uiManager.HelpUI.Deactivate();
+            _uiManager.ScoreUI.Hide();
             _uiManager.LevelEndPopup.ShowAnim();
+            if (AdsManager.Instance.GetAdTypeToShow() == AdType.Interstitial)
+            {
+                AdsManager.Instance.ShowInterstitial();
+            }
+            if (PlayerPrefsUtils.GetTotalGameplaysCount() == GameSettings.ShowRateUsAfterPlayCount)
+            {
+                AskToRate();
+            }
+        }
+
+        private void AskToRate()
+        {
+            var rateNow = LanguageTexts.Common.CommonRateNow;
+            NativeDialogs.Instance.ShowMessageBox(LanguageTexts.Common.RateMessage, LanguageTexts.Common.CommonRateTitle,
+                new[] { rateNow, LanguageTexts.Common.CommonRateNoThanks }, true, answer =>
+                {
+                    if (answer == rateNow)
+                    {
+                        OpenRatePage();
+                    }
+                });
         }
 
         private void OnTutorialFinished()

@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using Assets.Scripts.Soomla;
+using UnityEngine;
+using UnityEngine.UI;
+using Welnora.Rush.Managers;
+using Welnora.Rush.Skin;
+
+/// <summary>Starts the game through the player's own scenes, in a data folder of its own.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string DataFolder = Directory.CreateTempSubdirectory("rush-test").FullName;
+
+    protected static string ResourceFolder
+    {
+        get
+        {
+            var dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "Rush.sln"))) dir = dir.Parent;
+            return Path.Combine(dir.FullName, "src", "Resources");
+        }
+    }
+
+    /// <summary>Requests go to a closed port of this machine, not to the code's addresses.</summary>
+    protected void StartGame()
+    {
+        Environment.SetEnvironmentVariable("RUSH_SERVER_URL", "http://127.0.0.1:9");
+        Player.Program.Start(ResourceFolder, DataFolder);
+    }
+
+    protected static string Run(string command) => Player.Program.Execute(command);
+
+    protected static T At<T>(string path) => EngineHost.Find(path).GetComponent<T>();
+
+    protected static bool IsShown(string path) => EngineHost.Find(path).activeInHierarchy;
+
+    public void Dispose()
+    {
+        Assert.Empty(EngineHost.Exceptions);
+        EngineHost.Reset();
+        Directory.Delete(DataFolder, true);
+    }
+}
+
+public class StartTests : GameTest
+{
+    [Fact]
+    public void StartShowsTheStartPopupWithTheFirstPairAndTheGemBalance()
+    {
+        StartGame();
+
+        Assert.True(IsShown("UI/PopupLevelStart"));
+        Assert.Equal("Apple faces right", At<Image>("UI/PopupLevelStart/VShape/Hero/View").sprite.name);
+        Assert.Equal("Droid faces left", At<Image>("UI/PopupLevelStart/VShape/Enemy/View").sprite.name);
+        Assert.Equal("0", At<Text>("UI/GemUI/TxtGemCount").text);
+        Assert.True(At<Button>("UI/PopupLevelStart/Buttons/BtnPlay/Button").IsInteractable());
+    }
+
+    [Fact]
+    public void SecondStartKeepsWhatTheFirstStored()
+    {
+        StartGame();
+        SoomlaScript.Instance.GiveGems(120);
+        SkinManager.Instance.SelectSkinPair(SkinPairID.Snowman_XmasTree);
+
+        StartGame();
+
+        Assert.Equal("120", At<Text>("UI/GemUI/TxtGemCount").text);
+        Assert.Equal("Snowman faces right", At<Image>("UI/PopupLevelStart/VShape/Hero/View").sprite.name);
+        Assert.False(SkinManager.Instance.IsLocked(SkinPairID.Snowman_XmasTree));
+    }
+}
