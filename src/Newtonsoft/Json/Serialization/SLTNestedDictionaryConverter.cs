@@ -13,7 +13,7 @@ namespace Newtonsoft.Json.Converters
     {
         public override bool CanConvert(Type objectType)
         {
-            return objectType.IsAssignableFrom(typeof(Dictionary<string, object>));
+            return objectType.IsAssignableFrom(typeof(Dictionary<string, object>)) || objectType.IsAssignableFrom(typeof(List<object>));
         }
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
