@@ -149,7 +149,7 @@ namespace Player
             var children = t.Cast<Transform>().ToList();
             foreach (var child in children)
             {
-                if (!child.gameObject.activeSelf) continue;
+                if (!child.gameObject.activeSelf || child.localScale.x == 0 || child.localScale.y == 0) continue;
                 var twins = children.Where(c => c.name == child.name).ToList();
                 var childPath = path + child.name + (twins.Count > 1 ? "[" + twins.IndexOf(child) + "]" : "");
                 var text = child.GetComponent<Text>();
