@@ -277,16 +277,21 @@ namespace Welnora.Rush.Managers
         private void ShowEnemy()
         {
             var start = Math.Max(0, _heroPath.Count - 1 - GameSettings.EnemyDistanceList[0]);
-            _enemyController.enemy.Show();
+            var enemy = _enemyController.enemy;
+            enemy.Show();
             _enemyController.Move((int)_heroPath[start].x, (int)_heroPath[start].y, false);
             if (!isEnemyPresented)
             {
                 TutorialManager.Instance.waitingForEnemy = true;
             }
-            for (int i = start + 1; i < _heroPath.Count; i++)
+            // A kick that ended the last run leaves the enemy force-stopped: it is stopped while the
+            // path is queued and started once after, so that exactly one chain of jumps runs.
+            enemy.ForceStopJumping();
+            for (int i = start; i < _heroPath.Count; i++)
             {
                 _enemyController.Move((int)_heroPath[i].x, (int)_heroPath[i].y, true);
             }
+            enemy.ForceStartJumping();
         }
 
         public void DontShowEnemyInStart(int stepsCount)
