@@ -123,7 +123,7 @@ namespace Player
         }
 
         /// <summary>The rows ahead of the hero as they stand on the board: H hero, # tile, * gem, X obstacle, = slider, O pipe.</summary>
-        static IEnumerable<string> Board()
+        public static IEnumerable<string> Board()
         {
             var hero = Welnora.Rush.Gameplay.Hero.Instance;
             var cells = new Dictionary<(int, int), char>();

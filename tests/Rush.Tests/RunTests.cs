@@ -1,0 +1,48 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Welnora.Rush.Gameplay;
+using Welnora.Rush.Managers;
+
+public class RunTests : GameTest
+{
+    const string Play = "press UI/PopupLevelStart/Buttons/BtnPlay/Button";
+
+    /// <summary>The row above the hero, as the player prints it: the hero's column is the middle one.</summary>
+    static string NextRow() => Player.Program.Board().ElementAt(5).Substring(3);
+
+    [Fact]
+    public void TheTutorialPassesOnlyTheTapsOfItsSequence()
+    {
+        StartGame();
+        Run(Play);
+
+        Run("left");
+        Assert.Equal(0, Hero.Instance.Row);
+        foreach (var tap in new[] { "right", "left", "right", "left" }) Run(tap);
+
+        Assert.Equal(4, ScoreManager.Score);
+        Assert.Equal((4, 4), (Hero.Instance.Row, Hero.Instance.Col));
+        Assert.True(IsShown("UI/Tutorials/ObstaclesTutorial"));
+    }
+
+    [Fact]
+    public void StepsOnThePathScoreAndAStepOffItEndsTheRun()
+    {
+        StartGame();
+        PlayerPrefs.SetInt("TutorialShowCount", 1);
+        Run(Play);
+
+        for (int i = 0; i < 3; i++) Run("#*=O".Contains(NextRow()[4]) ? "left" : "right");
+        var score = ScoreManager.Score;
+        Assert.Equal(Hero.Instance.Row, score);
+        Run("#*=O".Contains(NextRow()[4]) ? "right" : "left");
+        Run("wait 2");
+
+        Assert.False(GameplayManager.Instance.IsGameStarted);
+        Assert.True(IsShown("UI/PopupLevelEnd"));
+        Assert.Equal(score.ToString(), At<Text>("UI/PopupLevelEnd/Texts/TextScore").text);
+        Assert.Equal(score, ScoreManager.BestScore);
+        Assert.Equal(1, PlayerPrefsUtils.GetTotalGameplaysCount());
+    }
+}
