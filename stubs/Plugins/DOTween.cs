@@ -57,7 +57,6 @@ namespace DG.Tweening
         internal float FullDuration => loops < 0 ? float.PositiveInfinity : delay + duration * loops;
         internal bool TargetGone => !ReferenceEquals(target, null) && target == null;
 
-        public void Kill() => killed = true;
 
         /// <summary>Moves to a time counted from the tween's creation, its delay included.</summary>
         internal void GoTo(float time)
@@ -170,6 +169,9 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
+        /// <summary>An extension, as in the plug-in, so that killing a tween never made (null) does nothing.</summary>
+        public static void Kill(this Tween t) { if (t != null) t.killed = true; }
+
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }

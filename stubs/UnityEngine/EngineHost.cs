@@ -83,17 +83,27 @@ namespace UnityEngine
             var data = new PointerEventData(null) { position = Vector2.zero };
             bool usable = go.activeInHierarchy && control.IsInteractable();
             if (!go.activeInHierarchy) return false;
-            foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
-            if (usable) foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
-            foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+            Guard(() =>
+            {
+                foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+                if (usable) foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+                foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+            });
             return usable;
         }
 
         public static bool SetToggle(Toggle toggle, bool isOn)
         {
             if (!toggle.gameObject.activeInHierarchy || !toggle.IsInteractable()) return false;
-            toggle.isOn = isOn;
+            Guard(() => toggle.isOn = isOn);
             return true;
+        }
+
+        /// <summary>Runs what a user's action sets off; an exception is logged and kept, as the engine does.</summary>
+        static void Guard(Action action)
+        {
+            try { action(); }
+            catch (Exception e) { Report(e); }
         }
 
         /// <summary>A touch at a point of the screen, seen by Input during the next frame.</summary>

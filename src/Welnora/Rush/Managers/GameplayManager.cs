@@ -4,8 +4,6 @@ using System.Linq;
 using DG.Tweening;
 using Saltr.UnitySdk.Domain.Model;
 using Saltr.UnitySdk.Domain.Model.Matrix;
-using Welnora.Core.Utils;
-using Welnora.Pool;
 using Welnora.Rush.Gameplay;
 using Welnora.Rush.Utils;
 using Welnora.UI;
@@ -16,8 +14,8 @@ namespace Welnora.Rush.Managers
 {
     /// <summary>
     /// Runs a run on the board: the level's matrix boards are laid one after another, the path ahead of the
-    /// hero is shown with tiles, gems, obstacles and sliders, and each tap moves the hero one row up and one
-    /// column left or right, the enemy following the same path.
+    /// hero is shown with tiles, gems, obstacles, sliders and pipes, and each tap moves the hero one row up and
+    /// one column left or right, the enemy following the same path. A pipe leads to a bonus level and back.
     /// </summary>
     public class GameplayManager : MonoBehaviour
     {
@@ -39,21 +37,33 @@ namespace Welnora.Rush.Managers
 
         public bool IsGameStarted { get; private set; }
 
+        /// <summary>
+        /// The cells of the boards laid so far, the items shown on them, and the boards still to lay.
+        /// </summary>
+        private class Track
+        {
+            public readonly Dictionary<string, RushCellType> Cells = new Dictionary<string, RushCellType>();
+            public readonly Dictionary<string, Transform> Items = new Dictionary<string, Transform>();
+            public readonly Queue<SLTMatrixBoard> Boards = new Queue<SLTMatrixBoard>();
+            public int LastRow;
+            public int LastCol;
+            public int ShownRow;
+            public int BoardsLaid;
+        }
+
         private BoardCreator _boardCreator;
         private HeroController _heroController;
         private EnemyController _enemyController;
         private SmoothMover _cameraMover;
         private RushSaltr _rushSaltr;
         private readonly MainLevelProvider _mainLevelProvider = new MainLevelProvider();
+        private readonly BonusLevelProvider _bonusLevelProvider = new BonusLevelProvider();
 
-        private readonly Dictionary<string, RushCellType> _cells = new Dictionary<string, RushCellType>();
-        private readonly Dictionary<string, Transform> _items = new Dictionary<string, Transform>();
-        private readonly Queue<SLTMatrixBoard> _boards = new Queue<SLTMatrixBoard>();
+        private Track _track = new Track();
+        private Track _mainTrack;
         private readonly List<Vector2> _heroPath = new List<Vector2>();
-        private int _lastRow;
-        private int _lastCol;
-        private int _shownRow;
         private int _enemyHiddenSteps;
+        private int _pipeBoard = -1;
         private bool _isHeroMoving;
 
         private void Awake()
@@ -80,24 +90,24 @@ namespace Welnora.Rush.Managers
 
         /// <summary>
         /// Lays the default tiles that lead to the hero's start tile at row 0, the hero on it and the enemy
-        /// hidden behind.
+        /// hidden behind; the enemy's path begins on the default tiles.
         /// </summary>
         private void PrepareBoard()
         {
             _boardCreator.Clear();
-            _cells.Clear();
-            _items.Clear();
-            _boards.Clear();
+            _track = new Track { LastCol = BoardWidth / 2 };
+            _mainTrack = null;
             _heroPath.Clear();
+            GameManager.Instance.isInBonusLevel = false;
             ThemeManager.Instance.ChangeTheme();
-            _lastRow = 0;
-            _lastCol = BoardWidth / 2;
-            _shownRow = 0;
             var path = Enumerable.Range(0, DefaultTilesCount).Select(i => i % 2 == 0 ? TileDirection.Right : TileDirection.Left).ToList();
-            TileCreator.CreateDefaultTiles(-DefaultTilesCount, _lastCol - 1, path);
-            _cells[Key(0, _lastCol)] = RushCellType.Tile;
-            _heroController.Move(0, _lastCol, false);
-            _heroPath.Add(new Vector2(0, _lastCol));
+            TileCreator.CreateDefaultTiles(-DefaultTilesCount, _track.LastCol - 1, path);
+            for (var row = -DefaultTilesCount; row <= 0; row++)
+            {
+                _heroPath.Add(new Vector2(row, _track.LastCol - 1 + (row + DefaultTilesCount) % 2));
+            }
+            _track.Cells[Key(0, _track.LastCol)] = RushCellType.Tile;
+            _heroController.Move(0, _track.LastCol, false);
             _enemyController.enemy.Hide();
             CameraShfit = 0;
             MoveCamera(true);
@@ -105,6 +115,7 @@ namespace Welnora.Rush.Managers
 
         /// <summary>
         /// With the tutorial, the board begins with the path of the tutorial's taps (right, left, right, left).
+        /// A run whose turn it is in the pipe schedule gets a pipe on one of the boards PipeBoards names.
         /// </summary>
         public void StartGame(bool withTutorial)
         {
@@ -112,11 +123,17 @@ namespace Welnora.Rush.Managers
             {
                 foreach (var direction in TutorialPath)
                 {
-                    _lastRow++;
-                    _lastCol += (int)direction;
-                    _cells[Key(_lastRow, _lastCol)] = RushCellType.Tile;
+                    _track.LastRow++;
+                    _track.LastCol += (int)direction;
+                    _track.Cells[Key(_track.LastRow, _track.LastCol)] = RushCellType.Tile;
                 }
             }
+            var pipeIndex = PlayerPrefsUtils.GetCurrentPipeScheduleIndex();
+            var gameplaysSincePipe = PlayerPrefsUtils.GetTotalGameplaysCount() - PlayerPrefsUtils.GetLastGameplayWhenPipeWasEntered();
+            var schedule = Math.Min(pipeIndex, GameSettings.PipeSchedule.Length - 1);
+            _pipeBoard = gameplaysSincePipe >= GameSettings.PipeSchedule[schedule]
+                ? UnityEngine.Random.Range(GameSettings.PipeBoards[schedule][0], GameSettings.PipeBoards[schedule][1] + 1)
+                : -1;
             ScoreManager.Score = 0;
             UIManager.Instance.ScoreUI.UpdateScore(0);
             _isHeroMoving = false;
@@ -149,7 +166,7 @@ namespace Welnora.Rush.Managers
                 case RushCellType.Obstacle:
                 case RushCellType.MovingObstacle:
                     EndRun();
-                    _heroController.DieHero(false, _items[Key(row, col)], false, Vector2.zero);
+                    _heroController.DieHero(false, _track.Items[Key(row, col)], false, Vector2.zero);
                     break;
                 case RushCellType.Free:
                 case RushCellType.MovingObstacleTransparent:
@@ -158,18 +175,17 @@ namespace Welnora.Rush.Managers
                     _heroController.DieHero(false, null, false, Vector2.zero);
                     break;
                 default:
-                    Step(row, col, cellType);
+                    _heroController.Move(row, col, true);
+                    OnHeroStepped(row, col);
+                    if (cellType == RushCellType.Slider)
+                    {
+                        Slide();
+                    }
+                    else if (cellType == RushCellType.Pipe)
+                    {
+                        EnterPipe(row, col);
+                    }
                     break;
-            }
-        }
-
-        private void Step(int row, int col, RushCellType cellType)
-        {
-            _heroController.Move(row, col, true);
-            OnHeroStepped(row, col);
-            if (cellType == RushCellType.Slider)
-            {
-                Slide();
             }
         }
 
@@ -177,10 +193,13 @@ namespace Welnora.Rush.Managers
         {
             ScoreManager.Score++;
             UIManager.Instance.ScoreUI.UpdateScore(ScoreManager.Score);
-            _heroPath.Add(new Vector2(row, col));
             TileCreator.PassTile(row, col);
             CollectGem(row, col);
-            MoveEnemy(row, col);
+            if (_mainTrack == null)
+            {
+                _heroPath.Add(new Vector2(row, col));
+                MoveEnemy(row, col);
+            }
             ShowRowsAhead();
             MoveCamera();
         }
@@ -218,6 +237,10 @@ namespace Welnora.Rush.Managers
             _heroController.StartSliding(path, () =>
             {
                 _isHeroMoving = false;
+                if (GetCellType(row, col) == RushCellType.Pipe)
+                {
+                    EnterPipe(row, col);
+                }
             });
             foreach (var cell in cells)
             {
@@ -230,8 +253,7 @@ namespace Welnora.Rush.Managers
         {
             foreach (var nextCol in new[] { col - 1, col + 1 })
             {
-                var type = GetCellType(row + 1, nextCol);
-                if (type == RushCellType.Tile || type == RushCellType.Gem || type == RushCellType.Slider || type == RushCellType.Pipe)
+                if (IsWalkable(GetCellType(row + 1, nextCol)))
                 {
                     return new Vector2(row + 1, nextCol);
                 }
@@ -243,10 +265,10 @@ namespace Welnora.Rush.Managers
         {
             Transform gem;
             var key = Key(row, col);
-            if (GetCellType(row, col) == RushCellType.Gem && _items.TryGetValue(key, out gem))
+            if (GetCellType(row, col) == RushCellType.Gem && _track.Items.TryGetValue(key, out gem))
             {
-                _items.Remove(key);
-                _cells[key] = RushCellType.Tile;
+                _track.Items.Remove(key);
+                _track.Cells[key] = RushCellType.Tile;
                 gem.GetComponent<Gem>().Collect();
                 Assets.Scripts.Soomla.SoomlaScript.Instance.GiveGems(1);
                 UIManager.Instance.GemUI.UpdateGemCountText(ScoreManager.GemsBalance);
@@ -255,16 +277,86 @@ namespace Welnora.Rush.Managers
             }
         }
 
+        /// <summary>
+        /// Into the pipe: from the main level to a bonus level, whose last pipe leads back.
+        /// </summary>
+        private void EnterPipe(int row, int col)
+        {
+            _isHeroMoving = true;
+            var pipeZ = _track.Items[Key(row, col)].position.z;
+            _heroController.HeroEnterPipe(pipeZ, () =>
+            {
+                if (_mainTrack == null)
+                {
+                    EnterBonusLevel();
+                }
+                else
+                {
+                    ExitBonusLevel(pipeZ);
+                }
+            });
+        }
+
+        private void EnterBonusLevel()
+        {
+            var isFirstBonusLevel = PlayerPrefsUtils.GetCurrentPipeScheduleIndex() == 0;
+            PlayerPrefsUtils.SetLastGameplayWhenPipeWasEntered(PlayerPrefsUtils.GetTotalGameplaysCount());
+            PlayerPrefsUtils.SetCurrentPipeScheduleIndex(PlayerPrefsUtils.GetCurrentPipeScheduleIndex() + 1);
+            _bonusLevelProvider.RemoveOutdateLevelsFromPool();
+            var levels = _bonusLevelProvider.GetRandomLevelsForPool(_rushSaltr.BonusLevels);
+            levels.ForEach(_rushSaltr.LoadLevelContent);
+            _bonusLevelProvider.UpdateNewLevels(levels);
+
+            GameManager.Instance.isInBonusLevel = true;
+            _enemyController.PrepareForBonusLevel();
+            _heroController.PrepareForBonusLevel();
+            _mainTrack = _track;
+            _track = new Track { LastCol = BoardWidth / 2 };
+            _boardCreator.Clear();
+            foreach (var pair in _bonusLevelProvider.LoadedLevelsPool[0].Content.MatrixBoards.OrderBy(pair => pair.Key))
+            {
+                _track.Boards.Enqueue(pair.Value);
+            }
+            TileCreator.CreateTileWithEvent(0, _track.LastCol);
+            _track.Cells[Key(0, _track.LastCol)] = RushCellType.Tile;
+            _heroController.Move(0, _track.LastCol, false);
+            _isHeroMoving = false;
+            ShowRowsAhead();
+            MoveCamera(true);
+            if (isFirstBonusLevel)
+            {
+                TutorialManager.Instance.ShowBonusTutorial();
+            }
+        }
+
+        private void ExitBonusLevel(float pipeZ)
+        {
+            GameManager.Instance.isInBonusLevel = false;
+            _track = _mainTrack;
+            _mainTrack = null;
+            _boardCreator.Clear();
+            _track.Items.Clear();
+            var hero = _heroPath.Last();
+            _track.ShownRow = (int)hero.x - RowsAhead;
+            _heroController.PrepareForMainLevel(pipeZ, () =>
+            {
+                _isHeroMoving = false;
+            });
+            ShowRowsAhead();
+            MoveCamera(true);
+            _enemyController.PrepareForMainLevel();
+            DontShowEnemyInStart(_enemyHiddenSteps);
+        }
+
         private void MoveEnemy(int row, int col)
         {
             if (_enemyHiddenSteps > 0)
             {
                 _enemyHiddenSteps--;
-                if (_enemyHiddenSteps > 0)
+                if (_enemyHiddenSteps == 0)
                 {
-                    return;
+                    ShowEnemy();
                 }
-                ShowEnemy();
                 return;
             }
             _enemyController.Move(row, col, true);
@@ -358,7 +450,7 @@ namespace Welnora.Rush.Managers
 
         private void SetObstaclesOrder(int order)
         {
-            foreach (var item in _items.Where(pair => _cells[pair.Key] == RushCellType.Obstacle))
+            foreach (var item in _track.Items.Where(pair => _track.Cells[pair.Key] == RushCellType.Obstacle))
             {
                 foreach (var spriteRenderer in item.Value.GetComponentsInChildren<SpriteRenderer>(true))
                 {
@@ -379,18 +471,18 @@ namespace Welnora.Rush.Managers
         private void ShowRowsAhead()
         {
             var targetRow = _heroController.hero.Row + RowsAhead;
-            while (_lastRow < targetRow)
+            while (_track.LastRow < targetRow && (_track.Boards.Count > 0 || _mainTrack == null))
             {
                 AppendNextBoard();
             }
-            for (var row = _shownRow + 1; row <= targetRow; row++)
+            for (var row = _track.ShownRow + 1; row <= targetRow; row++)
             {
-                for (var col = _lastCol - BoardWidth * 2; col <= _lastCol + BoardWidth * 2; col++)
+                for (var col = _track.LastCol - BoardWidth * 2; col <= _track.LastCol + BoardWidth * 2; col++)
                 {
                     ShowCell(row, col);
                 }
             }
-            _shownRow = Math.Max(_shownRow, targetRow);
+            _track.ShownRow = Math.Max(_track.ShownRow, targetRow);
         }
 
         private void ShowCell(int row, int col)
@@ -406,16 +498,16 @@ namespace Welnora.Rush.Managers
             {
                 case RushCellType.Obstacle:
                 case RushCellType.MovingObstacle:
-                    _items[key] = _boardCreator.CreateObstacle(row, col);
+                    _track.Items[key] = _boardCreator.CreateObstacle(row, col);
                     return;
                 case RushCellType.Gem:
-                    _items[key] = _boardCreator.CreateGem(row, col, isBonusLevel);
+                    _track.Items[key] = _boardCreator.CreateGem(row, col, isBonusLevel);
                     break;
                 case RushCellType.Slider:
-                    _items[key] = _boardCreator.CreateSliderItem(GetCellType(row - 1, col - 1) != RushCellType.Slider && GetCellType(row - 1, col + 1) != RushCellType.Slider, row, col);
+                    _track.Items[key] = _boardCreator.CreateSliderItem(GetCellType(row - 1, col - 1) != RushCellType.Slider && GetCellType(row - 1, col + 1) != RushCellType.Slider, row, col);
                     break;
                 case RushCellType.Pipe:
-                    _items[key] = _boardCreator.CreatePipe(row, col, isBonusLevel);
+                    _track.Items[key] = _boardCreator.CreatePipe(row, col, isBonusLevel);
                     break;
             }
             if (type != RushCellType.MovingObstacleTransparent)
@@ -425,19 +517,20 @@ namespace Welnora.Rush.Managers
         }
 
         /// <summary>
-        /// Lays the next board so that its start tile at row 0 is the last board's end tile.
+        /// Lays the next board so that its start tile at row 0 is the last board's end tile. The run's pipe
+        /// stands on the first path tile of the upper half of its board.
         /// </summary>
         private void AppendNextBoard()
         {
-            if (_boards.Count == 0)
+            if (_track.Boards.Count == 0)
             {
                 LoadNextLevel();
             }
-            var board = _boards.Dequeue();
+            var board = _track.Boards.Dequeue();
             var layerToken = board.LayerTokens.First();
             var startCol = Enumerable.Range(0, board.Cols).First(col => IsWalkable(CellTypeOf(board, 0, col, layerToken)));
-            var colShift = _lastCol - startCol;
-            var rowShift = _lastRow;
+            var colShift = _track.LastCol - startCol;
+            var rowShift = _track.LastRow;
             for (var row = 1; row < board.Rows; row++)
             {
                 for (var col = 0; col < board.Cols; col++)
@@ -447,14 +540,20 @@ namespace Welnora.Rush.Managers
                     {
                         continue;
                     }
-                    _cells[Key(row + rowShift, col + colShift)] = type;
+                    if (_mainTrack == null && _track.BoardsLaid == _pipeBoard && row >= board.Rows / 2 && type == RushCellType.Tile)
+                    {
+                        type = RushCellType.Pipe;
+                        _pipeBoard = -1;
+                    }
+                    _track.Cells[Key(row + rowShift, col + colShift)] = type;
                     if (row == board.Rows - 1 && IsWalkable(type))
                     {
-                        _lastCol = col + colShift;
+                        _track.LastCol = col + colShift;
                     }
                 }
             }
-            _lastRow = rowShift + board.Rows - 1;
+            _track.LastRow = rowShift + board.Rows - 1;
+            _track.BoardsLaid++;
         }
 
         private void LoadNextLevel()
@@ -471,7 +570,7 @@ namespace Welnora.Rush.Managers
             _mainLevelProvider.LoadedLevelsPool.RemoveAt(0);
             foreach (var pair in level.Content.MatrixBoards.OrderBy(pair => pair.Key))
             {
-                _boards.Enqueue(pair.Value);
+                _track.Boards.Enqueue(pair.Value);
             }
         }
 
@@ -489,7 +588,7 @@ namespace Welnora.Rush.Managers
         private RushCellType GetCellType(int row, int col)
         {
             RushCellType type;
-            return _cells.TryGetValue(Key(row, col), out type) ? type : RushCellType.Free;
+            return _track.Cells.TryGetValue(Key(row, col), out type) ? type : RushCellType.Free;
         }
 
         private static string Key(int row, int col)
