@@ -109,16 +109,40 @@ namespace Soomla.Store
         public MarketItem MarketItem;
         public PurchaseWithMarket(string productId, double price) { MarketItem = new MarketItem(productId, price); }
 
-        internal override void Buy(PurchasableVirtualItem item)
+        /// <summary>The market answers on a later frame, as the device's purchase dialog does.</summary>
+        internal override void Buy(PurchasableVirtualItem item) => Market.Later(() =>
         {
             if (!StoreInventory.MarketPays)
             {
+                EngineHost.Print("[Market] " + MarketItem.ProductId + ": not paid");
                 StoreEvents.OnMarketPurchaseCancelled?.Invoke(item);
                 return;
             }
             if (item is LifetimeVG) PlayerPrefs.SetInt(StoreInventory.Key("bought", item.ItemId), 1);
             StoreInventory.GiveItem(item.ItemId, 1);
             StoreEvents.OnItemPurchased?.Invoke(item, "");
+        });
+    }
+
+    class Market : MonoBehaviour
+    {
+        static Market _instance;
+
+        internal static void Later(Action answer)
+        {
+            if (_instance == null)
+            {
+                var go = new GameObject("[Market]");
+                DontDestroyOnLoad(go);
+                _instance = go.AddComponent<Market>();
+            }
+            _instance.StartCoroutine(Answer(answer));
+        }
+
+        static System.Collections.IEnumerator Answer(Action answer)
+        {
+            yield return null;
+            answer();
         }
     }
 

@@ -55,7 +55,6 @@ namespace Welnora.Rush.Managers
             _uiManager.Splash.UnloadSpriteAndDestroy();
 
             _updateChecker = new UpdateChecker();
-            _updateChecker.CheckCompleteEvent += OnUpdateCheckComplete;
             _updateChecker.Check();
             _rushSaltr.Sync(isSynced => { });
         }
@@ -348,10 +347,6 @@ namespace Welnora.Rush.Managers
         private void OnTutorialFinished()
         {
             SwitchInputToGameplay();
-        }
-
-        private void OnUpdateCheckComplete(bool haveUpdate)
-        {
         }
 
         public void SwitchInputToTutorial()
