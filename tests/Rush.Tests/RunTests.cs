@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Welnora.Rush.Gameplay;
 using Welnora.Rush.Managers;
+using Welnora.Rush.Utils;
 
 public class RunTests : GameTest
 {
@@ -45,4 +46,34 @@ public class RunTests : GameTest
         Assert.Equal(score, ScoreManager.BestScore);
         Assert.Equal(1, PlayerPrefsUtils.GetTotalGameplaysCount());
     }
+}
+
+public class BonusLevelTests : GameTest
+{
+    [Fact]
+    public void ThePipeOfTheScheduleLeadsToABonusLevelAndBack()
+    {
+        StartGame();
+        PlayerPrefs.SetInt("TutorialShowCount", 1);
+        PlayerPrefsUtils.SetIsEnemyPresented(true);
+        PlayerPrefs.SetInt(PlayerPrefsUtils.TotalGameplaysCountToken, GameSettings.PipeSchedule[0]);
+        StartGame();
+        Run("press UI/PopupLevelStart/Buttons/BtnPlay/Button");
+
+        var wasInBonusLevel = false;
+        for (var step = 0; step < 80 && GameplayManager.Instance.IsGameStarted; step++)
+        {
+            EngineHost.Tap(new Vector2(Screen.width * ("#*=O".Contains(NextRow()[4]) ? 0.25f : 0.75f), 0));
+            EngineHost.Run(0.35f);
+            if (GameManager.Instance.isInBonusLevel) wasInBonusLevel = true;
+            if (wasInBonusLevel && !GameManager.Instance.isInBonusLevel) break;
+        }
+
+        Assert.True(wasInBonusLevel);
+        Assert.False(GameManager.Instance.isInBonusLevel);
+        Assert.Equal(1, PlayerPrefsUtils.GetCurrentPipeScheduleIndex());
+        Assert.Equal(GameSettings.PipeSchedule[0], PlayerPrefsUtils.GetLastGameplayWhenPipeWasEntered());
+    }
+
+    static string NextRow() => Player.Program.Board().ElementAt(5).Substring(3);
 }
