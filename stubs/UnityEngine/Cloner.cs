@@ -41,7 +41,6 @@ namespace UnityEngine
             var go = new GameObject(src.name, src is RectTransform);
             go._activeSelf = src.gameObject._activeSelf;
             go.tag = src.gameObject.tag;
-            go.layer = src.gameObject.layer;
             map[src.gameObject] = go;
             map[src] = go.transform;
             foreach (var c in src.gameObject._components.Skip(1))

@@ -69,18 +69,10 @@ namespace UnityEngine
             new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture?.name ?? "" };
     }
 
-    public class Material : Object
-    {
-        public Color color { get; set; } = Color.white;
-    }
-
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
-        public Material material { get; set; } = new Material();
         public bool isVisible => enabled && gameObject.activeInHierarchy;
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.lossyScale, Vector3.one));
     }
@@ -89,8 +81,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
         public override Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.lossyScale, sprite != null ? sprite.bounds.size : Vector3.one));
     }
 
@@ -100,14 +90,9 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
-        public Color backgroundColor { get; set; } = Color.black;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.SolidColor;
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         public float aspect => (float)Screen.width / Screen.height;
@@ -119,20 +104,10 @@ namespace UnityEngine
             return new Vector3(c.x + (p.x / pixelWidth - 0.5f) * 2 * orthographicSize * aspect,
                                c.y + (p.y / pixelHeight - 0.5f) * 2 * orthographicSize, p.z);
         }
-
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            var c = transform.position;
-            return new Vector3(((p.x - c.x) / (2 * orthographicSize * aspect) + 0.5f) * pixelWidth,
-                               ((p.y - c.y) / (2 * orthographicSize) + 0.5f) * pixelHeight, p.z - c.z);
-        }
     }
 
-    public class Collider2D : Behaviour
-    {
-        public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
-    }
+
+    public class Collider2D : Behaviour { }
 
     public class BoxCollider2D : Collider2D
     {
@@ -143,8 +118,6 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Clear() { }
     }
 
     public class AudioClip : Object
@@ -166,21 +139,17 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying => clip != null && (loop ? _endTime > float.NegativeInfinity : Time.time < _endTime);
         public void Play() => _endTime = clip == null ? float.NegativeInfinity : Time.time + clip.length / Math.Max(0.01f, Math.Abs(pitch));
-        public void Stop() => _endTime = float.NegativeInfinity;
-        public void PlayOneShot(AudioClip c) { clip = c; Play(); }
     }
 
     public class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
     }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
     }
 
@@ -211,13 +180,7 @@ namespace UnityEngine
         void OnEnable() => Enter("");
 
         public void SetTrigger(string name) { triggers.Add(name); Enter(name); }
-        public void ResetTrigger(string name) { }
         public void SetBool(string name, bool value) { _parameters[name] = value; Enter(name + "=" + value); }
-        public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && (bool)v;
-        public void SetInteger(string name, int value) => _parameters[name] = value;
-        public void SetFloat(string name, float value) => _parameters[name] = value;
-        public void Play(string stateName) => Enter(stateName);
-        public float speed { get; set; } = 1f;
 
         internal override void EngineUpdate()
         {

@@ -17,7 +17,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -27,17 +26,9 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> _predicate;
-        public WaitUntil(Func<bool> predicate) { _predicate = predicate; }
-        public override bool keepWaiting => !_predicate();
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour Owner;
-        internal IEnumerator Routine;
         internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
         internal bool Done;
         internal int WaitFrame;
@@ -58,7 +49,7 @@ namespace UnityEngine
                 Debug.LogWarning("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { Owner = owner, Routine = routine };
+            var co = new Coroutine { Owner = owner };
             co.Stack.Push(routine);
             _running.Add(co);
             Advance(co);
@@ -113,11 +104,6 @@ namespace UnityEngine
                         : Time.frameCount > co.WaitFrame && Time.time >= co.WaitUntilTime);
                 if (ready) Advance(co);
             }
-        }
-
-        internal static void Stop(MonoBehaviour owner, Coroutine co, IEnumerator routine)
-        {
-            foreach (var c in _running.Where(c => c.Owner == owner && (c == co || (routine != null && c.Routine == routine))).ToList()) Finish(c);
         }
 
         internal static void StopAll(MonoBehaviour owner)

@@ -18,7 +18,6 @@ namespace UnityEngine
         internal static bool InEndOfFrame;
         internal static float FixedAccumulator;
         internal static string PendingScene;
-        internal static string ActiveScene = "";
         internal static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 
         internal static void AddRoot(GameObject go) { if (!_roots.Contains(go)) _roots.Add(go); }
@@ -197,7 +196,6 @@ namespace UnityEngine
             Suppress++;
             try { build(); }
             finally { Suppress--; }
-            ActiveScene = name;
             Time.OnLevelLoaded();
             foreach (var root in Roots().Where(r => !before.Contains(r))) AwakenTree(root);
         }
@@ -224,7 +222,7 @@ namespace UnityEngine
             if (_cache.TryGetValue(key, out var m)) return m;
             for (var t = type; t != null && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                     .FirstOrDefault(x => x.Name == name && (argCount < 0 ? x.GetParameters().Length <= 1 : x.GetParameters().Length == argCount));
+                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == argCount);
             _cache[key] = m;
             return m;
         }

@@ -55,7 +55,6 @@ namespace UnityEngine
         public static IDisposable AssetScope() { Engine.AssetScope++; return new Scope(() => Engine.AssetScope--); }
 
         public static void LoadScene(string name) => Engine.LoadScene(name);
-        public static string ActiveScene => Engine.ActiveScene;
         public static IReadOnlyList<GameObject> Roots => Engine.Roots();
 
         public static void Step(float dt = FrameLength) => Engine.Frame(dt);
@@ -130,19 +129,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-        public int buildIndex;
-    }
-
-    public enum LoadSceneMode { Single, Additive }
-
     public static class SceneManager
     {
         /// <summary>Loads at the start of the next frame, as the engine does.</summary>
         public static void LoadScene(string sceneName) => Engine.PendingScene = sceneName;
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadScene(sceneName);
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
     }
 }

@@ -16,82 +16,51 @@ namespace UnityEngine
         static float _levelLoadTime;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime => time;
-        public static float unscaledDeltaTime => deltaTime;
-        public static float realtimeSinceStartup => time;
         public static float timeSinceLevelLoad => time - _levelLoadTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        internal static void Advance(float dt) { deltaTime = dt * timeScale; time += deltaTime; frameCount++; }
+        internal static void Advance(float dt) { deltaTime = dt; time += dt; frameCount++; }
         internal static void OnLevelLoaded() => _levelLoadTime = time;
         internal static void Reset() { time = 0; deltaTime = 0; frameCount = 0; _levelLoadTime = 0; }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, L = 108, R = 114, S = 115, Mouse0 = 323 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-    public struct Touch
-    {
-        public int fingerId;
-        public Vector2 position;
-        public TouchPhase phase;
-    }
+    public enum KeyCode { Escape = 27, S = 115 }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> _keysDown = new HashSet<KeyCode>();
-        static readonly List<Touch> _touches = new List<Touch>();
+        static bool _tapped;
         public static Vector3 mousePosition { get; private set; }
         public static bool GetKeyDown(KeyCode key) => _keysDown.Contains(key);
-        public static bool GetKey(KeyCode key) => _keysDown.Contains(key);
-        public static bool GetMouseButtonDown(int button) => button == 0 && _touches.Any(t => t.phase == TouchPhase.Began);
-        public static bool GetMouseButton(int button) => GetMouseButtonDown(button);
-        public static bool GetMouseButtonUp(int button) => false;
-        public static int touchCount => _touches.Count;
-        public static Touch GetTouch(int index) => _touches[index];
+        public static bool GetMouseButtonDown(int button) => button == 0 && _tapped;
         internal static void PressKey(KeyCode key) => _keysDown.Add(key);
-        internal static void Tap(Vector2 position)
-        {
-            mousePosition = position;
-            _touches.Add(new Touch { fingerId = _touches.Count, position = position, phase = TouchPhase.Began });
-        }
-        internal static void EndFrame() { _keysDown.Clear(); _touches.Clear(); }
+        internal static void Tap(Vector2 position) { mousePosition = position; _tapped = true; }
+        internal static void EndFrame() { _keysDown.Clear(); _tapped = false; }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi => 420f;
     }
 
     public static class SystemInfo
     {
         public static string deviceModel { get; set; } = "Stand-in Phone";
         public static string deviceUniqueIdentifier { get; set; } = "stand-in-device";
-        public static string operatingSystem => "Android OS (stand-in)";
-        public static int systemMemorySize => 4096;
     }
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish,
-        Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+        Bulgarian, Chinese, Danish, English, French, German, Greek, Italian, Japanese, Korean, Portuguese, Russian, Spanish,
+        Thai, Turkish, Ukrainian, Unknown
     }
-
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
 
     public static class Application
     {
         static string _persistentDataPath;
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static string version => "1.0.0";
 
         /// <summary>A folder under the current directory, unless the host set another.</summary>
         public static string persistentDataPath
@@ -167,14 +136,10 @@ namespace UnityEngine
         internal static void Unload() => _values = null;
 
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public class TextAsset : Object
@@ -207,7 +172,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static Object Load(string path, Type type) { var o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
         public static T Load<T>(string path) where T : Object => Load(path) as T;
         public static void UnloadAsset(Object asset) { }
     }

@@ -18,8 +18,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
         public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
         public Vector3 localScale { get => _localScale; set => _localScale = value; }
-        public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
         public Quaternion rotation
@@ -40,14 +38,8 @@ namespace UnityEngine
             var v = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public void Rotate(float x, float y, float z) => _localRotation = _localRotation * Quaternion.Euler(x, y, z);
-        public void Rotate(Vector3 euler) => Rotate(euler.x, euler.y, euler.z);
-        public void Translate(Vector3 v) => position += rotation * v;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
         public Transform root => _parent == null ? this : _parent.root;
@@ -58,11 +50,9 @@ namespace UnityEngine
         {
             if (_parent == null) return;
             _parent._children.Remove(this);
-            _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
+            _parent._children.Insert(Math.Max(0, Math.Min(index, _parent._children.Count)), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p) => this == p || (_parent != null && _parent.IsChildOf(p));
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -88,7 +78,6 @@ namespace UnityEngine
             _parent = p;
             if (p != null) p._children.Add(this);
         }
-        public void DetachChildren() { foreach (var c in _children.ToList()) c.SetParent(null); }
 
         /// <summary>Finds a descendant by a path of child names separated by '/', inactive ones too.</summary>
         public Transform Find(string path)
@@ -121,11 +110,6 @@ namespace UnityEngine
             if (!includeInactive && !t.gameObject.activeInHierarchy) return;
             list.AddRange(t.gameObject.GetComponents<T>());
             foreach (var c in t._children) Collect(c, list, includeInactive);
-        }
-        public new T GetComponentInParent<T>()
-        {
-            for (var t = this; t != null; t = t._parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default(T);
         }
     }
 
