@@ -144,12 +144,23 @@ namespace Player
             }
         }
 
+        /// <summary>Whether a UI element (a picture, text or control; not a container) lies beyond the left or right edge of the canvas.</summary>
+        static bool OffScreen(Transform t)
+        {
+            if (t.GetComponent<Graphic>() == null && t.GetComponent<Selectable>() == null) return false;
+            var ui = EngineHost.Find("UI");
+            var halfWidth = ui.GetComponent<CanvasScaler>().referenceResolution.x / 2;
+            var x = ui.transform.InverseTransformPoint(t.position).x;
+            var halfSize = t is RectTransform rect ? rect.sizeDelta.x / 2 : 0;
+            return Math.Abs(x) - halfSize >= halfWidth;
+        }
+
         static void Describe(Transform t, string path, List<string> items)
         {
             var children = t.Cast<Transform>().ToList();
             foreach (var child in children)
             {
-                if (!child.gameObject.activeSelf || child.localScale.x == 0 || child.localScale.y == 0) continue;
+                if (!child.gameObject.activeSelf || child.localScale.x == 0 || child.localScale.y == 0 || OffScreen(child)) continue;
                 var twins = children.Where(c => c.name == child.name).ToList();
                 var childPath = path + child.name + (twins.Count > 1 ? "[" + twins.IndexOf(child) + "]" : "");
                 var text = child.GetComponent<Text>();
