@@ -9,9 +9,6 @@ public class RunTests : GameTest
 {
     const string Play = "press UI/PopupLevelStart/Buttons/BtnPlay/Button";
 
-    /// <summary>The row above the hero, as the player prints it: the hero's column is the middle one.</summary>
-    static string NextRow() => Player.Program.Board().ElementAt(5).Substring(3);
-
     [Fact]
     public void TheTutorialPassesOnlyTheTapsOfItsSequence()
     {
@@ -34,10 +31,10 @@ public class RunTests : GameTest
         PlayerPrefs.SetInt("TutorialShowCount", 1);
         Run(Play);
 
-        for (int i = 0; i < 3; i++) Run("#*=O".Contains(NextRow()[4]) ? "left" : "right");
+        for (int i = 0; i < 3; i++) Run(IsOnPath(NextRow()[4]) ? "left" : "right");
         var score = ScoreManager.Score;
         Assert.Equal(Hero.Instance.Row, score);
-        Run("#*=O".Contains(NextRow()[4]) ? "right" : "left");
+        Run(IsOnPath(NextRow()[4]) ? "right" : "left");
         Run("wait 2");
 
         Assert.False(GameplayManager.Instance.IsGameStarted);
@@ -63,7 +60,7 @@ public class BonusLevelTests : GameTest
         var wasInBonusLevel = false;
         for (var step = 0; step < 80 && GameplayManager.Instance.IsGameStarted; step++)
         {
-            EngineHost.Tap(new Vector2(Screen.width * ("#*=O".Contains(NextRow()[4]) ? 0.25f : 0.75f), 0));
+            EngineHost.Tap(new Vector2(Screen.width * (IsOnPath(NextRow()[4]) ? 0.25f : 0.75f), 0));
             EngineHost.Run(0.35f);
             if (GameManager.Instance.isInBonusLevel) wasInBonusLevel = true;
             if (wasInBonusLevel && !GameManager.Instance.isInBonusLevel) break;
@@ -74,6 +71,4 @@ public class BonusLevelTests : GameTest
         Assert.Equal(1, PlayerPrefsUtils.GetCurrentPipeScheduleIndex());
         Assert.Equal(GameSettings.PipeSchedule[0], PlayerPrefsUtils.GetLastGameplayWhenPipeWasEntered());
     }
-
-    static string NextRow() => Player.Program.Board().ElementAt(5).Substring(3);
 }

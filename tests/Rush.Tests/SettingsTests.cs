@@ -39,15 +39,12 @@ public class SettingsTests : GameTest
         var printed = new List<string>();
         StartGame();
         PlayerPrefs.SetInt(PlayerPrefsUtils.TotalGameplaysCountToken, GameSettings.ShowRateUsAfterPlayCount - 1);
-        PlayerPrefs.SetInt("TutorialShowCount", 1);
         PlayerPrefsUtils.SetIsEnemyPresented(true);
         StartGame();
         EngineHost.Output = printed.Add;
         try
         {
-            Run("press UI/PopupLevelStart/Buttons/BtnPlay/Button");
-            Run("#*=O".Contains(Player.Program.Board().ElementAt(5)[7]) ? "right" : "left");
-            Run("wait 2");
+            PlayAndFall();
             Run("answer " + LanguageTexts.Common.CommonRateNow);
         }
         finally { EngineHost.Output = System.Console.WriteLine; }

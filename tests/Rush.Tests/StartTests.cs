@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Assets.Scripts.Soomla;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,6 +34,20 @@ public abstract class GameTest : IDisposable
     protected static T At<T>(string path) => EngineHost.Find(path).GetComponent<T>();
 
     protected static bool IsShown(string path) => EngineHost.Find(path).activeInHierarchy;
+
+    /// <summary>The row above the hero, as the player prints it: the hero's column is the middle one.</summary>
+    protected static string NextRow() => Player.Program.Board().ElementAt(5).Substring(3);
+
+    protected static bool IsOnPath(char cell) => "#*=O".Contains(cell);
+
+    /// <summary>A run without the tutorial, whose first tap leaves the path and ends it.</summary>
+    protected static void PlayAndFall()
+    {
+        PlayerPrefs.SetInt("TutorialShowCount", 1);
+        Run("press UI/PopupLevelStart/Buttons/BtnPlay/Button");
+        Run(IsOnPath(NextRow()[4]) ? "right" : "left");
+        Run("wait 2");
+    }
 
     public void Dispose()
     {

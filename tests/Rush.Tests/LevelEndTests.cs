@@ -1,0 +1,47 @@
+using UnityEngine;
+using Welnora.Rush.Gameplay;
+using Welnora.Rush.Managers;
+using Welnora.Rush.Skin;
+using Welnora.Rush.Utils;
+
+public class LevelEndTests : GameTest
+{
+    [Fact]
+    public void WatchingTheVideoToTheEndGivesItsGems()
+    {
+        StartGame();
+        PlayAndFall();
+
+        Run("press UI/PopupLevelEnd/WatchAd/Background");
+        Run("wait 3");
+
+        Assert.Equal(GameSettings.RewardedVideoGemCount, ScoreManager.GemsBalance);
+    }
+
+    [Fact]
+    public void TappingACharacterReversesThePairAndPlaysAgain()
+    {
+        StartGame();
+        PlayAndFall();
+
+        Run("press UI/PopupLevelEnd/Characters/Hero/HeroViewBack");
+        Run("wait 1");
+
+        Assert.True(GameplayManager.Instance.IsGameStarted);
+        Assert.Equal(SkinId.Droid, SkinManager.Instance.CurrentSkinPair.heroSkinId);
+        Assert.Equal("Droid faces right", Hero.Instance.GetComponent<SkinChanger>().viewRenderer.sprite.name);
+    }
+
+    [Fact]
+    public void HomeLeadsBackToTheStartPopup()
+    {
+        StartGame();
+        PlayAndFall();
+
+        Run("press UI/PopupLevelEnd/Buttons/BtnHome/Button");
+
+        Assert.True(IsShown("UI/PopupLevelStart"));
+        Assert.False(IsShown("UI/PopupLevelEnd"));
+        Assert.Equal(0, Hero.Instance.Row);
+    }
+}
