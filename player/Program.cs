@@ -95,7 +95,8 @@ namespace Player
                 if (t == null) return null;
                 var open = part.IndexOf('[');
                 var name = open < 0 ? part : part.Substring(0, open);
-                var index = open < 0 ? 0 : int.Parse(part.Substring(open + 1, part.Length - open - 2));
+                var index = 0;
+                if (open >= 0 && (!part.EndsWith("]") || !int.TryParse(part.Substring(open + 1, part.Length - open - 2), out index))) return null;
                 t = t.Cast<Transform>().Where(c => c.name == name).Skip(index).FirstOrDefault();
             }
             return t?.gameObject;
