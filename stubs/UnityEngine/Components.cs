@@ -155,7 +155,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Records triggers and bools. A clip's animation events are registered by the host per
-    /// trigger (or "" for the entry state) and sent to the object's scripts after their delays.
+    /// trigger (or "" for the entry state) and sent to the object's scripts after their delays; an
+    /// entry "Child.localScale=x,y,z" is where a clip's curve leaves a child's scale.
     /// </summary>
     public class Animator : Behaviour
     {
@@ -187,7 +188,13 @@ namespace UnityEngine
             foreach (var e in _pending.Where(p => p.Key <= Time.time).OrderBy(p => p.Key).ToList())
             {
                 _pending.Remove(e);
-                gameObject.SendMessage(e.Value, null, SendMessageOptions.DontRequireReceiver);
+                var curve = e.Value.Split('.', '=');
+                if (curve.Length == 3)
+                {
+                    var xyz = curve[2].Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                    transform.Find(curve[0]).localScale = new Vector3(xyz[0], xyz[1], xyz[2]);
+                }
+                else gameObject.SendMessage(e.Value, null, SendMessageOptions.DontRequireReceiver);
                 if (!isActiveAndEnabled) break;
             }
         }

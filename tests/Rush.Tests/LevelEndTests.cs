@@ -7,10 +7,16 @@ using Welnora.Rush.Utils;
 public class LevelEndTests : GameTest
 {
     [Fact]
-    public void WatchingTheVideoToTheEndGivesItsGems()
+    public void TheVideoIsOfferedEveryFrequencyRunsAndGivesItsGems()
     {
         StartGame();
         PlayAndFall();
+        Assert.Equal(0, EngineHost.Find("UI/PopupLevelEnd/WatchAd").transform.localScale.y);
+        PlayerPrefs.SetInt(PlayerPrefsUtils.TotalGameplaysCountToken, GameSettings.RewardedVideoFrequency - 1);
+        Run("press UI/PopupLevelEnd/Buttons/BtnPlay/Button");
+        Run(IsOnPath(NextRow()[4]) ? "right" : "left");
+        Run("wait 2");
+        Assert.Equal(1, EngineHost.Find("UI/PopupLevelEnd/WatchAd").transform.localScale.y);
 
         Run("press UI/PopupLevelEnd/WatchAd/Background");
         Run("wait 3");
