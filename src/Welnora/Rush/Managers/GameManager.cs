@@ -56,7 +56,13 @@ namespace Welnora.Rush.Managers
 
             _updateChecker = new UpdateChecker();
             _updateChecker.Check();
-            _rushSaltr.Sync(isSynced => { });
+            _rushSaltr.Sync(isSynced =>
+            {
+                if (isSynced)
+                {
+                    SkinPairs.Instance.InitSkinPairProperties(SkinManager.Instance.CurrentSkinPairId, SkinManager.Instance.UnlockedSkinPairIds);
+                }
+            });
         }
 
         private void InitListeners()
