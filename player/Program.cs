@@ -75,7 +75,8 @@ namespace Player
                 case "pause": EngineHost.Pause(true); return null;
                 case "resume": EngineHost.Pause(false); break;
                 case "wait":
-                    EngineHost.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                    if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) return Help;
+                    EngineHost.Run(seconds);
                     return null;
                 case "screen": return PrintScreen();
                 case "quit": Quit = true; return null;

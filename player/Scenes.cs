@@ -24,15 +24,7 @@ namespace Player
             { "Erdogan_Putin/Putin", SkinId.Putin2 }, { "Tsipras_Merkel/Merkel", SkinId.Merkel2 }, { "Trudeau_Queen/Queen", SkinId.Queen2 },
         };
 
-        static void SetField(object target, string name, object value)
-        {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new ArgumentException(target.GetType().Name + " has no field " + name);
-        }
+        static void SetField(object target, string name, object value) => FieldOf(target.GetType(), name).SetValue(target, value);
 
         static void AudioEntries(GameObject go) =>
             SetField(go.GetComponent<AudioPlayer>(), "_audioEntrys", Enum.GetValues(typeof(GameSound)).Cast<GameSound>()

@@ -15,7 +15,6 @@ namespace UnityEngine
         string _name = "";
 
         public virtual string name { get => _name; set => _name = value ?? ""; }
-        public int GetInstanceID() => _id;
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;
         public static implicit operator bool(Object o) => !IsNull(o);
@@ -38,7 +37,6 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false);
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, false);
 
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.AllGameObjects(false).SelectMany(g => g._components).OfType<T>().ToArray();
@@ -74,7 +72,6 @@ namespace UnityEngine
         public Transform transform => (Transform)_components[0];
         public GameObject gameObject => this;
         public string tag { get => _tag; set => _tag = value ?? "Untagged"; }
-        public bool CompareTag(string t) => _tag == t;
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => !_destroyed && _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         [Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
@@ -121,7 +118,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
             => Messages.Send(this, methodName, value, options, false);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
             => Messages.Send(this, methodName, parameter, options, true);
         public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
@@ -163,13 +159,11 @@ namespace UnityEngine
         public Transform transform => _gameObject?.transform;
         public override string name { get => _gameObject != null ? _gameObject.name : base.name; set { if (_gameObject != null) _gameObject.name = value; else base.name = value; } }
         public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
-        public bool CompareTag(string t) => _gameObject.CompareTag(t);
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => _gameObject.GetComponent(type);
         public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.SendMessage(methodName, value, options);
         public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.BroadcastMessage(methodName, parameter, options);
         public void BroadcastMessage(string methodName, SendMessageOptions options) => _gameObject.BroadcastMessage(methodName, null, options);
     }

@@ -27,7 +27,7 @@ namespace Welnora.Rush.Managers
         private GameplayManager _gameplayManager;
         private RushSaltr _rushSaltr;
         private UpdateChecker _updateChecker;
-        private bool _isRunPlayed;
+        private bool _isBoardPlayed;
 
         private void Awake()
         {
@@ -237,9 +237,18 @@ namespace Welnora.Rush.Managers
         private void GoHome()
         {
             _uiManager.LevelEndPopup.Reset();
-            _gameplayManager.Restart();
-            ApplySkinPair();
+            ResetBoard();
             ShowStartPopup();
+        }
+
+        private void ResetBoard()
+        {
+            if (_isBoardPlayed)
+            {
+                _gameplayManager.Restart();
+                ApplySkinPair();
+                _isBoardPlayed = false;
+            }
         }
 
         private void Share()
@@ -256,12 +265,8 @@ namespace Welnora.Rush.Managers
 
         private void StartGame()
         {
-            if (_isRunPlayed)
-            {
-                _gameplayManager.Restart();
-                ApplySkinPair();
-            }
-            _isRunPlayed = true;
+            ResetBoard();
+            _isBoardPlayed = true;
             isHighscoreAchieved = false;
             _uiManager.TutorialHint.SetActive(false);
             _uiManager.HelpUI.Show();

@@ -27,8 +27,6 @@ namespace Welnora.Rush.Managers
 
         public static GameplayManager Instance { get; private set; }
 
-        public event Action GameOverEvent = delegate { };
-
         public TileCreator TileCreator { get; private set; }
 
         public int CameraShfit { get; set; }
@@ -114,8 +112,8 @@ namespace Welnora.Rush.Managers
         }
 
         /// <summary>
-        /// With the tutorial, the board begins with the path of the tutorial's taps (right, left, right, left).
-        /// A run whose turn it is in the pipe schedule gets a pipe on one of the boards PipeBoards names.
+        /// With the tutorial, the board begins with the path of the tutorial's taps (right, left, right, left),
+        /// and the tutorial hides the enemy as its schedule says. A run whose turn it is in the pipe schedule gets a pipe on one of the boards PipeBoards names.
         /// </summary>
         public void StartGame(bool withTutorial)
         {
@@ -138,8 +136,11 @@ namespace Welnora.Rush.Managers
             UIManager.Instance.ScoreUI.UpdateScore(0);
             _isHeroMoving = false;
             IsGameStarted = true;
-            EnemyInvisibilitySchedule.GetIsEnemyInvisible();
-            DontShowEnemyInStart(EnemyInvisibilitySchedule.EnemyHiddenStepsCount);
+            if (!withTutorial)
+            {
+                EnemyInvisibilitySchedule.GetIsEnemyInvisible();
+                DontShowEnemyInStart(EnemyInvisibilitySchedule.EnemyHiddenStepsCount);
+            }
             ShowRowsAhead();
         }
 
@@ -418,7 +419,6 @@ namespace Welnora.Rush.Managers
         public void SendGameOverEvent()
         {
             _enemyController.DieEnemy();
-            GameOverEvent();
         }
 
         public void MoveCamera()

@@ -5,13 +5,11 @@ namespace Welnora.Rush.Utils
 {
     /// <summary>
     /// The device's message box. The stand-in device prints it; the host answers it with
-    /// Answer(buttonText), or closes it with Cancel() when it is cancelable. The callback gets the
-    /// text of the pressed button.
+    /// Answer(buttonText). The callback gets the text of the pressed button.
     /// </summary>
     public class NativeDialogs : MonoBehaviour
     {
         private string[] _buttons;
-        private bool _cancelable;
         private Action<string> _callback;
 
         public static NativeDialogs Instance { get; private set; }
@@ -24,7 +22,6 @@ namespace Welnora.Rush.Utils
         public void ShowMessageBox(string message, string title, string[] buttons, bool cancelable, Action<string> callback)
         {
             this._buttons = buttons;
-            this._cancelable = cancelable;
             this._callback = callback;
             EngineHost.Print("[Dialog] " + title + ": " + message + " [" + string.Join("] [", buttons) + "]");
         }
@@ -41,16 +38,6 @@ namespace Welnora.Rush.Utils
             var callback = this._callback;
             this._callback = null;
             callback(buttonText);
-            return true;
-        }
-
-        public bool Cancel()
-        {
-            if (this._callback == null || !this._cancelable)
-            {
-                return false;
-            }
-            this._callback = null;
             return true;
         }
     }
