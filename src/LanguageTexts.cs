@@ -32,6 +32,18 @@ public class LanguageTexts
         const string CommonRateNowToken = "Common_RateNow";
         public static string CommonRateNow { get { return languageManager.GetTextValue(CommonRateNowToken); } }
 
+        const string CommonUpdateMessageToken = "Common_UpdateMessage";
+        public static string UpdateMessage { get { return languageManager.GetTextValue(CommonUpdateMessageToken); } }
+
+        const string CommonUpdateTitleToken = "Common_UpdateTitle";
+        public static string CommonUpdateTitle { get { return languageManager.GetTextValue(CommonUpdateTitleToken); } }
+
+        const string CommonUpdateLaterToken = "Common_UpdateLater";
+        public static string CommonUpdateLater { get { return languageManager.GetTextValue(CommonUpdateLaterToken); } }
+
+        const string CommonUpdateNowToken = "Common_UpdateNow";
+        public static string CommonUpdateNow { get { return languageManager.GetTextValue(CommonUpdateNowToken); } }
+
 		const string CommonItemsAreRestoredToken = "Common_RestoreIAP";
 		public static string CommonItemsAreRestored { get { return languageManager.GetTextValue(CommonItemsAreRestoredToken); } }
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Saltr.UnitySdk.ApiCall;
@@ -24,15 +22,8 @@ namespace Rush.Tests
         public SaltrTests()
         {
             EngineHost.Reset();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Rush.sln"))) root = Path.GetDirectoryName(root);
-            _server = new Server(port, Path.Combine(root, "src", "Resources", "Saltr"), "1.0.0");
-            _server.Start();
-            Environment.SetEnvironmentVariable("RUSH_SERVER_URL", "http://127.0.0.1:" + port);
+            _server = GameTest.StartServer("1.0.0", out var url);
+            Environment.SetEnvironmentVariable("RUSH_SERVER_URL", url);
         }
 
         public void Dispose()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Soomla;
@@ -6,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Welnora.Rush.Managers;
 using Welnora.Rush.Skin;
+using Welnora.Rush.Utils;
 
 /// <summary>Starts the game through the player's own scenes, in a data folder of its own.</summary>
 public abstract class GameTest : IDisposable
@@ -22,11 +24,24 @@ public abstract class GameTest : IDisposable
         }
     }
 
-    /// <summary>Requests go to a closed port of this machine, not to the code's addresses.</summary>
-    protected void StartGame()
+    /// <summary>Requests go to the given server or a closed port of this machine, not to the code's addresses.</summary>
+    protected void StartGame(string serverUrl = "http://127.0.0.1:9")
     {
-        Environment.SetEnvironmentVariable("RUSH_SERVER_URL", "http://127.0.0.1:9");
+        Environment.SetEnvironmentVariable("RUSH_SERVER_URL", serverUrl);
         Player.Program.Start(ResourceFolder, DataFolder);
+    }
+
+    /// <summary>The server stand-in on a free port of this machine, serving src/Resources/Saltr; url is its address.</summary>
+    public static Servers.Server StartServer(string version, out string url)
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        var server = new Servers.Server(port, Path.Combine(ResourceFolder, "Saltr"), version);
+        server.Start();
+        url = "http://127.0.0.1:" + port;
+        return server;
     }
 
     protected static string Run(string command) => Player.Program.Execute(command);
@@ -83,5 +98,32 @@ public class StartTests : GameTest
         Assert.Equal("120", At<Text>("UI/GemUI/TxtGemCount").text);
         Assert.Equal("Snowman faces right", At<Image>("UI/PopupLevelStart/VShape/Hero/View").sprite.name);
         Assert.False(SkinManager.Instance.IsLocked(SkinPairID.Snowman_XmasTree));
+    }
+
+    [Fact]
+    public void ANewerStoreVersionOffersAnUpdateWhoseAnswerOpensTheStorePage()
+    {
+        var updateNow = "answer " + LanguageTexts.Common.CommonUpdateNow;
+        StartGame();
+        Assert.StartsWith("no such answer", Run(updateNow));
+
+        foreach (var version in new[] { "0.9.0", "1.1.0" })
+        {
+            var server = StartServer(version, out var url);
+            var printed = new List<string>();
+            EngineHost.Output = printed.Add;
+            try
+            {
+                StartGame(url);
+                var reply = Run(updateNow);
+                Assert.Equal(version == "1.1.0", reply == null);
+                Assert.Equal(version == "1.1.0", printed.Contains("[OpenURL] market://details?id=" + UpdateCheckerConfig.Instance.appId));
+            }
+            finally
+            {
+                EngineHost.Output = Console.WriteLine;
+                server.Stop();
+            }
+        }
     }
 }

@@ -55,6 +55,7 @@ namespace Welnora.Rush.Managers
             _uiManager.Splash.UnloadSpriteAndDestroy();
 
             _updateChecker = new UpdateChecker();
+            _updateChecker.CheckCompleteEvent += OnUpdateCheckComplete;
             _updateChecker.Check();
             _rushSaltr.Sync(isSynced =>
             {
@@ -351,6 +352,23 @@ namespace Welnora.Rush.Managers
                     if (answer == rateNow)
                     {
                         OpenRatePage();
+                    }
+                });
+        }
+
+        private void OnUpdateCheckComplete(bool haveUpdate)
+        {
+            if (!haveUpdate)
+            {
+                return;
+            }
+            var updateNow = LanguageTexts.Common.CommonUpdateNow;
+            NativeDialogs.Instance.ShowMessageBox(LanguageTexts.Common.UpdateMessage, LanguageTexts.Common.CommonUpdateTitle,
+                new[] { updateNow, LanguageTexts.Common.CommonUpdateLater }, true, answer =>
+                {
+                    if (answer == updateNow)
+                    {
+                        Application.OpenURL(_updateChecker.TrackUrl);
                     }
                 });
         }
