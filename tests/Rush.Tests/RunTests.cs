@@ -25,6 +25,45 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void AfterHelpTheNextRunOfTheSameStartPlaysTheWholeTutorial()
+    {
+        StartGame();
+        Run(Play);
+        foreach (var tap in new[] { "right", "left", "right", "left" }) Run(tap);
+        Run("wait 1");
+        Run("press UI/HelpUI/BtnHelp");
+        Run("right");
+        Run(IsOnPath(NextRow()[4]) ? "right" : "left");
+        Run("wait 2");
+        Run("press UI/PopupLevelEnd/FreeSpace");
+
+        foreach (var tap in new[] { "right", "left", "right", "left" }) Run(tap);
+
+        Assert.Equal(4, ScoreManager.Score);
+        Assert.True(IsShown("UI/Tutorials/ObstaclesTutorial"));
+        Assert.Equal(1, PlayerPrefs.GetInt("TutorialShowCount"));
+    }
+
+    [Fact]
+    public void AnEnemyOnTheBoardFromTheStartChasesOnlyFromTheFirstStep()
+    {
+        StartGame();
+        PlayerPrefs.SetInt("TutorialShowCount", 1);
+        PlayerPrefsUtils.SetIsEnemyPresented(true);
+        PlayerPrefs.SetInt(PlayerPrefsUtils.TotalGameplaysCountToken, 6);
+        StartGame();
+        Run(Play);
+        var enemyRow = Enemy.Instance.Row;
+        Run("wait 3");
+
+        Assert.True(GameplayManager.Instance.IsGameStarted);
+        Assert.Equal(enemyRow, Enemy.Instance.Row);
+        Run(IsOnPath(NextRow()[4]) ? "left" : "right");
+        Run("wait 5");
+        Assert.False(GameplayManager.Instance.IsGameStarted);
+    }
+
+    [Fact]
     public void StepsOnThePathScoreAndAStepOffItEndsTheRun()
     {
         StartGame();
@@ -62,7 +101,12 @@ public class BonusLevelTests : GameTest
         {
             EngineHost.Tap(new Vector2(Screen.width * (IsOnPath(NextRow()[4]) ? 0.25f : 0.75f), 0));
             EngineHost.Run(0.35f);
-            if (GameManager.Instance.isInBonusLevel) wasInBonusLevel = true;
+            if (GameManager.Instance.isInBonusLevel && !wasInBonusLevel)
+            {
+                wasInBonusLevel = true;
+                // Bonus level 0, the first of the sequential pack, begins to the right.
+                Assert.True(IsOnPath(NextRow()[6]) && !IsOnPath(NextRow()[4]));
+            }
             if (wasInBonusLevel && !GameManager.Instance.isInBonusLevel) break;
         }
 

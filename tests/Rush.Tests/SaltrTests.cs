@@ -106,7 +106,7 @@ namespace Rush.Tests
                                {'AssetId': 'o', 'StateId': 's', 'DistributionType': 'Count', 'DistributionValue': 4},
                                {'AssetId': 'x', 'StateId': 's', 'DistributionType': 'Count', 'DistributionValue': 4}]}]}}}},
   'Canvas2D': {
-   'c': {'Token': 'c', 'Width': 10, 'Height': 5, 'Layers': {'bg': {'Index': 0, 'AssetRules': [{'AssetId': 'p', 'StateId': 's', 'X': 1.5, 'Y': 2}]}}}}},
+   'c': {'Token': 'c', 'Width': 10, 'Height': 5, 'Checkpoints': {}, 'Layers': {'bg': {'Index': 0, 'AssetRules': [{'AssetId': 'p', 'StateId': 's', 'X': 1.5, 'Y': 2}]}}}}},
  'Assets': {
   'Matrix': {'t': {'Token': 'Tile', 'States': {'s': {}}}, 'g': {'Token': 'Gem', 'States': {'s': {}}},
              'o': {'Token': 'Obstacle', 'States': {'s': {}}}, 'x': {'Token': 'Slider', 'States': {'s': {}}}},

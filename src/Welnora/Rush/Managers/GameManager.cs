@@ -272,6 +272,8 @@ namespace Welnora.Rush.Managers
             _uiManager.TutorialHint.SetActive(false);
             _uiManager.HelpUI.Show();
             var tutorialManager = TutorialManager.Instance;
+            // The tutorial deactivates itself, and its static tutorial's timer with it, when it ends.
+            tutorialManager.gameObject.SetActive(true);
             if (tutorialManager.IsTutorialTurnToShow())
             {
                 SwitchInputToTutorial();

@@ -134,6 +134,7 @@ namespace Welnora.Rush.Managers
                 : -1;
             ScoreManager.Score = 0;
             UIManager.Instance.ScoreUI.UpdateScore(0);
+            UIManager.Instance.GemAddedUI.ResetCounter();
             _isHeroMoving = false;
             IsGameStarted = true;
             if (!withTutorial)
@@ -302,8 +303,8 @@ namespace Welnora.Rush.Managers
         {
             var isFirstBonusLevel = PlayerPrefsUtils.GetCurrentPipeScheduleIndex() == 0;
             PlayerPrefsUtils.SetLastGameplayWhenPipeWasEntered(PlayerPrefsUtils.GetTotalGameplaysCount());
-            PlayerPrefsUtils.SetCurrentPipeScheduleIndex(PlayerPrefsUtils.GetCurrentPipeScheduleIndex() + 1);
             _bonusLevelProvider.RemoveOutdateLevelsFromPool();
+            PlayerPrefsUtils.SetCurrentPipeScheduleIndex(PlayerPrefsUtils.GetCurrentPipeScheduleIndex() + 1);
             var levels = _bonusLevelProvider.GetRandomLevelsForPool(_rushSaltr.BonusLevels);
             levels.ForEach(_rushSaltr.LoadLevelContent);
             _bonusLevelProvider.UpdateNewLevels(levels);
@@ -361,15 +362,21 @@ namespace Welnora.Rush.Managers
                 return;
             }
             _enemyController.Move(row, col, true);
+            if (ScoreManager.Score == 1)
+            {
+                // The enemy shown as the run started waits, force-stopped, for the hero's first step.
+                _enemyController.enemy.ForceStartJumping();
+            }
         }
 
         /// <summary>
-        /// The enemy appears on the path some steps behind the hero and starts chasing along it. The first
+        /// The enemy appears on the path some steps behind the hero and chases along it once the hero has moved. The first
         /// time it ever appears, it runs up to the hero and the enemy tutorial explains it.
         /// </summary>
         private void ShowEnemy()
         {
             var start = Math.Max(0, _heroPath.Count - 1 - GameSettings.EnemyDistanceList[0]);
+            var hasHeroMoved = ScoreManager.Score > 0;
             var enemy = _enemyController.enemy;
             enemy.Show();
             _enemyController.Move((int)_heroPath[start].x, (int)_heroPath[start].y, false);
@@ -378,13 +385,16 @@ namespace Welnora.Rush.Managers
                 TutorialManager.Instance.waitingForEnemy = true;
             }
             // A kick that ended the last run leaves the enemy force-stopped: it is stopped while the
-            // path is queued and started once after, so that exactly one chain of jumps runs.
+            // path is queued and started once after the hero has moved, so that exactly one chain of jumps runs.
             enemy.ForceStopJumping();
             for (int i = start; i < _heroPath.Count; i++)
             {
-                _enemyController.Move((int)_heroPath[i].x, (int)_heroPath[i].y, true);
+                _enemyController.Move((int)_heroPath[i].x, (int)_heroPath[i].y, hasHeroMoved);
             }
-            enemy.ForceStartJumping();
+            if (hasHeroMoved)
+            {
+                enemy.ForceStartJumping();
+            }
         }
 
         public void DontShowEnemyInStart(int stepsCount)

@@ -97,18 +97,7 @@ namespace Welnora.Rush.Managers
             _enemyController = EnemyController.Instance;
             _tileCreator = _gameplayManager.TileCreator;
 
-            // The handler is detached in OnTimerElapsed and HideStaticTutorial and never
-            // reattached, so the static tutorial appears at most once per Init.
-            _timer.TimerElapsedEvent += OnTimerElapsed;
             _timer.Duration = TimeToWaitForStaticTutorial;
-
-            // Expected tap order. ShowTutorialParts places a tile for the head entry, and OnInput
-            // removes the head on a matching tap.
-            _rightInputSequence = new List<InputType>();
-            _rightInputSequence.Add(InputType.Right);
-            _rightInputSequence.Add(InputType.Left);
-            _rightInputSequence.Add(InputType.Right);
-            _rightInputSequence.Add(InputType.Left);
 
             _tutorialTapToPlay = _uiManager.transform.FindChild("Tutorials/TextHint").GetComponent<UnityEngine.UI.Text>();
             _scaleFactorDefault = _tutorialTapToPlay.rectTransform.localScale.x;
@@ -271,8 +260,14 @@ namespace Welnora.Rush.Managers
 
         }
 
+        /// <summary>
+        /// The handler is detached in OnTimerElapsed and HideStaticTutorial and attached again here,
+        /// so the static tutorial appears at most once per run.
+        /// </summary>
         public void ShowStaticTutorial()
         {
+            _timer.TimerElapsedEvent -= OnTimerElapsed;
+            _timer.TimerElapsedEvent += OnTimerElapsed;
             _timer.StartTimer();
         }
 
@@ -281,6 +276,19 @@ namespace Welnora.Rush.Managers
         /// teardown in OnInput restores zero.
         /// </summary>
         public void ShowTutorial() {
+            // Each tutorial run starts from the first state: not ready, no enemy awaited, four hints.
+            _isGameReadyToStart = false;
+            waitingForEnemy = false;
+            _touchHintsCount = 4;
+
+            // Expected tap order. ShowTutorialParts places a tile for the head entry, and OnInput
+            // removes the head on a matching tap.
+            _rightInputSequence = new List<InputType>();
+            _rightInputSequence.Add(InputType.Right);
+            _rightInputSequence.Add(InputType.Left);
+            _rightInputSequence.Add(InputType.Right);
+            _rightInputSequence.Add(InputType.Left);
+
             obstacleTutorialIsShown = true;
             IsDynamicTutorialShown = true;
 
@@ -305,6 +313,7 @@ namespace Welnora.Rush.Managers
             _tutorialTileRight = Instantiate(Resources.Load("Tiles/"+path+"TutorialTileRight")) as GameObject;
             _tutorialTileRight.transform.parent = _tileCreator.transform;
 
+            _inputManager.InputEvent -= OnInput;
             _inputManager.InputEvent += OnInput;
 
             _gameplayManager.CameraShfit = -2;

@@ -2,6 +2,7 @@ namespace Saltr.UnitySdk.Domain.Model.Canvas
 {
     using System.Collections.Generic;
     using System.Linq;
+    using Saltr.UnitySdk.Domain.InternalModel;
     using Saltr.UnitySdk.Domain.InternalModel.Canvas;
 
     public static class SLTCanvasGenerator
@@ -31,6 +32,10 @@ namespace Saltr.UnitySdk.Domain.Model.Canvas
                     AssetsByLayerToken = new Dictionary<string, List<SLTCanvasAsset>>(),
                     AssetsByLayerIndex = new Dictionary<int, List<SLTCanvasAsset>>()
                 };
+                foreach (KeyValuePair<string, SLTCheckpoint> pair in canvasBoard.Checkpoints)
+                {
+                    pair.Value.Token = pair.Key;
+                }
                 foreach (KeyValuePair<string, SLTCanvasBoardLayer> pair in internalBoard.Layers)
                 {
                     pair.Value.Token = pair.Key;
