@@ -103,8 +103,8 @@ public class StartTests : GameTest
     [Fact]
     public void ANewerStoreVersionOffersAnUpdateWhoseAnswerOpensTheStorePage()
     {
-        var updateNow = "answer " + LanguageTexts.Common.CommonUpdateNow;
         StartGame();
+        var updateNow = "answer " + LanguageTexts.Common.CommonUpdateNow;
         Assert.StartsWith("no such answer", Run(updateNow));
 
         foreach (var version in new[] { "0.9.0", "1.1.0" })
