@@ -60,7 +60,7 @@ namespace Player
                 case "press":
                     var button = Find(arg)?.GetComponent<Selectable>();
                     if (button == null) return "no button at " + arg;
-                    if (!EngineHost.Press(button)) return "not pressable: " + arg;
+                    if (IsScaledAway(button.transform) || !EngineHost.Press(button)) return "not pressable: " + arg;
                     break;
                 case "toggle":
                     var words = arg.Split(' ');
@@ -145,6 +145,9 @@ namespace Player
                 yield return line;
             }
         }
+
+        /// <summary>Whether the element or a parent is shown at zero scale, as screen leaves it out.</summary>
+        static bool IsScaledAway(Transform t) => t != null && (t.localScale.x == 0 || t.localScale.y == 0 || IsScaledAway(t.parent));
 
         /// <summary>Whether a UI element (a picture, text or control; not a container) lies beyond the left or right edge of the canvas.</summary>
         static bool OffScreen(Transform t)

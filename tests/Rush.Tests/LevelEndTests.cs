@@ -22,6 +22,11 @@ public class LevelEndTests : GameTest
         Run("wait 3");
 
         Assert.Equal(GameSettings.RewardedVideoGemCount, ScoreManager.GemsBalance);
+
+        Run("press UI/PopupLevelEnd/Buttons/BtnSkins/Button");
+        Run("press UI/SkinPopup/AnimatablePart/BtnBack");
+        Assert.True(IsShown("UI/PopupLevelEnd"));
+        Assert.Equal(0, EngineHost.Find("UI/PopupLevelEnd/WatchAd").transform.localScale.y);
     }
 
     [Fact]

@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using Assets.Scripts.Soomla;
 using Soomla.Store;
+using UnityEngine;
 using UnityEngine.UI;
 using Welnora.Rush.Managers;
 using Welnora.Rush.Skin;
@@ -31,6 +34,8 @@ public class SkinAndStoreTests : GameTest
         Run("press " + SecondPreview + "BtnPlay/Button");
         Assert.Equal(SkinPairID.Chimney_Santa, SkinManager.Instance.CurrentSkinPairId);
         Assert.True(GameplayManager.Instance.IsGameStarted);
+        Assert.False(IsShown("UI/PopupLevelStart"));
+        Assert.Equal("50", At<Text>("UI/GemUI/TxtGemCount").text);
     }
 
     [Fact]
@@ -48,7 +53,7 @@ public class SkinAndStoreTests : GameTest
     }
 
     [Fact]
-    public void APaidPackGivesItsGems()
+    public void APaidPackGivesItsGemsAndEndsTheInterstitials()
     {
         StartGame();
         StoreInventory.MarketPays = true;
@@ -61,5 +66,12 @@ public class SkinAndStoreTests : GameTest
         finally { StoreInventory.MarketPays = false; }
 
         Assert.Equal(500, ScoreManager.GemsBalance);
+
+        var printed = new List<string>();
+        StartGame();
+        EngineHost.Output = printed.Add;
+        try { PlayAndFall(); }
+        finally { EngineHost.Output = Console.WriteLine; }
+        Assert.DoesNotContain(printed, line => line.StartsWith("[Ad] interstitial"));
     }
 }

@@ -83,6 +83,7 @@ namespace Welnora.UI
                 item.PerformPurchaseSuccess();
                 EnableInteractability(true);
             });
+            RushAnalytics.Instance.TrackSkinPairUnlock(item.SkinPair);
         }
 
         private void CreateItems()
@@ -132,6 +133,7 @@ namespace Welnora.UI
             if (SoomlaScript.Instance.BuyCharacter(item.Price))
             {
                 SkinManager.Instance.UnlockSkin(item.SkinPair.Id);
+                RushAnalytics.Instance.TrackSkinPairUnlock(item.SkinPair);
                 item.PerformPurchaseSuccess();
                 item.AnimateIcons(() => { EnableInteractability(true); });
             }

@@ -8,8 +8,8 @@ using UnityEngine;
 namespace Welnora.Rush.Managers
 {
     /// <summary>
-    /// Interstitials between runs and a rewarded video every RewardedVideoFrequency runs. Owning no-ads
-    /// stops the interstitials; the rewarded video stays on offer.
+    /// Interstitials between runs and a rewarded video every RewardedVideoFrequency runs. Owning no-ads,
+    /// or any purchase, stops the interstitials; the rewarded video stays on offer.
     /// </summary>
     public class AdsManager : MonoBehaviour
     {
@@ -39,7 +39,7 @@ namespace Welnora.Rush.Managers
 
         private bool IsNoAdsPurchased
         {
-            get { return bool.Parse(PlayerPrefs.GetString(GameSettings.NoAdsToken, "false")) || StoreInventory.GetItemBalance("noAds") > 0; }
+            get { return bool.Parse(PlayerPrefs.GetString(GameSettings.NoAdsToken, "false")) || StoreInventory.GetItemBalance("noAds") > 0 || bool.Parse(PlayerPrefs.GetString("IsPaidUser", "false")); }
         }
 
         public AdType GetAdTypeToShow()

@@ -155,7 +155,7 @@ namespace Welnora.Rush.Managers
                 }
                 else
                 {
-                    _uiManager.LevelEndPopup.ShowAnim();
+                    _uiManager.LevelEndPopup.ShowWithScaleAnimation();
                 }
             });
         }
@@ -194,7 +194,9 @@ namespace Welnora.Rush.Managers
             SkinManager.Instance.SelectSkinPair(skinPair.Id);
             ApplySkinPair();
             _uiManager.SkinPreviewPopup.Deactivate();
+            _uiManager.LevelStartPopup.Deactivate();
             _uiManager.LevelEndPopup.Reset();
+            _uiManager.GemUI.UpdateGemCountText(ScoreManager.GemsBalance);
             StartGame();
         }
 
@@ -220,6 +222,8 @@ namespace Welnora.Rush.Managers
 
         private void OnPlayClick()
         {
+            // An open settings popup closes as the run starts.
+            OnSettingsFreeSpaceClick();
             var startPopup = _uiManager.LevelStartPopup;
             startPopup.DisableButtons();
             startPopup.Hide(() =>
@@ -333,7 +337,7 @@ namespace Welnora.Rush.Managers
             RushAnalytics.Instance.TrackGameComplete(score, isHighscoreAchieved, ScoreManager.GemsBalance, SkinManager.Instance.CurrentSkinPair);
             PlayerPrefsUtils.IncreaseGameplayCount();
             _uiManager.HelpUI.Deactivate();
-            _uiManager.ScoreUI.Hide();
+            _uiManager.LevelEndPopup.HideScoreUI();
             _uiManager.LevelEndPopup.ShowAnim();
             if (AdsManager.Instance.GetAdTypeToShow() == AdType.Interstitial)
             {
