@@ -25,6 +25,8 @@ namespace Welnora.UI{
 			
 		public void SetButtonColor ()
 		{
+			// A changer on a popup not shown yet has not awoken.
+			InitComponents();
 			int themeId = ThemeManager.Instance.ThemeId ;
 			image.sprite = UIResourceManager.Instance.GetSpriteByThemeIndex(type, themeId);	
 		}

@@ -47,11 +47,12 @@ namespace Welnora.Rush.Managers
             SkinItems.Instance.Init();
             SkinManager.Instance.Init();
 
+            // The start popup shows before the board is laid, so that its logo takes the first theme.
+            ShowStartPopup();
             _gameplayManager.Init(_rushSaltr);
             ApplySkinPair();
 
             InitListeners();
-            ShowStartPopup();
             _uiManager.Splash.UnloadSpriteAndDestroy();
 
             _updateChecker = new UpdateChecker();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Welnora.Rush.Utils;
+using Welnora.UI;
 using UnityEngine;
 
 namespace Welnora.Rush.Managers
@@ -34,6 +35,32 @@ namespace Welnora.Rush.Managers
             if (visibleThemes.Count > 0)
             {
                 ThemeId = visibleThemes[Random.Range(0, visibleThemes.Count)];
+            }
+            ApplyTheme();
+        }
+
+        /// <summary>
+        /// The camera's background and every theme-following part of the UI, shown or not, take the theme.
+        /// </summary>
+        private void ApplyTheme()
+        {
+            Camera.main.backgroundColor = _themes[ThemeId].backgroundColor;
+            var ui = UIManager.Instance;
+            foreach (var logo in ui.GetComponentsInChildren<UILogo>(true))
+            {
+                logo.ChangeColor();
+            }
+            foreach (var text in ui.GetComponentsInChildren<UIText>(true))
+            {
+                text.ChangeColor();
+            }
+            foreach (var image in ui.GetComponentsInChildren<UIImageChangerByTheme>(true))
+            {
+                image.SetButtonColor();
+            }
+            foreach (var text in ui.GetComponentsInChildren<UITextCustomColor>(true))
+            {
+                text.gameObject.SendMessage("ChangeColor", null, SendMessageOptions.DontRequireReceiver);
             }
         }
 
