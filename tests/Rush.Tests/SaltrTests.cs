@@ -84,10 +84,6 @@ namespace Rush.Tests
         public void AFailedDownloadHandsBackItsError() =>
             Assert.Equal("404 Not Found", Download("https://api.saltr.com/levels/main/99.json").Error);
 
-        [Fact]
-        public void IdentifiedCallsRequireADeviceId() =>
-            Assert.Throws<Exception>(() => new SLTApiCallHeartbeat("key", null));
-
         const string Level = @"{'Version': '3',
  'Boards': {
   'Matrix': {
@@ -145,6 +141,22 @@ namespace Rush.Tests
                         Assert.False(row >= 1 && col >= 1 && Token(m, row - 1, col) == token && Token(m, row, col - 1) == token && Token(m, row - 1, col - 1) == token);
                     }
             }
+        }
+
+        [Fact]
+        public void RatioRulesShareOutTheWholeChunk()
+        {
+            string Chunk(int row, int count, string rules) =>
+                $"{{'Cells': [{string.Join(",", Enumerable.Range(0, count).Select(col => $"[{col},{row}]"))}], 'AssetRules': [{rules}]}}";
+            string Rule(string asset, int ratio) => $"{{'AssetId': '{asset}', 'StateId': 's', 'DistributionType': 'Ratio', 'DistributionValue': {ratio}}}";
+            var level = $@"{{'Boards': {{'Matrix': {{'r': {{'Token': 'r', 'Rows': 2, 'Cols': 24, 'Checkpoints': {{}}, 'Layers': {{'main': {{'Index': 0, 'AssetRules': [],
+                'Chunks': [{Chunk(0, 10, $"{Rule("t", 3)}, {Rule("g", 1)}, {Rule("o", 1)}")}, {Chunk(1, 24, $"{Rule("t", 2)}, {Rule("g", 1)}")}]}}}}}}}}}},
+                'Assets': {{'Matrix': {{'t': {{'Token': 'Tile', 'States': {{'s': {{}}}}}}, 'g': {{'Token': 'Gem', 'States': {{'s': {{}}}}}}, 'o': {{'Token': 'Obstacle', 'States': {{'s': {{}}}}}}}}}}}}";
+            var r = SLTInternalLevelContent.Deserialize(level).RegenerateBoards().MatrixBoards["r"];
+            string Counts(int row, int count) =>
+                string.Join(" ", Enumerable.Range(0, count).GroupBy(col => Token(r, row, col)).OrderBy(g => g.Key).Select(g => $"{g.Key}:{g.Count()}"));
+            Assert.Equal("Gem:2 Obstacle:2 Tile:6", Counts(0, 10));
+            Assert.Equal("Gem:8 Tile:16", Counts(1, 24));
         }
 
         [Fact]

@@ -217,6 +217,7 @@ namespace Saltr.UnitySdk.Domain.Model.Matrix
                 float ratioSum = 0;
                 chunkAssetRules.ForEach(chunkAsset => { ratioSum += chunkAsset.DistributionValue; });
                 int cellCount = generatedChunkData.Cells.Count - generatedChunkData.Assets.Count;
+                int chunkCellCount = cellCount;
                 if (ratioSum != 0)
                 {
                     int assetCount;
@@ -228,7 +229,7 @@ namespace Saltr.UnitySdk.Domain.Model.Matrix
                         {
                             return;
                         }
-                        assetRatio = chunkAssetRule.DistributionValue * cellCount / ratioSum;
+                        assetRatio = chunkAssetRule.DistributionValue * chunkCellCount / ratioSum;
                         assetCount = Mathf.FloorToInt(assetRatio);
                         var assetFraction = new TempAssetFraction
                                             {
