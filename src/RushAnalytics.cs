@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Welnora.Core.Utils;
 using Welnora.Rush.Skin;
 using Saltr.UnitySdk.Domain;
+using Saltr.UnitySdk.Utils;
 using Soomla.Store;
 using UnityEngine;
 using UnityEngine.Analytics;

@@ -49,7 +49,7 @@ public class SettingsTests : GameTest
         }
         finally { EngineHost.Output = System.Console.WriteLine; }
 
-        Assert.True(printed.Exists(line => line.StartsWith("[Dialog]")), string.Join("\n", printed));
+        Assert.True(printed.Exists(line => line.Contains("AlertDialog$Builder.setMessage(\"" + LanguageTexts.Common.RateMessage)), string.Join("\n", printed));
         Assert.Contains("[OpenURL] market://details?id=" + GPGSConstants.package_name, printed);
     }
 
@@ -57,6 +57,8 @@ public class SettingsTests : GameTest
     public void BackTwiceWithinASecondQuits()
     {
         StartGame();
+        Run("back");
+        Run("wait 1.5");
         Run("back");
         Assert.False(EngineHost.QuitRequested);
         Run("back");

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Saltr.UnitySdk.Domain
+namespace Saltr.UnitySdk.Utils
 {
     public static class SLTCollectionExtensions
     {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Assets.Scripts.Soomla;
 using AudienceNetwork;
 using Soomla.Store;
 using Welnora.Rush.Utils;
@@ -39,7 +40,7 @@ namespace Welnora.Rush.Managers
 
         private bool IsNoAdsPurchased
         {
-            get { return bool.Parse(PlayerPrefs.GetString(GameSettings.NoAdsToken, "false")) || StoreInventory.GetItemBalance("noAds") > 0 || bool.Parse(PlayerPrefs.GetString("IsPaidUser", "false")); }
+            get { return bool.Parse(PlayerPrefs.GetString(GameSettings.NoAdsToken, "false")) || StoreInventory.GetItemBalance(SoomlaAssets.NO_ADS_ITEM_ID) > 0 || bool.Parse(PlayerPrefs.GetString("IsPaidUser", "false")); }
         }
 
         public AdType GetAdTypeToShow()
@@ -85,7 +86,7 @@ namespace Welnora.Rush.Managers
 
         public void OnNoAdsPurchased()
         {
-            if (StoreInventory.GetItemBalance("noAds") > 0)
+            if (StoreInventory.GetItemBalance(SoomlaAssets.NO_ADS_ITEM_ID) > 0)
             {
                 PlayerPrefs.SetString(GameSettings.NoAdsToken, "true");
             }

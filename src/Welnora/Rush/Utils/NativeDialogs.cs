@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Welnora.Rush.Utils
 {
     /// <summary>
-    /// The device's message box. The stand-in device prints it; the host answers it with
-    /// Answer(buttonText). The callback gets the text of the pressed button.
+    /// The device's message box, an Android alert dialog built on the UI thread. The host answers
+    /// it with Answer(buttonText); the callback gets the text of the pressed button.
     /// </summary>
     public class NativeDialogs : MonoBehaviour
     {
@@ -23,7 +23,20 @@ namespace Welnora.Rush.Utils
         {
             this._buttons = buttons;
             this._callback = callback;
-            EngineHost.Print("[Dialog] " + title + ": " + message + " [" + string.Join("] [", buttons) + "]");
+            var activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+            activity.Call("runOnUiThread", new AndroidJavaRunnable(() =>
+            {
+                var builder = new AndroidJavaObject("android.app.AlertDialog$Builder", activity);
+                builder.Call<AndroidJavaObject>("setTitle", title);
+                builder.Call<AndroidJavaObject>("setMessage", message);
+                builder.Call<AndroidJavaObject>("setCancelable", cancelable);
+                string[] setters = { "setPositiveButton", "setNegativeButton", "setNeutralButton" };
+                for (int i = 0; i < buttons.Length; i++)
+                {
+                    builder.Call<AndroidJavaObject>(setters[i], buttons[i], null);
+                }
+                builder.Call<AndroidJavaObject>("show");
+            }));
         }
 
         /// <summary>
