@@ -27,6 +27,10 @@ public class LevelEndTests : GameTest
         Run("press UI/SkinPopup/AnimatablePart/BtnBack");
         Assert.True(IsShown("UI/PopupLevelEnd"));
         Assert.Equal(0, EngineHost.Find("UI/PopupLevelEnd/WatchAd").transform.localScale.y);
+
+        Run("press UI/PopupLevelEnd/Buttons/BtnShare/Button");
+        Run("wait 3");
+        Assert.Equal(0, EngineHost.Find("UI/PopupLevelEnd/WatchAd").transform.localScale.y);
     }
 
     [Fact]

@@ -9,7 +9,8 @@ using UnityEngine;
 namespace Welnora.Rush.Managers
 {
     /// <summary>
-    /// Interstitials between runs and a rewarded video every RewardedVideoFrequency runs. Owning no-ads,
+    /// Interstitials between runs and a rewarded video every RewardedVideoFrequency runs, until it is
+    /// watched at that run's level end. Owning no-ads,
     /// or any purchase, stops the interstitials; the rewarded video stays on offer.
     /// </summary>
     public class AdsManager : MonoBehaviour
@@ -26,6 +27,7 @@ namespace Welnora.Rush.Managers
         private InterstitialAd _interstitialAd;
         private RewardedVideoAd _rewardedVideoAd;
         private bool _isRewardCompleted;
+        private int _videoWatchedAtGameplaysCount = -1;
 
         private void Awake()
         {
@@ -45,7 +47,8 @@ namespace Welnora.Rush.Managers
 
         public AdType GetAdTypeToShow()
         {
-            if (PlayerPrefsUtils.GetTotalGameplaysCount() % GameSettings.RewardedVideoFrequency == 0)
+            var gameplaysCount = PlayerPrefsUtils.GetTotalGameplaysCount();
+            if (gameplaysCount % GameSettings.RewardedVideoFrequency == 0 && gameplaysCount != _videoWatchedAtGameplaysCount)
             {
                 return AdType.Incentivized;
             }
@@ -102,7 +105,11 @@ namespace Welnora.Rush.Managers
         private void LoadRewardedVideo()
         {
             _rewardedVideoAd = new RewardedVideoAd(RewardedPlacementId);
-            _rewardedVideoAd.RewardedVideoAdComplete = () => _isRewardCompleted = true;
+            _rewardedVideoAd.RewardedVideoAdComplete = () =>
+            {
+                _isRewardCompleted = true;
+                _videoWatchedAtGameplaysCount = PlayerPrefsUtils.GetTotalGameplaysCount();
+            };
             _rewardedVideoAd.RewardedVideoAdDidClose = () =>
             {
                 IncentivizedAdCloseEvent(_isRewardCompleted ? IncentivizedResultComplete : IncentivizedResultSkipped);

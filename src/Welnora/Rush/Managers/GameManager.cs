@@ -156,6 +156,7 @@ namespace Welnora.Rush.Managers
                 }
                 else
                 {
+                    _uiManager.GemUI.UpdateGemCountText(ScoreManager.GemsBalance);
                     _uiManager.LevelEndPopup.ShowWithScaleAnimation();
                 }
             });
