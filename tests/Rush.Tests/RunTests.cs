@@ -64,6 +64,24 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void TheTutorialFromHelpInALaterRunCanBePlayedToItsEnd()
+    {
+        StartGame();
+        PlayerPrefsUtils.SetIsEnemyPresented(true);
+        PlayerPrefs.SetInt(PlayerPrefsUtils.TotalGameplaysCountToken, 6);
+        StartGame();
+        Run(Play);
+        foreach (var tap in new[] { "right", "left", "right", "left" }) Run(tap);
+        Run("wait 3");
+        Run("right");
+        for (int hint = 0; hint < 5; hint++) Run(IsOnPath(NextRow()[4]) ? "left" : "right");
+
+        Assert.False(TutorialManager.Instance.IsDynamicTutorialShown);
+        Assert.Equal(9, ScoreManager.Score);
+        Assert.True(GameplayManager.Instance.IsGameStarted);
+    }
+
+    [Fact]
     public void StepsOnThePathScoreAndAStepOffItEndsTheRun()
     {
         StartGame();
@@ -112,6 +130,8 @@ public class BonusLevelTests : GameTest
 
         Assert.True(wasInBonusLevel);
         Assert.False(GameManager.Instance.isInBonusLevel);
+        Run("wait 2");
+        Assert.True(GameplayManager.Instance.IsGameStarted);
         Assert.Equal(1, PlayerPrefsUtils.GetCurrentPipeScheduleIndex());
         Assert.Equal(GameSettings.PipeSchedule[0], PlayerPrefsUtils.GetLastGameplayWhenPipeWasEntered());
     }

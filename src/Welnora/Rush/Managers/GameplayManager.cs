@@ -61,6 +61,7 @@ namespace Welnora.Rush.Managers
         private Track _mainTrack;
         private readonly List<Vector2> _heroPath = new List<Vector2>();
         private int _enemyHiddenSteps;
+        private bool _isChaseWaitingForStep;
         private int _pipeBoard = -1;
         private bool _isHeroMoving;
 
@@ -346,6 +347,7 @@ namespace Welnora.Rush.Managers
             });
             ShowRowsAhead();
             MoveCamera(true);
+            _enemyController.Init();
             _enemyController.PrepareForMainLevel();
             DontShowEnemyInStart(_enemyHiddenSteps);
         }
@@ -357,14 +359,23 @@ namespace Welnora.Rush.Managers
                 _enemyHiddenSteps--;
                 if (_enemyHiddenSteps == 0)
                 {
-                    ShowEnemy();
+                    ShowEnemy(true);
                 }
                 return;
             }
             _enemyController.Move(row, col, true);
-            if (ScoreManager.Score == 1)
+            StartChase();
+        }
+
+        /// <summary>
+        /// The enemy shown before the hero has moved waits, force-stopped, for the hero's first step after the
+        /// tutorial's stages.
+        /// </summary>
+        private void StartChase()
+        {
+            if (_isChaseWaitingForStep && !TutorialManager.Instance.IsDynamicTutorialShown)
             {
-                // The enemy shown as the run started waits, force-stopped, for the hero's first step.
+                _isChaseWaitingForStep = false;
                 _enemyController.enemy.ForceStartJumping();
             }
         }
@@ -373,10 +384,9 @@ namespace Welnora.Rush.Managers
         /// The enemy appears on the path some steps behind the hero and chases along it once the hero has moved. The first
         /// time it ever appears, it runs up to the hero and the enemy tutorial explains it.
         /// </summary>
-        private void ShowEnemy()
+        private void ShowEnemy(bool hasHeroMoved)
         {
             var start = Math.Max(0, _heroPath.Count - 1 - GameSettings.EnemyDistanceList[0]);
-            var hasHeroMoved = ScoreManager.Score > 0;
             var enemy = _enemyController.enemy;
             enemy.Show();
             _enemyController.Move((int)_heroPath[start].x, (int)_heroPath[start].y, false);
@@ -391,9 +401,10 @@ namespace Welnora.Rush.Managers
             {
                 _enemyController.Move((int)_heroPath[i].x, (int)_heroPath[i].y, hasHeroMoved);
             }
+            _isChaseWaitingForStep = true;
             if (hasHeroMoved)
             {
-                enemy.ForceStartJumping();
+                StartChase();
             }
         }
 
@@ -406,7 +417,7 @@ namespace Welnora.Rush.Managers
             }
             else
             {
-                ShowEnemy();
+                ShowEnemy(false);
             }
         }
 
@@ -420,10 +431,22 @@ namespace Welnora.Rush.Managers
             _heroController.DieHero(true, null, false, Vector2.zero);
         }
 
+        /// <summary>
+        /// A run that ends during the tutorial ends it too: none of its panels stays on screen.
+        /// </summary>
         private void EndRun()
         {
             IsGameStarted = false;
             _enemyController.enemy.StopJumping();
+            if (TutorialManager.Instance.IsDynamicTutorialShown)
+            {
+                TutorialManager.Instance.HideTutorial();
+                var ui = UIManager.Instance;
+                foreach (var panel in new[] { ui.DynamicTutorial.transform, ui.TutorialObstacles, ui.TutorialStart, ui.TutorialTouchHinter, ui.TutorialEnemy, ui.TutorialBonus })
+                {
+                    panel.gameObject.SetActive(false);
+                }
+            }
         }
 
         public void SendGameOverEvent()

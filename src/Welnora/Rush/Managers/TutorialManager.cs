@@ -327,6 +327,19 @@ namespace Welnora.Rush.Managers
             ShowTutorialParts();
         }
 
+        /// <summary>
+        /// Ends the tutorial with a run that ends during it: taps no longer reach it, its tiles go and
+        /// the tile creator is back in place.
+        /// </summary>
+        public void HideTutorial()
+        {
+            _inputManager.InputEvent -= OnInput;
+            Destroy(_tutorialTileLeft);
+            Destroy(_tutorialTileRight);
+            _tileCreator.transform.localPosition = Vector3.zero;
+            IsDynamicTutorialShown = false;
+        }
+
         public void ResetShownCount()
         {
             // With the key gone the count reads as 0, so IsTutorialTurnToShow returns true again.
