@@ -107,7 +107,6 @@ namespace UnityEngine
         }
     }
 
-
     public class Collider2D : Behaviour { }
 
     public class BoxCollider2D : Collider2D

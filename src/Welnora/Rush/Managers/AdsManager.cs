@@ -10,8 +10,8 @@ namespace Welnora.Rush.Managers
 {
     /// <summary>
     /// Interstitials between runs and a rewarded video every RewardedVideoFrequency runs, until it is
-    /// watched at that run's level end. Owning no-ads,
-    /// or any purchase, stops the interstitials; the rewarded video stays on offer.
+    /// watched at that run's level end. Owning no-ads, or any purchase, stops the interstitials; the
+    /// rewarded video stays on offer.
     /// </summary>
     public class AdsManager : MonoBehaviour
     {

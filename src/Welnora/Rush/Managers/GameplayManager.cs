@@ -114,7 +114,8 @@ namespace Welnora.Rush.Managers
 
         /// <summary>
         /// With the tutorial, the board begins with the path of the tutorial's taps (right, left, right, left),
-        /// and the tutorial hides the enemy as its schedule says. A run whose turn it is in the pipe schedule gets a pipe on one of the boards PipeBoards names.
+        /// and the tutorial hides the enemy as its schedule says. A run whose turn it is in the pipe schedule gets
+        /// a pipe on one of the boards PipeBoards names.
         /// </summary>
         public void StartGame(bool withTutorial)
         {
