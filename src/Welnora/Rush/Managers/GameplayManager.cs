@@ -349,7 +349,6 @@ namespace Welnora.Rush.Managers
             ShowRowsAhead();
             MoveCamera(true);
             _enemyController.Init();
-            _enemyController.PrepareForMainLevel();
             DontShowEnemyInStart(_enemyHiddenSteps);
         }
 
