@@ -55,8 +55,12 @@ namespace Player
             switch (parts[0])
             {
                 case "": return null;
-                case "left": EngineHost.Tap(new Vector2(Screen.width * 0.25f, Screen.height / 2f)); break;
-                case "right": EngineHost.Tap(new Vector2(Screen.width * 0.75f, Screen.height / 2f)); break;
+                case "left":
+                case "right":
+                    // a quick player's tap: a fifth of a second, under the enemy's starting pace
+                    EngineHost.Tap(new Vector2(Screen.width * (parts[0] == "left" ? 0.25f : 0.75f), Screen.height / 2f));
+                    EngineHost.Run(0.2f);
+                    return null;
                 case "press":
                     var button = Find(arg)?.GetComponent<Selectable>();
                     if (button == null) return "no button at " + arg;
