@@ -441,11 +441,6 @@ namespace Welnora.Rush.Managers
             if (TutorialManager.Instance.IsDynamicTutorialShown)
             {
                 TutorialManager.Instance.HideTutorial();
-                var ui = UIManager.Instance;
-                foreach (var panel in new[] { ui.DynamicTutorial.transform, ui.TutorialObstacles, ui.TutorialStart, ui.TutorialTouchHinter, ui.TutorialEnemy, ui.TutorialBonus })
-                {
-                    panel.gameObject.SetActive(false);
-                }
             }
         }
 

@@ -328,11 +328,15 @@ namespace Welnora.Rush.Managers
         }
 
         /// <summary>
-        /// Ends the tutorial with a run that ends during it: taps no longer reach it, its tiles go and
-        /// the tile creator is back in place.
+        /// Ends the tutorial with a run that ends during it: taps no longer reach it, its panels and
+        /// tiles go and the tile creator is back in place.
         /// </summary>
         public void HideTutorial()
         {
+            foreach (var panel in new[] { _uiManager.DynamicTutorial.transform, _uiManager.TutorialObstacles, _uiManager.TutorialStart, _uiManager.TutorialTouchHinter, _uiManager.TutorialEnemy, _uiManager.TutorialBonus })
+            {
+                panel.gameObject.SetActive(false);
+            }
             _inputManager.InputEvent -= OnInput;
             Destroy(_tutorialTileLeft);
             Destroy(_tutorialTileRight);
