@@ -160,6 +160,27 @@ namespace Rush.Tests
         }
 
         [Fact]
+        public void AChunkNeverTakesMoreAssetsThanItHasCells()
+        {
+            string Board(string token, string rules) => $@"'{token}': {{'Token': '{token}', 'Rows': 1, 'Cols': 10, 'Checkpoints': {{}}, 'Layers': {{'main': {{'Index': 0, 'AssetRules': [],
+                'Chunks': [{{'Cells': [{string.Join(",", Enumerable.Range(0, 10).Select(col => $"[{col},0]"))}], 'AssetRules': [{rules}]}}]}}}}}}";
+            string Rule(string asset, string distribution) => $"{{'AssetId': '{asset}', 'StateId': 's', 'DistributionType': {distribution}}}";
+            // Random rules whose picks may outnumber the cells; count rules of fewer assets than cells under matching rules.
+            var level = SLTInternalLevelContent.Deserialize($@"{{'Boards': {{'Matrix': {{
+                {Board("r", string.Join(",", new[] { "t", "g", "o", "t", "g" }.Select(asset => Rule(asset, "'Random'"))))},
+                {Board("m", Rule("g", "'Count', 'DistributionValue': 7") + "," + Rule("t", "'Count', 'DistributionValue': 1"))}}}}},
+                'Assets': {{'Matrix': {{'t': {{'Token': 'Tile', 'States': {{'s': {{}}}}}}, 'g': {{'Token': 'Gem', 'States': {{'s': {{}}}}}}, 'o': {{'Token': 'Obstacle', 'States': {{'s': {{}}}}}}}}}},
+                'MatchingRules': {{'SquareMatch': false, 'MatchSize': 3, 'IncludedBoards': ['m']}}}}");
+            for (int seed = 0; seed < 100; seed++)
+            {
+                UnityEngine.Random.InitState(seed);
+                var boards = level.RegenerateBoards().MatrixBoards;
+                Assert.All(Enumerable.Range(0, 10), col => Assert.NotNull(Token(boards["r"], 0, col)));
+                Assert.Equal(8, Enumerable.Range(0, 10).Count(col => Token(boards["m"], 0, col) != null));
+            }
+        }
+
+        [Fact]
         public void AMissingBoardTokenRegeneratesNothing() =>
             Assert.Null(SLTInternalLevelContent.Deserialize(Level).RegenerateBoard("none"));
     }

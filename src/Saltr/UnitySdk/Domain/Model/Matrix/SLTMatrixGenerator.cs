@@ -275,7 +275,7 @@ namespace Saltr.UnitySdk.Domain.Model.Matrix
                         if(i == assetRulesCount -1)
                             random = cellCount;
                         else
-                            random = Random.Range(lower, upper);
+                            random = Mathf.Min(Random.Range(lower, upper), cellCount);
 
                         cellCount -= random;
                         GenerateChunkAssets(random, generatedChunkData, chunkAssetRule, assetTypes);
@@ -404,7 +404,7 @@ namespace Saltr.UnitySdk.Domain.Model.Matrix
                 {
                     SLTCell chunkCell = boardCells[cellCoords[1], cellCoords[0]];
                     // check whether cell is empty
-                    if (chunkCell.GetAssetByLayerToken(boardLayer.Token) == null)
+                    if (chunkCell.GetAssetByLayerToken(boardLayer.Token) == null && generatedChunkData.Assets.Count > 0)
                     {
                         foreach (var chunkAssetRule in generatedChunkData.AssetRules)
                         {
