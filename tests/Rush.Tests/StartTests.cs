@@ -107,7 +107,7 @@ public class StartTests : GameTest
         var updateNow = "answer " + LanguageTexts.Common.CommonUpdateNow;
         Assert.StartsWith("no such answer", Run(updateNow));
 
-        foreach (var version in new[] { "0.9.0", "1.1.0" })
+        foreach (var version in new[] { "0.9.0", "1.1.0", "1.1" })
         {
             var server = StartServer(version, out var url);
             var printed = new List<string>();
@@ -116,14 +116,45 @@ public class StartTests : GameTest
             {
                 StartGame(url);
                 var reply = Run(updateNow);
-                Assert.Equal(version == "1.1.0", reply == null);
-                Assert.Equal(version == "1.1.0", printed.Contains("[OpenURL] market://details?id=" + UpdateCheckerConfig.Instance.appId));
+                Assert.Equal(version != "0.9.0", reply == null);
+                Assert.Equal(version != "0.9.0", printed.Contains("[OpenURL] market://details?id=" + UpdateCheckerConfig.Instance.appId));
             }
             finally
             {
                 EngineHost.Output = Console.WriteLine;
                 server.Stop();
             }
+        }
+    }
+
+    [Fact]
+    public void AStoreAnswerThatIsNotJsonOffersNoUpdate()
+    {
+        StartServer("1.0.0", out var url).Stop();
+        var store = new System.Net.HttpListener();
+        store.Prefixes.Add(url + "/");
+        store.Start();
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            while (store.IsListening)
+            {
+                try
+                {
+                    var context = store.GetContext();
+                    context.Response.StatusCode = context.Request.Url.AbsolutePath == "/api/market" ? 200 : 404;
+                    context.Response.Close(System.Text.Encoding.UTF8.GetBytes("<html>Not found</html>"), false);
+                }
+                catch (System.Net.HttpListenerException) { }
+            }
+        });
+        try
+        {
+            StartGame(url);
+            Assert.StartsWith("no such answer", Run("answer " + LanguageTexts.Common.CommonUpdateNow));
+        }
+        finally
+        {
+            store.Stop();
         }
     }
 }

@@ -52,10 +52,20 @@ namespace Welnora.Core.AppData
         {
             if(result.Error == null)
             {
-                // Runs only when the download had no error; a false parse result is reported as a
-                // load failure.
-                IDictionary<string, object> data = JsonConvert.DeserializeObject<IDictionary<string, object>>(result.Text, new DictionaryConverter());
-                if(ParseAppData(data))
+                // Runs only when the download had no error; a false parse result, a body that is not
+                // JSON or a parse that throws is reported as a load failure.
+                bool isParsed;
+                try
+                {
+                    IDictionary<string, object> data = JsonConvert.DeserializeObject<IDictionary<string, object>>(result.Text, new DictionaryConverter());
+                    isParsed = ParseAppData(data);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogWarning(e.Message);
+                    isParsed = false;
+                }
+                if(isParsed)
                     AppDataLoadSucceed();
                 else
                     AppDataLoadFailed();

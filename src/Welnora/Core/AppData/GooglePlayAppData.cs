@@ -15,7 +15,7 @@ namespace Welnora.Core.AppData
         protected override bool ParseAppData(System.Collections.Generic.IDictionary<string, object> data)
         {
             // Without a "version" key the load counts as failed.
-            if (data.ContainsKey("version"))
+            if (data != null && data.ContainsKey("version"))
             {
                 if(data == null || !data.ContainsKey("version") || data["version"] == null)
                     return false;

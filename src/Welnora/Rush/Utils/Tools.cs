@@ -8,11 +8,14 @@ namespace Welnora.Rush.Utils
 {
     public static class Tools
     {
+        private const int VersionPartCount = 4;
+
         /// <summary>
-        /// Treats each dot-separated part as a base-100 digit: "1.2.3" gives 1*10000 + 2*100 + 3 =
-        /// 10203. A part of 100 or more spills into the next digit. A part that is not an integer
-        /// stops parsing and returns the sum so far, e.g. "1.x.3" gives 10000. An empty string
-        /// gives 0.
+        /// Treats each dot-separated part as a base-100 digit, by its place from the left among
+        /// four: "1.2.3" gives 1*1000000 + 2*10000 + 3*100 = 1020300, and "1.1" gives 1010000, so
+        /// versions with fewer parts compare alike. A part of 100 or more spills into the next
+        /// digit. A part that is not an integer stops parsing and returns the sum so far, e.g.
+        /// "1.x.3" gives 1000000. An empty string gives 0.
         /// </summary>
         public static int ConvertVersionToNumber(string appVersion)
         {
@@ -24,7 +27,7 @@ namespace Welnora.Rush.Utils
                 for (int i = 0; i < tmpIntArray.Length; ++i)
                 {
                     float number = int.Parse(tmpIntArray[i]);
-                    number *= Mathf.Pow(degree, tmpIntArray.Length - 1 - i);
+                    number *= Mathf.Pow(degree, VersionPartCount - 1 - i);
                     resultNum += (int) number;
                 }
             }
@@ -78,7 +81,7 @@ namespace Welnora.Rush.Utils
                         // Values are used as is in the 0 to 1 range, not divided by 255.
                         while (iLastIndex > iFirstIndex && i < 4)
                         {
-                            c[i++] = float.Parse(aStr.Substring(iFirstIndex, iLastIndex - iFirstIndex));
+                            c[i++] = float.Parse(aStr.Substring(iFirstIndex, iLastIndex - iFirstIndex), CultureInfo.InvariantCulture);
                             iFirstIndex = iLastIndex + 1;
                             if (iFirstIndex < aStr.Length) iLastIndex = aStr.IndexOf(",", iFirstIndex);
                             if (iLastIndex < 0) iLastIndex = aStr.Length;
