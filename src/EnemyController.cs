@@ -52,6 +52,8 @@ public class EnemyController : MonoBehaviour
         _enemyChasingAccSchedule = GameSettings.ChasingAccelerationSchedule;
         _accelerationScheduleIndex = 0;
         _chasingSpeedIndex = 0;
+        _enemyJumpCountDuringSchedule = 0;
+        _enemyReachedMaxSpeed = false;
 
         enemy.JumpAnimationDuration = _enemyChasingAnimationDurationList[_accelerationScheduleIndex];
         enemy.JumpStepDelay = _enemyChasingDelayList[_accelerationScheduleIndex];
