@@ -74,11 +74,46 @@ public class RunTests : GameTest
         foreach (var tap in new[] { "right", "left", "right", "left" }) Run(tap);
         Run("wait 3");
         Run("right");
+        var forwarded = 0;
+        TutorialManager.Instance.InputEvent += inputType => forwarded++;
         for (int hint = 0; hint < 5; hint++) Run(IsOnPath(NextRow()[4]) ? "left" : "right");
 
         Assert.False(TutorialManager.Instance.IsDynamicTutorialShown);
+        Assert.Equal(5, forwarded);
         Assert.Equal(9, ScoreManager.Score);
         Assert.True(GameplayManager.Instance.IsGameStarted);
+    }
+
+    [Fact]
+    public void ANextRunStartsTheEnemysChaseFromItsFirstSpeed()
+    {
+        StartGame();
+        PlayerPrefs.SetInt("TutorialShowCount", 1);
+        PlayerPrefsUtils.SetIsEnemyPresented(true);
+        PlayerPrefs.SetInt(PlayerPrefsUtils.TotalGameplaysCountToken, 6);
+        StartGame();
+        var (schedule, delays, durations, distances) = (GameSettings.ChasingAccelerationSchedule, GameSettings.ChasingDelayList,
+            GameSettings.ChasingAnimDurationList, GameSettings.EnemyDistanceList);
+        // The enemy's speed changes to a slow one at its first jump and stays there, at its top speed, from its second.
+        (GameSettings.ChasingAccelerationSchedule, GameSettings.ChasingDelayList, GameSettings.ChasingAnimDurationList, GameSettings.EnemyDistanceList) =
+            (new[] { 1, 1 }, new[] { 0.2f, 10f }, new[] { 0.1f, 0.1f }, new[] { 9, 9 });
+        try
+        {
+            Run(Play);
+            Run(IsOnPath(NextRow()[4]) ? "left" : "right");
+            Run("wait 8");
+            Assert.False(GameplayManager.Instance.IsGameStarted);
+            Run("press UI/PopupLevelEnd/FreeSpace");
+            Run(IsOnPath(NextRow()[4]) ? "left" : "right");
+            Run("wait 3");
+
+            Assert.True(GameplayManager.Instance.IsGameStarted);
+        }
+        finally
+        {
+            (GameSettings.ChasingAccelerationSchedule, GameSettings.ChasingDelayList, GameSettings.ChasingAnimDurationList, GameSettings.EnemyDistanceList) =
+                (schedule, delays, durations, distances);
+        }
     }
 
     [Fact]

@@ -421,8 +421,8 @@ namespace Welnora.Rush.Managers
                     else
                     {
                         _uiManager.TutorialTouchHinter.gameObject.SetActive(false);
-                        // There is no return here, so this tap continues through the checks below.
-                        PrepareToHideTutorial();
+                        // There is no return here, so this tap continues through the checks below to
+                        // the final teardown, which hides the tutorial.
                     }
                 }
               
@@ -498,6 +498,7 @@ namespace Welnora.Rush.Managers
 
                 // Deactivating stops coroutines started on this object.
                 gameObject.SetActive(false);
+                return;
             }
 
             // The last entry is never removed, so index 0 always has an element.
