@@ -119,11 +119,11 @@ namespace Welnora.UI
             }
             else
             {
+                _animatablePartFader.alpha = 1;
+                _animatablePartFader.transform.localScale = new Vector3(1, 1, 1);
                 Show(showEndCallback);
                 _body.anchoredPosition3D = new Vector3(_body.anchoredPosition3D.x, 0, _body.anchoredPosition3D.z);
             }
-
-            Show(showEndCallback);
         }
 
         public void UpdateTexts () {
@@ -287,6 +287,11 @@ namespace Welnora.UI
                 SoomlaScript.Instance.PurchaseFinishedEvent -= PurchaseFinishedEvent;
                 SoomlaScript.Instance.PurchaseFinishedEvent += PurchaseFinishedEvent;
             });
+        }
+
+        private void OnDestroy()
+        {
+            StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
         }
 
         private void EnableButtons()

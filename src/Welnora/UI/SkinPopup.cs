@@ -155,6 +155,11 @@ namespace Welnora.UI
             StoreEvents.OnCurrencyBalanceChanged += OnCurrencyBalanceChanged;
         }
 
+        private void OnDestroy()
+        {
+            StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
+        }
+
         private void DispatchBtnBackClickEvent()
         {
             if (_allowClosing)
@@ -273,6 +278,16 @@ namespace Welnora.UI
 
                     break;
 
+                case PopupAnimationType.None:
+
+                    _animatablePartCanvasGroup.alpha = 1;
+                    _animatablePart.localScale = new Vector3(1, 1, 1);
+                    Show(showEndCallback);
+                    CreateItems();
+
+                    EnableInteractivity(true);
+                    break;
+
                 default:
                     break;
 
@@ -284,6 +299,7 @@ namespace Welnora.UI
             switch (animType)
             {
                 case PopupAnimationType.None:
+                    RemoveContent();
                     Hide(hideEndCallback);
                     break;
 
