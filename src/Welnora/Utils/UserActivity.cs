@@ -45,12 +45,13 @@ namespace Welnora.Utils
         /// </summary>
         public void ShareScreen()
         {
-        	const string screenshotName = "/Screenshot.png";
+        	const string screenshotName = "/Screenshot.jpg";
             this._fullPath = string.Empty;
             var bytes = this._imageTextureToShare.EncodeToJPG(100);
             this._fullPath = Application.persistentDataPath + screenshotName;
             System.IO.File.WriteAllBytes(this._fullPath, bytes);
             AndroidUserActivity.ShareImage(this._message, this._fullPath, this._url);
+            Destroy(this._imageTextureToShare);
             this._imageTextureToShare = null;
         }
 
@@ -139,7 +140,7 @@ namespace Welnora.Utils
             Gizmos.color = Color.red;
             // Integer math: a height of 1920 and percentUp 5 give row 96.
             Gizmos.DrawLine(Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height * this.percentUp / 100)),
-                Camera.main.ScreenToWorldPoint(new Vector3(Screen.height, Screen.height * this.percentUp / 100)));
+                Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height * this.percentUp / 100)));
         }
     }
 }

@@ -113,7 +113,7 @@ namespace Welnora.Core.Board2D
             if (_cell)
             {
                 _cell.figure = null;
-                _cell = null;
+                cell = null;
             }
         }
     }

@@ -41,6 +41,7 @@ namespace Welnora.Core.Board2D
 
                     if (_neighbourCell != null &&
                         !skippedCells.Contains(_neighbourCell) &&
+                        !nextCells.Contains(_neighbourCell) &&
                         _neighbourCell.figure != null &&
                         _neighbourCell.figure.matches(figure))
                     {

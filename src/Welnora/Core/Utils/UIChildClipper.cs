@@ -20,6 +20,10 @@ namespace Welnora.Core.Utils {
             StartCoroutine(Clip());
         }
 
+        void OnDestroy() {
+            ScreenObserver.OrientationChanged -= OnOrientationChanged;
+        }
+
         void OnOrientationChanged(Orientation obj)
         {
             SetScreenRect();
