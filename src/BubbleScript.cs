@@ -42,6 +42,7 @@ public class BubbleScript : MonoBehaviour
 
 
         var phrases = LanguageTexts.languageManager.GetTextValue("Hero_" + skinId + "_Phrase");
+        _phrases = new List<string>();
 
         if (phrases != null && phrases != string.Empty)
         {

@@ -30,7 +30,7 @@ public class GemFloater : MonoBehaviour
         });
 
         DOTween.To(() => 0f, newAlpha => _shadow.color = new Color(_shadow.color.r, _shadow.color.g, _shadow.color.b, newAlpha), 0.75f, 0.15f).OnComplete(() => {
-            DOTween.To(() => 1f, newAlpha => _shadow.color = new Color(_shadow.color.r, _shadow.color.g, _shadow.color.b, newAlpha), 0f, 0.33f).SetDelay(0.4f);
+            DOTween.To(() => 0.75f, newAlpha => _shadow.color = new Color(_shadow.color.r, _shadow.color.g, _shadow.color.b, newAlpha), 0f, 0.33f).SetDelay(0.4f);
         });
         transform.DOMoveY(transform.position.y + MoveDistance, Duration).OnComplete(()=>gameObject.SetActive(false));
     }

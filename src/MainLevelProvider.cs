@@ -114,7 +114,7 @@ public class MainLevelProvider : LevelProvider
     private List<SLTLevel> GetPooledLevelsWhichAreMissingInNewAppDataOrVersionsDoesntMatch(List<SLTLevel> allLevels)
     {
         return LoadedLevelsPool
-            .Where(llp => !allLevels.Any(al =>
+            .Where(llp => allLevels == null || !allLevels.Any(al =>
                 llp.GlobalIndex == al.GlobalIndex &&
                 llp.Content.Version == al.Version
             ))

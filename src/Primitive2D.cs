@@ -172,7 +172,7 @@ public class Primitive2D : MonoBehaviour
     {
         get
         {
-            return transform.localPosition.z;
+            return transform.position.z;
         }
 
         set

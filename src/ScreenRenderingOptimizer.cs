@@ -19,8 +19,8 @@ public static class ScreenRenderingOptimizer
     static void EnableColliders(GameObject item, bool enable = true)
     {
         // Enables or disables every Collider2D in the hierarchy.
-        var collider = item.GetComponent<Collider2D>(); 
-        if (collider) collider.enabled = enable;
+        foreach (var collider in item.GetComponents<Collider2D>())
+            collider.enabled = enable;
 
         foreach (Transform t in item.transform)
             EnableColliders(t.gameObject, enable);

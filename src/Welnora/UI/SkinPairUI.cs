@@ -139,7 +139,7 @@ namespace Welnora.UI {
     {
       // Returns without doing anything if the tile has been destroyed or Init has not yet cached
       // the price object and the pair.
-      if (gameObject == null || this == null) return;
+      if (this == null || gameObject == null) return;
       if (_price == null) return;
       if (_skinpair == null) return;
       Text priceTxt = _price.gameObject.GetChild<Text>("TxtPrice");

@@ -107,7 +107,7 @@ namespace Welnora.Rush.Skin
                     }
                 }
             }
-            return selectedPair.Id;
+            return selectedPair != null ? selectedPair.Id : _skinPairs.OrderBy(pair => pair.order).First().Id;
         }
 
         public void InitSkinPairProperties(
