@@ -47,11 +47,7 @@ public class RunTests : GameTest
     [Fact]
     public void AnEnemyOnTheBoardFromTheStartChasesOnlyFromTheFirstStep()
     {
-        StartGame();
-        PlayerPrefs.SetInt("TutorialShowCount", 1);
-        PlayerPrefsUtils.SetIsEnemyPresented(true);
-        PlayerPrefs.SetInt(PlayerPrefsUtils.TotalGameplaysCountToken, 6);
-        StartGame();
+        StartWithEnemy(6);
         Run(Play);
         var enemyRow = Enemy.Instance.Row;
         Run("wait 3");
@@ -87,11 +83,7 @@ public class RunTests : GameTest
     [Fact]
     public void ANextRunStartsTheEnemysChaseFromItsFirstSpeed()
     {
-        StartGame();
-        PlayerPrefs.SetInt("TutorialShowCount", 1);
-        PlayerPrefsUtils.SetIsEnemyPresented(true);
-        PlayerPrefs.SetInt(PlayerPrefsUtils.TotalGameplaysCountToken, 6);
-        StartGame();
+        StartWithEnemy(6);
         var (schedule, delays, durations, distances) = (GameSettings.ChasingAccelerationSchedule, GameSettings.ChasingDelayList,
             GameSettings.ChasingAnimDurationList, GameSettings.EnemyDistanceList);
         // The enemy's speed changes to a slow one at its first jump and stays there, at its top speed, from its second.
@@ -142,11 +134,7 @@ public class BonusLevelTests : GameTest
     [Fact]
     public void ThePipeOfTheScheduleLeadsToABonusLevelAndBack()
     {
-        StartGame();
-        PlayerPrefs.SetInt("TutorialShowCount", 1);
-        PlayerPrefsUtils.SetIsEnemyPresented(true);
-        PlayerPrefs.SetInt(PlayerPrefsUtils.TotalGameplaysCountToken, GameSettings.PipeSchedule[0]);
-        StartGame();
+        StartWithEnemy(GameSettings.PipeSchedule[0]);
         Run("press UI/PopupLevelStart/Buttons/BtnPlay/Button");
 
         var wasInBonusLevel = false;

@@ -44,6 +44,16 @@ public abstract class GameTest : IDisposable
         return server;
     }
 
+    /// <summary>A second start after the tutorial, with the enemy presented and the given count of runs played.</summary>
+    protected void StartWithEnemy(int gameplaysCount)
+    {
+        StartGame();
+        PlayerPrefs.SetInt("TutorialShowCount", 1);
+        PlayerPrefsUtils.SetIsEnemyPresented(true);
+        PlayerPrefs.SetInt(PlayerPrefsUtils.TotalGameplaysCountToken, gameplaysCount);
+        StartGame();
+    }
+
     protected static string Run(string command) => Player.Program.Execute(command);
 
     protected static T At<T>(string path) => EngineHost.Find(path).GetComponent<T>();

@@ -54,7 +54,7 @@ namespace Welnora.Core.AppData
             {
                 // Runs only when the download had no error; a false parse result, a body that is not
                 // JSON or a parse that throws is reported as a load failure.
-                bool isParsed;
+                bool isParsed = false;
                 try
                 {
                     IDictionary<string, object> data = JsonConvert.DeserializeObject<IDictionary<string, object>>(result.Text, new DictionaryConverter());
@@ -63,7 +63,6 @@ namespace Welnora.Core.AppData
                 catch (Exception e)
                 {
                     Debug.LogWarning(e.Message);
-                    isParsed = false;
                 }
                 if(isParsed)
                     AppDataLoadSucceed();
