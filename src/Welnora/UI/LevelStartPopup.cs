@@ -101,6 +101,8 @@ namespace Welnora.UI {
             _settingsMask = UIManager.Instance.LevelStartPopup.transform.FindChild("Mask").GetComponent<Image>();
             _settingsBlocker = UIManager.Instance.LevelStartPopup.buttons.transform.FindChild("ButtonsBlocker").GetComponent<Image>();
             _settingsFreespace = UIManager.Instance.LevelStartPopup.buttons.transform.FindChild("SettingsFreeSpace").GetComponent<Button>();
+            // The sound toggle is the one on the settings popup that the settings button opens.
+            _tglSound = UIManager.Instance.SettingsPopup.gameObject.GetChild<Toggle>("Buttons/BtnSounds/Button");
 
 
             // Removing before adding keeps one subscription per handler if Init runs again.

@@ -10,16 +10,16 @@ namespace Welnora.Rush.Utils
         public const string FBPageQualedorID = "YOUR_PUBLISHER_FACEBOOK_PAGE_ID";
         public const string FBPageWelnoraID = "YOUR_STUDIO_FACEBOOK_PAGE_ID";
         private const float Delay = 1.0f;
+        private static float _lastOpenTime = float.NegativeInfinity;
 
         /// <summary>
         /// Opens the page named by FBPageQualedorID.
         /// </summary>
         public static void Open()
         {
-            var currentTimeSinceLevelLoad = Time.timeSinceLevelLoad;
-
-            if (Time.timeSinceLevelLoad - currentTimeSinceLevelLoad <= Delay)
+            if (Time.timeSinceLevelLoad - _lastOpenTime > Delay)
             {
+                _lastOpenTime = Time.timeSinceLevelLoad;
                 var uri = string.Format("https://facebook.com/{0}", FBPageQualedorID);
                 Application.OpenURL(uri);
             }
@@ -30,10 +30,9 @@ namespace Welnora.Rush.Utils
         /// </summary>
         public static void Open(string ID)
         {
-            var currentTimeSinceLevelLoad = Time.timeSinceLevelLoad;
-
-            if (Time.timeSinceLevelLoad - currentTimeSinceLevelLoad <= Delay)
+            if (Time.timeSinceLevelLoad - _lastOpenTime > Delay)
             {
+                _lastOpenTime = Time.timeSinceLevelLoad;
                 var uri = string.Format("https://facebook.com/{0}", ID);
                 Application.OpenURL(uri);
             }

@@ -7,12 +7,13 @@ namespace Welnora.Rush.Utils
         public const string KetchapID = "examplepublisher";
         public const string WelnoraID = "examplestudio";
         const float Delay = 1f;
+        static float lastTime = float.NegativeInfinity;
 
         public static void Open(string ID)
         {
-            var lastTime = Time.timeSinceLevelLoad;
-            if (Time.timeSinceLevelLoad - lastTime <= Delay)
+            if (Time.timeSinceLevelLoad - lastTime > Delay)
             {
+                lastTime = Time.timeSinceLevelLoad;
                 string url = string.Format("https://www.twitter.com/{0}", ID);
                 Application.OpenURL(url);
             }
