@@ -10,6 +10,7 @@ namespace Welnora.Utils
     {
         private string _fullPath = string.Empty;
         private Texture2D _imageTextureToShare;
+        private Texture2D _polaroidTexture;
         private string _message;
         private string _url;
         public static UserActivity Instance { get; private set; }
@@ -90,6 +91,12 @@ namespace Welnora.Utils
             Texture2D imageTexture)
         {
             var polaroidFrame = UIManager.Instance.LevelEndPopup.PolaroidFrame;
+            if (this._polaroidTexture != null)
+            {
+                Destroy(this._polaroidTexture);
+            }
+
+            this._polaroidTexture = imageTexture;
             this.image.sprite = Sprite.Create(
                 imageTexture,
                 new Rect(0, 0, imageTexture.width, imageTexture.height),
