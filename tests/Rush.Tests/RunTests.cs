@@ -158,4 +158,36 @@ public class BonusLevelTests : GameTest
         Assert.Equal(1, PlayerPrefsUtils.GetCurrentPipeScheduleIndex());
         Assert.Equal(GameSettings.PipeSchedule[0], PlayerPrefsUtils.GetLastGameplayWhenPipeWasEntered());
     }
+
+    [Fact]
+    public void AHeroCaughtOnThePipeEndsTheRunWithoutTheBonusLevel()
+    {
+        // The boards are random: each start whose pipe is one step away steps onto it a little later after the enemy
+        // has come one row behind, until the enemy catches the hero on the pipe.
+        var delay = 0f;
+        for (var start = 0; start < 40 && delay < 0.4f; start++)
+        {
+            System.IO.File.Delete(System.IO.Path.Combine(DataFolder, "playerprefs.txt"));
+            StartWithEnemy(GameSettings.PipeSchedule[0]);
+            Run("press UI/PopupLevelStart/Buttons/BtnPlay/Button");
+            for (var step = 0; step < 20 && !NextRow().Contains('O') && !NextRow().Contains('='); step++)
+            {
+                Run(IsOnPath(NextRow()[4]) ? "left" : "right");
+            }
+            if (!NextRow().Contains('O')) continue;
+            for (var i = 0; i < 100 && Enemy.Instance.Row < Hero.Instance.Row - 1; i++) EngineHost.Run(0.05f);
+            EngineHost.Run(delay);
+            delay += 0.05f;
+            var row = Hero.Instance.Row;
+            Run(NextRow()[4] == 'O' ? "left" : "right");
+            Run("wait 3");
+            if (!GameplayManager.Instance.IsGameStarted && Enemy.Instance.Row > row)
+            {
+                Assert.False(GameManager.Instance.isInBonusLevel);
+                Assert.Equal(0, PlayerPrefsUtils.GetCurrentPipeScheduleIndex());
+                return;
+            }
+        }
+        Assert.Fail("The enemy never caught the hero on the pipe.");
+    }
 }

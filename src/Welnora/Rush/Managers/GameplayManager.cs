@@ -290,6 +290,10 @@ namespace Welnora.Rush.Managers
             var pipeZ = _track.Items[Key(row, col)].position.z;
             _heroController.HeroEnterPipe(pipeZ, () =>
             {
+                if (!IsGameStarted)
+                {
+                    return;
+                }
                 if (_mainTrack == null)
                 {
                     EnterBonusLevel();
