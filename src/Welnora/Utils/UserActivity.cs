@@ -91,11 +91,7 @@ namespace Welnora.Utils
             Texture2D imageTexture)
         {
             var polaroidFrame = UIManager.Instance.LevelEndPopup.PolaroidFrame;
-            if (this._polaroidTexture != null)
-            {
-                Destroy(this._polaroidTexture);
-            }
-
+            Destroy(this._polaroidTexture);
             this._polaroidTexture = imageTexture;
             this.image.sprite = Sprite.Create(
                 imageTexture,
