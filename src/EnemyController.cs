@@ -41,6 +41,8 @@ public class EnemyController : MonoBehaviour
 
         _isHeroStartedMoving = false;
         _isFirstMove = true;
+        // A run started within a second of the last one's end cancels that end's pending hide of the enemy.
+        StopAllCoroutines();
 
         enemy.Init();
 

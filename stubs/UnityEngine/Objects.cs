@@ -192,6 +192,7 @@ namespace UnityEngine
         internal bool _awoken, _started, _enableCalled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
+        public void StopAllCoroutines() => Coroutines.StopAll(this);
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -109,6 +109,20 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void AReplayWithinASecondOfTheEndKeepsTheNextRunsEnemyOnTheBoard()
+    {
+        StartWithEnemy(6);
+        Run(Play);
+        Run(IsOnPath(NextRow()[4]) ? "right" : "left");
+        Run("wait 1.2");
+        Run("press UI/PopupLevelEnd/Buttons/BtnPlay/Button");
+        Run("wait 1");
+
+        Assert.True(GameplayManager.Instance.IsGameStarted);
+        Assert.True(Enemy.Instance.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void StepsOnThePathScoreAndAStepOffItEndsTheRun()
     {
         StartGame();
