@@ -141,6 +141,24 @@ public class RunTests : GameTest
         Assert.Equal(score, ScoreManager.BestScore);
         Assert.Equal(1, PlayerPrefsUtils.GetTotalGameplaysCount());
     }
+
+    [Fact]
+    public void ASliderCarriesTheHeroPastItAndLeavesItDrawnOnItsTile()
+    {
+        StartGame();
+        PlayerPrefs.SetInt("TutorialShowCount", 1);
+        Run(Play);
+        for (int i = 0; i < 60 && NextRow()[4] != '=' && NextRow()[6] != '='; i++) Run(IsOnPath(NextRow()[4]) ? "left" : "right");
+        var row = Hero.Instance.Row;
+        Run(NextRow()[4] == '=' ? "left" : "right");
+        Run("wait 1");
+
+        var hero = Hero.Instance;
+        var tile = BoardCreator.GetTilePositionByRowCol(hero.Row, hero.Col, true);
+        Assert.True(hero.Row > row + 1);
+        Assert.Equal(tile.x, hero.transform.position.x, 3);
+        Assert.Equal(tile.y, hero.transform.position.y, 3);
+    }
 }
 
 public class BonusLevelTests : GameTest

@@ -179,7 +179,15 @@ namespace Welnora.Rush.Managers
                     _heroController.DieHero(false, null, false, Vector2.zero);
                     break;
                 default:
-                    _heroController.Move(row, col, true);
+                    if (cellType == RushCellType.Slider)
+                    {
+                        // The slide carries the hero onto the slider too, so that no jump moves the hero beside it.
+                        _heroController.hero.SetRowCol(row, col);
+                    }
+                    else
+                    {
+                        _heroController.Move(row, col, true);
+                    }
                     OnHeroStepped(row, col);
                     if (cellType == RushCellType.Slider)
                     {
@@ -209,7 +217,7 @@ namespace Welnora.Rush.Managers
         }
 
         /// <summary>
-        /// Carries the hero along the slider cells that follow, as one slide.
+        /// Carries the hero onto the slider and along the slider cells that follow, as one slide.
         /// </summary>
         private void Slide()
         {
@@ -231,18 +239,17 @@ namespace Welnora.Rush.Managers
                     break;
                 }
             }
-            if (cells.Count == 0)
-            {
-                return;
-            }
             _isHeroMoving = true;
             AudioPlayer.Instance.PlaySound(GameSound.SliderCollect);
-            var path = cells.Select(c => BoardCreator.GetTilePositionByRowCol((int)c.x, (int)c.y, true)).ToList();
+            var path = new[] { new Vector2(hero.Row, hero.Col) }.Concat(cells)
+                .Select(c => BoardCreator.GetTilePositionByRowCol((int)c.x, (int)c.y, true)).ToList();
             _heroController.StartSliding(path, () =>
             {
                 _isHeroMoving = false;
                 if (GetCellType(row, col) == RushCellType.Pipe)
                 {
+                    // The hero enters the pipe at the end of a jump, here one in place.
+                    _heroController.Move(row, col, true);
                     EnterPipe(row, col);
                 }
             });
