@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Sets the target position plus offset directly each frame, with no easing.
 /// </summary>
-public class SnapToObject1 : MonoBehaviour
+public class DirectSnapToObject : MonoBehaviour
 {
     public GameObject target;
     public float OffsetX;
