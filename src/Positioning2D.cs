@@ -27,8 +27,8 @@ public class Positioning2D : MonoBehaviour
 		// having renamed its object in Awake.
 		OnScreenSizeChange(null);
 
-		UUevents = GameObject.Find("ScreenEvent").GetComponent<ScreenManager>();
-		UUevents.ScreenSizeChange += OnScreenSizeChange;
+		_screenManager = GameObject.Find("ScreenEvent").GetComponent<ScreenManager>();
+		_screenManager.ScreenSizeChange += OnScreenSizeChange;
 	}
 
 	void OnEnable()
@@ -38,7 +38,7 @@ public class Positioning2D : MonoBehaviour
 
 	void OnDestroy()
 	{
-		UUevents.ScreenSizeChange -= OnScreenSizeChange;
+		_screenManager.ScreenSizeChange -= OnScreenSizeChange;
 	}
 
 	void OnScreenSizeChange(ScreenManager.ScreenSizeChangedArgument obj)
@@ -82,7 +82,7 @@ public class Positioning2D : MonoBehaviour
 
 	[SerializeField]
 	private bool debug;
-	private ScreenManager UUevents;
+	private ScreenManager _screenManager;
 
 	void Update()
 	{
