@@ -31,8 +31,7 @@ public class AudioPlayer : MonoBehaviour
         {
             // Parses the text MuteMusic stored through bool.ToString, and reads it again on every
             // access. Any other stored text makes bool.Parse throw.
-            var isMute = bool.Parse(PlayerPrefs.GetString(MusicMuteKey, "false"));
-            return isMute;
+            return bool.Parse(PlayerPrefs.GetString(MusicMuteKey, "false"));
         }
     }
 
@@ -53,8 +52,7 @@ public class AudioPlayer : MonoBehaviour
     {
         get
         {
-            var isMute = bool.Parse(PlayerPrefs.GetString(SoundMuteKey, "false"));
-            return isMute;
+            return bool.Parse(PlayerPrefs.GetString(SoundMuteKey, "false"));
         }
     }
 
@@ -171,8 +169,7 @@ public class AudioPlayer : MonoBehaviour
     private AudioClip GetAudioClipFromEntryes(GameSound name)
     {
         // The first entry with this name wins. A name with no entry throws NullReferenceException.
-        var clip = _audioEntrys.Where(entry => entry.name == name).FirstOrDefault().clip;
-        return clip;
+        return _audioEntrys.Where(entry => entry.name == name).FirstOrDefault().clip;
     }
 }
 

@@ -53,8 +53,7 @@ public class MainLevelProvider : LevelProvider
             .Take(GetPerReloadLevelsCountLimit())
             .ToList();
 
-        var isThereNeedForReserveLevel = IsThereNeedForReserveLevel(levelsToLoad);
-        if (isThereNeedForReserveLevel)
+        if (IsThereNeedForReserveLevel(levelsToLoad))
         {
             PrepareReserveLevel(allLevels);
             levelsToLoad.Add(_reserveLevel);

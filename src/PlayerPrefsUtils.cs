@@ -36,15 +36,12 @@ public static class PlayerPrefsUtils
 
     public static int GetTotalGameplaysCount()
     {
-        var gameplaysCount = PlayerPrefs.GetInt(TotalGameplaysCountToken, 0);
-        return gameplaysCount
-            ;
+        return PlayerPrefs.GetInt(TotalGameplaysCountToken, 0);
     }
 
     public static int GetCurrentPipeScheduleIndex()
     {
-        var currentPipeScheduleIndex = PlayerPrefs.GetInt(CurrentPipeScheduleIndex, 0);
-        return currentPipeScheduleIndex;
+        return PlayerPrefs.GetInt(CurrentPipeScheduleIndex, 0);
     }
 
     public static void SetCurrentPipeScheduleIndex(int index)
@@ -54,9 +51,7 @@ public static class PlayerPrefsUtils
 
     public static int GetLastGameplayWhenPipeWasEntered()
     {
-        var lastGameplayWhenPipeWasEntered
-            = PlayerPrefs.GetInt(LastGameplayWhenPipeWasEntered, 0);
-        return lastGameplayWhenPipeWasEntered;
+        return PlayerPrefs.GetInt(LastGameplayWhenPipeWasEntered, 0);
     }
 
     public static void SetLastGameplayWhenPipeWasEntered(int index)

@@ -65,10 +65,9 @@ public static class RushLangManager
 
     static Language GetSystemLanguage()
     {
-        var nativeLang = Application.systemLanguage;
         Language retLang = Language.Default;
 
-        switch (nativeLang)
+        switch (Application.systemLanguage)
         {
             case SystemLanguage.English:
                 retLang = Language.English;
