@@ -67,9 +67,7 @@ namespace Welnora.GamePlatform
 
         private static GamePlatformManager GamePlatformManagerFactory()
         {
-            GamePlatformManager manager = null;
-            manager = new GooglePlayGamesPlatformManager();
-            return manager;
+            return new GooglePlayGamesPlatformManager();
         }
     }
 }
