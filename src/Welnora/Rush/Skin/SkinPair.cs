@@ -154,9 +154,7 @@ namespace Welnora.Rush.Skin
 
             string id = (max * scale).ToString() + string.Empty + (min * scale).ToString();
 
-            int res = int.Parse(id);
-
-            return res;
+            return int.Parse(id);
         }
     }
 }

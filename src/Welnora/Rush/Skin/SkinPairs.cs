@@ -74,9 +74,7 @@ namespace Welnora.Rush.Skin
             int curId = PlayerPrefs.GetInt("CurrentSkin", -1);
             if (curId != -1)
             {
-                var selId = (SkinPairID)curId;
-
-                return selId;
+                return (SkinPairID)curId;
             }
 
 
