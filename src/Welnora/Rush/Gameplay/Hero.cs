@@ -36,7 +36,7 @@ namespace Welnora.Rush.Gameplay
 			Row = row;
 			Col = col;
 
-			Vector2 wordPos = BoardCreator.GetTilePositionByRowCol(row, col, true);;
+			Vector2 wordPos = BoardCreator.GetTilePositionByRowCol(row, col, true);
 
 			TurnHeroSkin(wordPos);
 			
@@ -196,7 +196,7 @@ namespace Welnora.Rush.Gameplay
 				_skin.viewRenderer.sortingOrder = -3;
 				_skin.viewRenderer.transform.localPosition = Vector3.zero;
 
-				Tweener tweener = transform.DOLocalMoveY(transform.localPosition.y-Hero.PipeEnterDistance, Hero.PipeExitDuration)
+				transform.DOLocalMoveY(transform.localPosition.y-Hero.PipeEnterDistance, Hero.PipeExitDuration)
 				.OnComplete(()=>
 				{
 				    if (finishCallback != null)
