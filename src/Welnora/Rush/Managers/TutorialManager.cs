@@ -295,9 +295,7 @@ namespace Welnora.Rush.Managers
             TileCreator.Instance.ChangeTileOrderInLayerToZero();
 
             EnemyInvisibilitySchedule.GetIsEnemyInvisible();
-            int hideStepsCount = EnemyInvisibilitySchedule.EnemyHiddenStepsCount;
-
-            _gameplayManager.DontShowEnemyInStart(hideStepsCount);
+            _gameplayManager.DontShowEnemyInStart(EnemyInvisibilitySchedule.EnemyHiddenStepsCount);
 
             // Hero position is copied so the tutorial tiles step outward from it without moving
             // the hero.
