@@ -36,17 +36,17 @@ namespace Welnora.Pool
     public static void AddToPool(Transform pooledTransform) {
       var poolName = PoolNames.Default;
 
-      var pooledTile = pooledTransform.GetComponent<Poolable>();
-      poolName = pooledTile.poolName;
+      var poolable = pooledTransform.GetComponent<Poolable>();
+      poolName = poolable.poolName;
 
       AddToPool(pooledTransform, poolName);
     }
 
     public static void AddToPool(Transform pooledTransform, string poolName) {
-      var tilesPool = PoolManager.Pools[poolName];
+      var pool = PoolManager.Pools[poolName];
       // Despawned first, then explicitly parented under the pool.
-      tilesPool.Despawn(pooledTransform, tilesPool.transform);
-      pooledTransform.parent = tilesPool.transform;
+      pool.Despawn(pooledTransform, pool.transform);
+      pooledTransform.parent = pool.transform;
     }
 
     /// <summary>
