@@ -56,8 +56,8 @@ namespace Welnora.UI
 
 		private bool _isInitialized;
 
-		private GameObject _camera3d;
-		private GameObject _camera2d;
+		private GameObject _shareExclamation;
+		private GameObject _shareIcon;
 
 		private CanvasGroup _canvasCorup;
 		public LevelEndCharactersScript charackterScript;
@@ -84,8 +84,8 @@ namespace Welnora.UI
 				_isInitialized = true;
 
 				buttons  = transform.FindChild("Buttons");				
-				_camera3d = Util.GetChild(gameObject, "Buttons/BtnShare/Button/Image/Exclamation");
-				_camera2d = Util.GetChild(gameObject, "Buttons/BtnShare/Button/Image/ShareIcon");
+				_shareExclamation = Util.GetChild(gameObject, "Buttons/BtnShare/Button/Image/Exclamation");
+				_shareIcon = Util.GetChild(gameObject, "Buttons/BtnShare/Button/Image/ShareIcon");
 				_btnShare = buttons.FindChild("BtnShare").GetChild(0).GetComponent<Button>();
 
 				
@@ -185,8 +185,8 @@ namespace Welnora.UI
 			var isNewSkinsPair = !list.Contains(currentSkinPairID);
 
 			
-			_camera2d.gameObject.SetActive(!isHighscoreAchieved && !isNewSkinsPair);
-			_camera3d.gameObject.SetActive(isHighscoreAchieved || isNewSkinsPair);
+			_shareIcon.SetActive(!isHighscoreAchieved && !isNewSkinsPair);
+			_shareExclamation.SetActive(isHighscoreAchieved || isNewSkinsPair);
 			if (isNewSkinsPair)
 			{
 				PlayerPrefsUtils.SetAlreadyPlayedPair(currentSkinPairID);
