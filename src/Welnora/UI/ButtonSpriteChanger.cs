@@ -16,9 +16,7 @@ namespace Welnora.UI
 
 			image.sprite = spriteDown;
 
-			Image child = image.transform.FindChild("Image").GetComponent<Image>();
-
-			child.sprite = spriteUp;
+			image.transform.FindChild("Image").GetComponent<Image>().sprite = spriteUp;
 		}
 	}
 }

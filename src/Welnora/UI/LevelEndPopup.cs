@@ -298,8 +298,7 @@ namespace Welnora.UI
 
 		public void SwitchToPolaroidMode()
 		{
-			Image img = Util.GetChild<Image>(UIManager.Instance.LevelEndPopup.gameObject, "Image");
-			UserActivity.Instance.image = img;
+			UserActivity.Instance.image = Util.GetChild<Image>(UIManager.Instance.LevelEndPopup.gameObject, "Image");
 			_canvasCorup.interactable = false;
 			PolaroidFrame.gameObject.SetActive(true);
 			_animator.SetTrigger("Shot");

@@ -110,8 +110,7 @@ namespace Welnora.UI
             _content = _skinsPairScroll.transform.FindChild("Content");
             _pageSelectionIcons = _skinsPairScroll.transform.FindChild("PageSelectionIcons");
 
-            const string pageAssetPath = "UI/Page";
-            _pagePrefab = Resources.Load(pageAssetPath);
+            _pagePrefab = Resources.Load("UI/Page");
             _pageSelectionIconPrefab = Resources.Load("UI/PageSelectionIcon");
 
             _skinPairUIPrefab = Resources.Load("UI/SkinPairUI");
@@ -379,8 +378,7 @@ namespace Welnora.UI
 
         public void SelectSkinPair(SkinPairID skinPairId)
         {
-            SkinPairUI selectedSkinPairUI = _skinPairUIs[skinPairId];
-            SelectSkin(selectedSkinPairUI);
+            SelectSkin(_skinPairUIs[skinPairId]);
         }
 
 
@@ -394,15 +392,13 @@ namespace Welnora.UI
 
         public void UpdateSkinPairs(SkinPairID skinPairId)
         {
-            SkinPair skinPair = _skinPairs.GetSkinPairById(skinPairId);
-            UpdateSkinPairs(skinPair);
+            UpdateSkinPairs(_skinPairs.GetSkinPairById(skinPairId));
         }
 
 
         public void UpdateSkinPairs(SkinPair skinPair)
         {
-            SkinPairUI skinPairUI = _skinPairUIs[skinPair.Id];
-            skinPairUI.UpdateSprites(skinPair);
+            _skinPairUIs[skinPair.Id].UpdateSprites(skinPair);
         }
 
         private void CreateItems()

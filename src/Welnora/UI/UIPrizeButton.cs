@@ -30,12 +30,9 @@ namespace Welnora.UI
 
         void Start()
         {
-			var gems = transform.FindChild("GemsHeapPrize");
-			_prizeHeap = gems.GetComponent<GemHeapScript>();
-            var text = transform.FindChild("TxtGemsCount");
-			_txtGemsCount = text.FindChild(UINames.View).GetComponent<Text>();
-			var particles = transform.FindChild(UINames.Particles);
-			_particles = particles.GetComponent<ParticleSystem>();
+			_prizeHeap = transform.FindChild("GemsHeapPrize").GetComponent<GemHeapScript>();
+			_txtGemsCount = transform.FindChild("TxtGemsCount").FindChild(UINames.View).GetComponent<Text>();
+			_particles = transform.FindChild(UINames.Particles).GetComponent<ParticleSystem>();
         }
 
         public void ShowLevelEndPopup()

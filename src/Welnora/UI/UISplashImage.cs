@@ -27,7 +27,6 @@ namespace Welnora.UI
 
 		private void SetCorrectImage()
 		{
-			Sprite sprite;
 			string path = ResourceSplashPath + "/";
 
 			if (SystemInfo.deviceModel.Contains("iPad"))
@@ -46,8 +45,7 @@ namespace Welnora.UI
 				path += DefaultSplashName;
 			}
 
-			sprite = Resources.Load<Sprite>(path);
-			_renderer.sprite = sprite;
+			_renderer.sprite = Resources.Load<Sprite>(path);
 		}
 
 		/// <summary>
