@@ -77,9 +77,9 @@ namespace Welnora.UI
 
             // Each clickable button is a child named "Button" under BtnBuyGems_N. The label
             // lookups below rely on the same child.
-            _btnBuyGems_1 = content.gameObject.GetChild<Button>("BtnBuyGems_" + 1 + "/Button");
-            _btnBuyGems_2 = content.gameObject.GetChild<Button>("BtnBuyGems_" + 2 + "/Button");
-            _btnBuyGems_3 = content.gameObject.GetChild<Button>("BtnBuyGems_" + 3 + "/Button");
+            _btnBuyGems_1 = content.gameObject.GetChild<Button>("BtnBuyGems_1/Button");
+            _btnBuyGems_2 = content.gameObject.GetChild<Button>("BtnBuyGems_2/Button");
+            _btnBuyGems_3 = content.gameObject.GetChild<Button>("BtnBuyGems_3/Button");
 
             Transform buttonsTransform = transform.FindChild("Buttons");
 

@@ -205,7 +205,7 @@ namespace Welnora.UI {
             });
             // Play, Rate and Leaderboard unlock all buttons again through OnRelesedHandler when
             // their SelectableButton raises Relesed.
-            _btnPlay.GetComponent<SelectableButton>().Relesed += new Action(OnRelesedHandler);
+            _btnPlay.GetComponent<SelectableButton>().Relesed += OnRelesedHandler;
             _btnLanguage.onClick.AddListener(() => {
                 DisableButtons();
                 // Language stays tappable while the others are locked.
@@ -222,7 +222,7 @@ namespace Welnora.UI {
                 DisableButtons();
                 BtnRateClickEvent();
             });
-            _btnRate.GetComponent<SelectableButton>().Relesed += new Action(OnRelesedHandler);
+            _btnRate.GetComponent<SelectableButton>().Relesed += OnRelesedHandler;
 
             btnSettings.onClick.AddListener(() => {
                 DisableButtons();
@@ -233,7 +233,7 @@ namespace Welnora.UI {
                 DisableButtons();
                 BtnLeaderboardClickEvent();
             });
-            _btnLeaderboard.GetComponent<SelectableButton>().Relesed += new Action(OnRelesedHandler);
+            _btnLeaderboard.GetComponent<SelectableButton>().Relesed += OnRelesedHandler;
 
             // The two free-space areas raise their events without locking anything.
             _freeSpace.onClick.AddListener(()=> {

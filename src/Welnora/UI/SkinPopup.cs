@@ -105,7 +105,7 @@ namespace Welnora.UI
             _btnFreespace = transform.FindChild("FreeSpace").GetComponent<Button>();
             _txtGemCount = _btnPlusGems.transform.FindChild("Content/TextGemCount").GetComponent<Text>();
 
-            _skinsPairScroll = ((Transform)_body).FindChild("SkinsPairScroll").GetComponent<ScrollRect>();
+            _skinsPairScroll = _body.FindChild("SkinsPairScroll").GetComponent<ScrollRect>();
             _scrollSnapRect = _skinsPairScroll.GetComponent<ScrollSnapRect>();
             _content = _skinsPairScroll.transform.FindChild("Content");
             _pageSelectionIcons = _skinsPairScroll.transform.FindChild("PageSelectionIcons");
@@ -197,7 +197,7 @@ namespace Welnora.UI
             
             foreach (var page in Pages)
             {
-                RectTransform texts = (RectTransform)((Transform) page.FindChild("TextsLayer")).transform;
+                RectTransform texts = (RectTransform)page.FindChild("TextsLayer");
                 foreach (var childTransform in page)
                 {
                     SkinPairUI sk = ((Transform)childTransform).GetComponent<SkinPairUI>();
