@@ -197,17 +197,17 @@ namespace Welnora.Core.Board2D
         {
             get
             {
-                var temp__ = new List<Cell>();
+                var neighbours = new List<Cell>();
                 for (int row = 0; row < this._rows; row++)
                 {
                     for (int col = 0; col < this._cols; col++)
                     {
                         var tempCell = this._cells[row, col];
                         if (tempCell != null)
-                            temp__.Add(tempCell);
+                            neighbours.Add(tempCell);
                     }
                 }
-                return temp__;
+                return neighbours;
             }
         }
     }

@@ -67,19 +67,19 @@ namespace Welnora.Core.Board2D
         {
             get
             {
-                var temp__ = this._cell.neighbourhood.cells;
-                var cols__ = temp__.GetLength(1);
-                var rows__ = temp__.GetLength(0);
-                var nNodes__ = new List<Figure>();
-                for (int row = 0; row < rows__; row++)
+                var cells = this._cell.neighbourhood.cells;
+                var cols = cells.GetLength(1);
+                var rows = cells.GetLength(0);
+                var figures = new List<Figure>();
+                for (int row = 0; row < rows; row++)
                 {
-                    for (int col = 0; col < cols__; col++)
+                    for (int col = 0; col < cols; col++)
                     {
-                        if (temp__[row, col] != null)
-                            nNodes__.Add(temp__[row, col].figure);
+                        if (cells[row, col] != null)
+                            figures.Add(cells[row, col].figure);
                     }
                 }
-                return nNodes__;
+                return figures;
             }
         }
 

@@ -37,15 +37,15 @@ namespace Welnora.Core.Board2D
 
                 for (var j = 0; j < this.matchNeighbours.Count(); j++)
                 {
-                    var _neighbourCell = currentCell.neighbourhood.get(this.matchNeighbours[j]);
+                    var neighbourCell = currentCell.neighbourhood.get(this.matchNeighbours[j]);
 
-                    if (_neighbourCell != null &&
-                        !skippedCells.Contains(_neighbourCell) &&
-                        !nextCells.Contains(_neighbourCell) &&
-                        _neighbourCell.figure != null &&
-                        _neighbourCell.figure.matches(figure))
+                    if (neighbourCell != null &&
+                        !skippedCells.Contains(neighbourCell) &&
+                        !nextCells.Contains(neighbourCell) &&
+                        neighbourCell.figure != null &&
+                        neighbourCell.figure.matches(figure))
                     {
-                        nextCells.Add(_neighbourCell);
+                        nextCells.Add(neighbourCell);
                     }
                 }
                 // A cell is marked visited only after it is expanded.
