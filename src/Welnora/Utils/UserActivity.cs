@@ -58,8 +58,7 @@ namespace Welnora.Utils
 
         private byte[] ConvertShareImageTextureToPNGBytes()
         {
-            var bytes = this._imageTextureToShare.EncodeToPNG();
-            return bytes;
+            return this._imageTextureToShare.EncodeToPNG();
         }
 
         private IEnumerator CaptureScreen()
@@ -109,12 +108,11 @@ namespace Welnora.Utils
         /// </summary>
         private Rect CalculateShareFrame(Rect frame)
         {
-            var d1 = (int) (frame.width*0.057f);
-            var s1 = new Vector2(frame.x - d1, frame.y - d1);
-            d1 = d1*2;
-            var s2 = new Vector2((int) frame.width + d1, (int) frame.height + d1);
-            var shareFrame = new Rect(s1, s2);
-            return shareFrame;
+            var padding = (int) (frame.width*0.057f);
+            var origin = new Vector2(frame.x - padding, frame.y - padding);
+            padding = padding*2;
+            var size = new Vector2((int) frame.width + padding, (int) frame.height + padding);
+            return new Rect(origin, size);
         }
 
         /// <summary>
@@ -134,8 +132,7 @@ namespace Welnora.Utils
                 position.y + scaler.referenceResolution.y/2 - size.y/2);
             position = position * popupСoefficient;
             size = size * popupСoefficient;
-            var frame = new Rect(position, size);
-            return frame;
+            return new Rect(position, size);
         }
 
         public void OnDrawGizmos()
