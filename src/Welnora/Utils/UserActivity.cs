@@ -122,16 +122,16 @@ namespace Welnora.Utils
         private Rect CalculateBaseFrame()
         {
             var scaler = UIManager.Instance.gameObject.GetComponent<CanvasScaler>();
-            var popupСoefficient = Screen.height/scaler.referenceResolution.y;
+            var popupCoefficient = Screen.height/scaler.referenceResolution.y;
             var position = UIManager.Instance.LevelEndPopup.PolaroidFrame.rectTransform.anchoredPosition;
             var size = UIManager.Instance.LevelEndPopup.PolaroidFrame.rectTransform.sizeDelta;
             // Moves the centre-relative anchored position to the frame's lower-left corner, using
             // a canvas width of Screen.width / coefficient and the reference height.
             position = new Vector2(
-                position.x + Screen.width/popupСoefficient/2 - size.x/2,
+                position.x + Screen.width/popupCoefficient/2 - size.x/2,
                 position.y + scaler.referenceResolution.y/2 - size.y/2);
-            position = position * popupСoefficient;
-            size = size * popupСoefficient;
+            position = position * popupCoefficient;
+            size = size * popupCoefficient;
             return new Rect(position, size);
         }
 
