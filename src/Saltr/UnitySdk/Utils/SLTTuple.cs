@@ -14,8 +14,7 @@ namespace Saltr.UnitySdk.Utils
     {
         public static SLTTuple<T1, T2> New<T1, T2>(T1 first, T2 second)
         {
-            var tuple = new SLTTuple<T1, T2>(first, second);
-            return tuple;
+            return new SLTTuple<T1, T2>(first, second);
         }
     }
 }

@@ -262,8 +262,8 @@ namespace Saltr.UnitySdk.Domain.Model.Matrix
                 {
                     var ratioCoeff = cellCount > assetRulesCount ? cellCount / assetRulesCount : 1;
                     
-                    int lower = ratioCoeff <= 2 ? 1 : (int)ratioCoeff - 2;
-                    int upper = ratioCoeff == 1 ? 1 : (int)ratioCoeff + 2;
+                    int lower = ratioCoeff <= 2 ? 1 : ratioCoeff - 2;
+                    int upper = ratioCoeff == 1 ? 1 : ratioCoeff + 2;
                     int random;
 
                     SLTChunkAssetRule chunkAssetRule;
