@@ -11,12 +11,10 @@ namespace Welnora.Core.Utils
         /// </summary>
         public static Dictionary<string, object> ToDictionaryOrNull(this object obj)
         {
-            var dicEvents = new Dictionary<string, object>();
             if (obj == null) return null;
             try
             {
-                dicEvents = (Dictionary<string, object>)obj;
-                return dicEvents;
+                return (Dictionary<string, object>)obj;
             }
             catch (Exception)
             {
