@@ -116,8 +116,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     public class AudioClip : Object
@@ -154,16 +153,14 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Records triggers and bools. A clip's animation events are registered by the host per
-    /// trigger (or "" for the entry state) and sent to the object's scripts after their delays; an
-    /// entry "Child.localScale=x,y,z" is where a clip's curve leaves a child's scale.
+    /// A clip's animation events are registered by the host per trigger (or "" for the entry
+    /// state) and sent to the object's scripts after their delays; an entry
+    /// "Child.localScale=x,y,z" is where a clip's curve leaves a child's scale.
     /// </summary>
     public class Animator : Behaviour
     {
         Dictionary<string, List<KeyValuePair<float, string>>> _clipEvents = new Dictionary<string, List<KeyValuePair<float, string>>>();
         [NonSerialized] List<KeyValuePair<float, string>> _pending = new List<KeyValuePair<float, string>>();
-        [NonSerialized] public List<string> triggers = new List<string>();
-        [NonSerialized] Dictionary<string, object> _parameters = new Dictionary<string, object>();
 
         internal void AddClipEvent(string trigger, float delay, string method)
         {
@@ -180,8 +177,8 @@ namespace UnityEngine
 
         void OnEnable() => Enter("");
 
-        public void SetTrigger(string name) { triggers.Add(name); Enter(name); }
-        public void SetBool(string name, bool value) { _parameters[name] = value; Enter(name + "=" + value); }
+        public void SetTrigger(string name) => Enter(name);
+        public void SetBool(string name, bool value) => Enter(name + "=" + value);
 
         internal override void EngineUpdate()
         {

@@ -34,7 +34,6 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args) => Print(_name + "." + methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) { Print(_name + "." + methodName, args); return Answer<T>(methodName); }
         public T GetStatic<T>(string fieldName) => Answer<T>(fieldName);
-        public T Get<T>(string fieldName) => Answer<T>(fieldName);
         public void Dispose() { }
     }
 

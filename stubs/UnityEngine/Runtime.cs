@@ -147,7 +147,6 @@ namespace UnityEngine
         readonly byte[] _bytes;
         public TextAsset(string name, byte[] bytes) { this.name = name; _bytes = bytes; }
         public string text => Encoding.UTF8.GetString(_bytes);
-        public byte[] bytes => _bytes;
     }
 
     public static class Resources

@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         readonly List<string> _fields = new List<string>();
 
-        public void AddField(string fieldName, string value) => AddField(fieldName, value, Encoding.UTF8);
         public void AddField(string fieldName, string value, Encoding e) =>
             _fields.Add(HttpUtility.UrlEncode(fieldName, e) + "=" + HttpUtility.UrlEncode(value, e));
 
