@@ -9,22 +9,18 @@ namespace AudienceNetwork
 {
     public class InterstitialAd : AdRunner.Ad
     {
-        public Action InterstitialAdDidLoad { get; set; }
         public Action InterstitialAdDidClose { get; set; }
 
         public InterstitialAd(string placementId) : base("interstitial", placementId) { }
-        internal override void Loaded() => InterstitialAdDidLoad?.Invoke();
         internal override void Closed() => InterstitialAdDidClose?.Invoke();
     }
 
     public class RewardedVideoAd : AdRunner.Ad
     {
-        public Action RewardedVideoAdDidLoad { get; set; }
         public Action RewardedVideoAdComplete { get; set; }
         public Action RewardedVideoAdDidClose { get; set; }
 
         public RewardedVideoAd(string placementId) : base("rewarded video", placementId) { }
-        internal override void Loaded() => RewardedVideoAdDidLoad?.Invoke();
         internal override void Closed() { RewardedVideoAdComplete?.Invoke(); RewardedVideoAdDidClose?.Invoke(); }
     }
 
@@ -51,7 +47,6 @@ namespace AudienceNetwork
 
             protected Ad(string kind, string placementId) { _kind = kind; _placementId = placementId; }
 
-            internal abstract void Loaded();
             internal abstract void Closed();
 
             public bool IsValid() => _loaded;
@@ -71,7 +66,6 @@ namespace AudienceNetwork
             {
                 yield return new WaitForSeconds(LoadSeconds);
                 _loaded = true;
-                Loaded();
             }
 
             IEnumerator Play()
