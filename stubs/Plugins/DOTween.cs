@@ -57,7 +57,6 @@ namespace DG.Tweening
         internal float FullDuration => loops < 0 ? float.PositiveInfinity : delay + duration * loops;
         internal bool TargetGone => !ReferenceEquals(target, null) && target == null;
 
-
         /// <summary>Moves to a time counted from the tween's creation, its delay included.</summary>
         internal void GoTo(float time)
         {

@@ -1,7 +1,6 @@
 // Stand-in for the engine's UI system (UnityEngine.UI, UnityEngine.EventSystems,
 // UnityEngine.Events): graphics keep their state, buttons and toggles raise their events when
 // the host presses them, honouring interactable and the canvas groups above them.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.EventSystems;
