@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public delegate void AndroidJavaRunnable();
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         protected readonly string _name;
         internal AndroidJavaObject(string name, bool quiet) { _name = name; }
@@ -34,7 +34,6 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args) => Print(_name + "." + methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) { Print(_name + "." + methodName, args); return Answer<T>(methodName); }
         public T GetStatic<T>(string fieldName) => Answer<T>(fieldName);
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
