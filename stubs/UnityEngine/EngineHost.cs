@@ -79,7 +79,7 @@ namespace UnityEngine
         public static bool Press(Selectable control)
         {
             var go = control.gameObject;
-            var data = new PointerEventData(null) { position = Vector2.zero };
+            var data = new PointerEventData(null);
             bool usable = go.activeInHierarchy && control.IsInteractable();
             if (!go.activeInHierarchy) return false;
             Guard(() =>
