@@ -144,15 +144,15 @@ namespace Welnora.Rush.Skin
         {
             int scale = 100;
 
-            int fisrt = (int)firstSkinId;
+            int first = (int)firstSkinId;
 
             int second = (int)secondSkinId;
 
-            int max = fisrt > second ? fisrt : second;
+            int max = first > second ? first : second;
 
-            int min = fisrt < second ? fisrt : second;
+            int min = first < second ? first : second;
 
-            string id = (max * scale).ToString() + string.Empty + (min * scale).ToString();
+            string id = (max * scale).ToString() + (min * scale).ToString();
 
             return int.Parse(id);
         }
