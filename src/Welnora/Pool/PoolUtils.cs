@@ -24,8 +24,7 @@ namespace Welnora.Pool
     }
 
     private static void AddToPoolIfPoolable(Transform targetTransform) {
-      var isTargetContainsPoolable = targetTransform.GetComponent<Poolable>() != null;
-      if (isTargetContainsPoolable) {
+      if (targetTransform.GetComponent<Poolable>() != null) {
         AddToPool(targetTransform);
       }
     }

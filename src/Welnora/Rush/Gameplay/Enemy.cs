@@ -205,7 +205,7 @@ namespace Welnora.Rush.Gameplay
 				TurnEnemySkin(position);
 			}
 
-			StartCoroutine(SetTileAsPAssedWithDelay(delay));
+			StartCoroutine(SetTileAsPassedWithDelay(delay));
 			
 			_jumpSequence = transform.DOJump(position, 0.5f, 1, duration)
 				.OnComplete(() =>
@@ -242,7 +242,7 @@ namespace Welnora.Rush.Gameplay
 			}
 		}
 
-		IEnumerator SetTileAsPAssedWithDelay(float delay)
+		IEnumerator SetTileAsPassedWithDelay(float delay)
 		{
 			yield return new WaitForSeconds(delay);
 			TileCreator.Instance.PassTile(Row, Col);

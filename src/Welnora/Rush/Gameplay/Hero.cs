@@ -36,14 +36,14 @@ namespace Welnora.Rush.Gameplay
 			Row = row;
 			Col = col;
 
-			Vector2 wordPos = BoardCreator.GetTilePositionByRowCol(row, col, true);
+			Vector2 worldPos = BoardCreator.GetTilePositionByRowCol(row, col, true);
 
-			TurnHeroSkin(wordPos);
+			TurnHeroSkin(worldPos);
 			
 			if (_tweenSequence != null)
 			    _tweenSequence.Kill();
 
-			_tweenSequence = transform.DOJump(wordPos, 0.5f, 1, 0.3f);
+			_tweenSequence = transform.DOJump(worldPos, 0.5f, 1, 0.3f);
 		}
 
 	    public void SetRowCol(int row, int col)

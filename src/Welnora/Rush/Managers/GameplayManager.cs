@@ -351,8 +351,7 @@ namespace Welnora.Rush.Managers
             _mainTrack = null;
             _boardCreator.Clear();
             _track.Items.Clear();
-            var hero = _heroPath.Last();
-            _track.ShownRow = (int)hero.x - RowsAhead;
+            _track.ShownRow = (int)_heroPath.Last().x - RowsAhead;
             _heroController.PrepareForMainLevel(pipeZ, () =>
             {
                 _isHeroMoving = false;

@@ -48,7 +48,7 @@ namespace Welnora.Rush.Managers
         private EnemyController _enemyController;
 
         private TileCreator _tileCreator;
-        private List<InputType> _rightInputSequence;
+        private List<InputType> _expectedInputSequence;
         private GameObject _tutorialTileLeft;
         private GameObject _tutorialTileRight;
         private GameObject _tutorialHint;
@@ -61,7 +61,7 @@ namespace Welnora.Rush.Managers
         private float _scaleFactorDefault;
         private float _scaleFactorChinese = 0.5f;
 
-        private bool _startEnemyJuming;
+        private bool _startEnemyJumping;
 
         public event Action<InputType> InputEvent = (InputType inputType) => { };
 
@@ -283,11 +283,11 @@ namespace Welnora.Rush.Managers
 
             // Expected tap order. ShowTutorialParts places a tile for the head entry, and OnInput
             // removes the head on a matching tap.
-            _rightInputSequence = new List<InputType>();
-            _rightInputSequence.Add(InputType.Right);
-            _rightInputSequence.Add(InputType.Left);
-            _rightInputSequence.Add(InputType.Right);
-            _rightInputSequence.Add(InputType.Left);
+            _expectedInputSequence = new List<InputType>();
+            _expectedInputSequence.Add(InputType.Right);
+            _expectedInputSequence.Add(InputType.Left);
+            _expectedInputSequence.Add(InputType.Right);
+            _expectedInputSequence.Add(InputType.Left);
 
             obstacleTutorialIsShown = true;
             IsDynamicTutorialShown = true;
@@ -371,7 +371,7 @@ namespace Welnora.Rush.Managers
             PlayerPrefs.SetInt(TutorialShowCountKey, showCount);
         }
     
-        IEnumerator EnambleAnim(float delay,Animator anim){
+        IEnumerator EnableAnim(float delay,Animator anim){
         yield return new WaitForSeconds (delay);
             anim.enabled =true;
         }
@@ -456,14 +456,14 @@ namespace Welnora.Rush.Managers
                     _uiManager.ScoreUI.Show();
 
                     // This tap only dismisses the panel. The next tap starts the enemy jumping.
-                    _startEnemyJuming = true;
+                    _startEnemyJumping = true;
 
                     return;
                 }
 
-                if (_startEnemyJuming)
+                if (_startEnemyJumping)
                 {
-                    _startEnemyJuming = false;
+                    _startEnemyJumping = false;
                     EnemyController.Instance.enemy.ForceStartJumping();
                     InputEvent.Invoke(inputType);
                     PrepareToHideTutorial();
@@ -500,11 +500,11 @@ namespace Welnora.Rush.Managers
             }
 
             // The last entry is never removed, so index 0 always has an element.
-            var sequenceInput = _rightInputSequence[0];
+            var sequenceInput = _expectedInputSequence[0];
         
             if (sequenceInput == inputType) {
                 InputEvent.Invoke(inputType);
-                if (_rightInputSequence.Count == 1) {
+                if (_expectedInputSequence.Count == 1) {
                     if (!_isGameReadyToStart) {
                         Destroy(_tutorialTileRight);
                         Destroy(_tutorialTileLeft);
@@ -521,7 +521,7 @@ namespace Welnora.Rush.Managers
                         var anim = _uiManager.TutorialStart.transform.FindChild("TutStaticRight/TapCircle/Finger")
                             .GetComponent<Animator>();
                         anim.enabled = false;  
-                        StartCoroutine(EnambleAnim(0.4f,anim));
+                        StartCoroutine(EnableAnim(0.4f,anim));
 
                         StartCoroutine(ShowObstacleTutorial());
                         _isGameReadyToStart = true;
@@ -537,8 +537,8 @@ namespace Welnora.Rush.Managers
                 } else {
                     // Remove drops the first equal value, which is the head. For R,L,R,L, removing
                     // Right leaves L,R,L.
-                    _rightInputSequence.Remove(sequenceInput);
-                    if (_rightInputSequence.Count > 0) {
+                    _expectedInputSequence.Remove(sequenceInput);
+                    if (_expectedInputSequence.Count > 0) {
                         ShowTutorialParts();
                     }
                 }
@@ -603,7 +603,7 @@ namespace Welnora.Rush.Managers
         /// </summary>
         private void ShowTutorialParts()
         {
-            var isLeft = _rightInputSequence[0] == InputType.Left;
+            var isLeft = _expectedInputSequence[0] == InputType.Left;
             _tutorialTileLeft.gameObject.SetActive(isLeft);
             _tutorialTileRight.gameObject.SetActive(!isLeft);
 
@@ -621,9 +621,7 @@ namespace Welnora.Rush.Managers
         public bool IsTutorialTurnToShow()
         {
             // A missing key counts as 0 shows.
-            var tutorialShowCount = PlayerPrefs.GetInt(TutorialShowCountKey, 0);
-
-            return tutorialShowCount < TutorialCountToShow;
+            return PlayerPrefs.GetInt(TutorialShowCountKey, 0) < TutorialCountToShow;
         }
     }
 }

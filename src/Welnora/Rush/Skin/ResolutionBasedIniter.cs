@@ -6,8 +6,8 @@ namespace Welnora.Rush.Skin
 
   public class ResolutionBasedIniter : MonoBehaviour
   {
-    private const string UIRersourcesSD = "UI/UIResourcesSD";
-    private const string UIRersourcesHD = "UI/UIResourcesHD";
+    private const string UIResourcesSD = "UI/UIResourcesSD";
+    private const string UIResourcesHD = "UI/UIResourcesHD";
     private const string SkinItemsHD = "Skins/SkinItemsHD";
     private const string SkinItemsSD = "Skins/SkinItemsSD";
 
@@ -19,11 +19,11 @@ namespace Welnora.Rush.Skin
     {
       if (MainLevelProvider.IsSDDevice()) {
                 Instantiate(Resources.Load(SkinItemsSD));
-                Instantiate(Resources.Load(UIRersourcesSD));
+                Instantiate(Resources.Load(UIResourcesSD));
       }
       else {
                 Instantiate(Resources.Load(SkinItemsHD));
-                Instantiate(Resources.Load(UIRersourcesHD));
+                Instantiate(Resources.Load(UIResourcesHD));
       }
     }
   }

@@ -19,14 +19,14 @@ namespace Welnora.Rush.Utils
         /// </summary>
         public static int ConvertVersionToNumber(string appVersion)
         {
-            string[] tmpIntArray = appVersion.Split('.');
+            string[] versionParts = appVersion.Split('.');
             float degree = 100;
             int resultNum = 0;
             try
             {
-                for (int i = 0; i < tmpIntArray.Length; ++i)
+                for (int i = 0; i < versionParts.Length; ++i)
                 {
-                    float number = int.Parse(tmpIntArray[i]);
+                    float number = int.Parse(versionParts[i]);
                     number *= Mathf.Pow(degree, VersionPartCount - 1 - i);
                     resultNum += (int) number;
                 }

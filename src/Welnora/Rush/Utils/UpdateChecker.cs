@@ -43,8 +43,7 @@ namespace Welnora.Rush.Utils
             int verCurrent = Tools.ConvertVersionToNumber(UpdateCheckerConfig.Instance.Version);
             int verFromFile = Tools.ConvertVersionToNumber(_appData.Version);
             // Compared as numbers, so "1.10" (1100000) beats "1.9" (1090000).
-            var haveUpdate = (verFromFile > verCurrent);
-            CheckCompleteEvent(haveUpdate);
+            CheckCompleteEvent(verFromFile > verCurrent);
         }
 
         private void OnAppDataLoadFailed()
