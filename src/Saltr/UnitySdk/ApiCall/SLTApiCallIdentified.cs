@@ -4,7 +4,7 @@ namespace Saltr.UnitySdk.ApiCall {
     
     public abstract class SLTApiCallIdentified : SLTApiCall {
         
-        public SLTApiCallIdentified(string cleintKey, string deviceId, string socialId = null) : base(cleintKey) {
+        public SLTApiCallIdentified(string clientKey, string deviceId, string socialId = null) : base(clientKey) {
             // Only null is rejected; an empty device id passes.
             if(deviceId == null) {
                 throw new Exception("Field 'deviceId' is required.");

@@ -1,9 +1,3 @@
-using SmartLocalization;
-using System.Runtime.Serialization.Formatters.Binary;
-using System.Xml.Serialization;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Serialization;
-
 namespace Saltr.UnitySdk.Utils
 {
     /// <summary>

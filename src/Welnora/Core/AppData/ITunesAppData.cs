@@ -38,8 +38,8 @@ namespace Welnora.Core.AppData
                 // Both keys must be present in the first entry; later entries are never looked at.
                 if (firstResultJson != null && firstResultJson.ContainsKey("trackViewUrl") && firstResultJson.ContainsKey("version"))
                 {
-                    TrackUrl = resultsJson.First().ToDictionaryOrNull()["trackViewUrl"].ToString();
-                    Version = resultsJson.First().ToDictionaryOrNull()["version"].ToString();
+                    TrackUrl = firstResultJson["trackViewUrl"].ToString();
+                    Version = firstResultJson["version"].ToString();
                     return true;
                 }
             }

@@ -33,10 +33,10 @@ namespace Welnora.Core.Utils
         /// Returns null for a null dictionary, a missing key, or a stored value that is not of the
         /// requested class type.
         /// </summary>
-        public static Type GetValue<Type>(this Dictionary<string, object> dictionary, string key) where Type : class
+        public static T GetValue<T>(this Dictionary<string, object> dictionary, string key) where T : class
         {
             if (dictionary == null) return null;
-            if (dictionary.ContainsKey(key)) return dictionary[key] as Type;
+            if (dictionary.ContainsKey(key)) return dictionary[key] as T;
             return null;
         }
 
@@ -44,15 +44,13 @@ namespace Welnora.Core.Utils
         /// Parses obj.ToString() as an Int32. Null, non-integer text such as "3.5", or a value
         /// outside Int32 range gives back the fallback. "42" gives 42.
         /// </summary>
-        public static int ToIntegerOr(this object obj, int value)
+        public static int ToIntegerOr(this object obj, int fallback)
         {
-            var result = value;
-            var valueString = string.Empty;
+            var result = fallback;
             if (obj == null) return result;
             try
             {
-                valueString = obj.ToString();
-                result = Int32.Parse(valueString);
+                result = Int32.Parse(obj.ToString());
                 return result;
             }
             catch (Exception)

@@ -24,7 +24,7 @@ namespace Welnora.Core.Utils {
             ScreenObserver.OrientationChanged -= OnOrientationChanged;
         }
 
-        void OnOrientationChanged(Orientation obj)
+        void OnOrientationChanged(Orientation orientation)
         {
             SetScreenRect();
         }

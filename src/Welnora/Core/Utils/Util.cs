@@ -50,8 +50,8 @@ namespace Welnora.Core.Utils {
         }
 
         /* add a child to a parent */
-        public static void AddChild(GameObject obj, GameObject child, bool preserveWorldPosition = false) {
-            child.transform.SetParent(obj.transform, preserveWorldPosition);
+        public static void AddChild(GameObject parent, GameObject child, bool preserveWorldPosition = false) {
+            child.transform.SetParent(parent.transform, preserveWorldPosition);
         }
 
         public static Element Create<Element>(string prefabName, string name = null) where Element : Component {

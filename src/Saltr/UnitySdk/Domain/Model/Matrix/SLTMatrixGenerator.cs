@@ -264,21 +264,21 @@ namespace Saltr.UnitySdk.Domain.Model.Matrix
                     
                     int lower = ratioCoeff <= 2 ? 1 : ratioCoeff - 2;
                     int upper = ratioCoeff == 1 ? 1 : ratioCoeff + 2;
-                    int random;
+                    int assetCount;
 
                     SLTChunkAssetRule chunkAssetRule;
-                    random = 0;
+                    assetCount = 0;
 
                     for (int i = 0; cellCount > 0 && i < assetRulesCount; i++)
                     {
                         chunkAssetRule = chunkAssetRules[i];
                         if(i == assetRulesCount -1)
-                            random = cellCount;
+                            assetCount = cellCount;
                         else
-                            random = Mathf.Min(Random.Range(lower, upper), cellCount);
+                            assetCount = Mathf.Min(Random.Range(lower, upper), cellCount);
 
-                        cellCount -= random;
-                        GenerateChunkAssets(random, generatedChunkData, chunkAssetRule, assetTypes);
+                        cellCount -= assetCount;
+                        GenerateChunkAssets(assetCount, generatedChunkData, chunkAssetRule, assetTypes);
                     }    
                 }
             }
