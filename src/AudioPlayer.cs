@@ -141,29 +141,29 @@ public class AudioPlayer : MonoBehaviour
         {
             this._musicCounter = 1;
         }
-        GameSound standartSound;
+        GameSound nextMusic;
         switch (this._musicCounter)
         {
             case 1:
-                standartSound = GameSound.Music;
+                nextMusic = GameSound.Music;
                 break;
             case 2:
-                standartSound = GameSound.Music1;
+                nextMusic = GameSound.Music1;
                 break;
             case 3:
-                standartSound = GameSound.Music2;
+                nextMusic = GameSound.Music2;
                 break;
             case 4:
-                standartSound = GameSound.Music3;
+                nextMusic = GameSound.Music3;
                 break;
             case 5:
-                standartSound = GameSound.Music4;
+                nextMusic = GameSound.Music4;
                 break;
             default:
-                standartSound = GameSound.Music;
+                nextMusic = GameSound.Music;
                 break;
         }
-        this.PlayMusic(standartSound, 0.6f);
+        this.PlayMusic(nextMusic, 0.6f);
     }
 
     private AudioClip GetAudioClipFromEntryes(GameSound name)

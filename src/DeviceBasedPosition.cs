@@ -6,8 +6,7 @@ public class DeviceBasedPosition : MonoBehaviour {
     void Awake () {
          if(MainLevelProvider.IsSmallScreenDevice())
          {
-             RectTransform rectransform = GetComponent<RectTransform>();
-             rectransform.anchoredPosition = new Vector2(smallScreenDevicePosition.x, smallScreenDevicePosition.y);
+             GetComponent<RectTransform>().anchoredPosition = smallScreenDevicePosition;
          }
     }
 }

@@ -38,29 +38,29 @@ public class LangageBasedProperties : MonoBehaviour
         {
             return;
         }
-	    TextProperties currentLanguagePriorities =
+	    TextProperties currentLanguageProperties =
 	        textPropertiesList.Where(item => item.language == RushLangManager.CurrentLanguage).FirstOrDefault<TextProperties>();
-	    if (currentLanguagePriorities == null)
+	    if (currentLanguageProperties == null)
 	    {
-	        currentLanguagePriorities = defaultProperties;
+	        currentLanguageProperties = defaultProperties;
 	    }
 
-	    float width = currentLanguagePriorities.width == 0 ? defaultProperties.width : currentLanguagePriorities.width;
-        float height = currentLanguagePriorities.height == 0 ? defaultProperties.height : currentLanguagePriorities.height;
+	    float width = currentLanguageProperties.width == 0 ? defaultProperties.width : currentLanguageProperties.width;
+        float height = currentLanguageProperties.height == 0 ? defaultProperties.height : currentLanguageProperties.height;
 
         _rectTransform.sizeDelta = new Vector2(width, height);
-        if (currentLanguagePriorities.fontSize == 0)
+        if (currentLanguageProperties.fontSize == 0)
         {
             _text.fontSize = defaultProperties.fontSize;
             _text.resizeTextMaxSize = defaultProperties.fontSize;
         }
         else
         {
-            _text.fontSize = currentLanguagePriorities.fontSize;
-            _text.resizeTextMaxSize = currentLanguagePriorities.fontSize;
+            _text.fontSize = currentLanguageProperties.fontSize;
+            _text.resizeTextMaxSize = currentLanguageProperties.fontSize;
         }
 
-        Vector2 scale = currentLanguagePriorities.scale;
+        Vector2 scale = currentLanguageProperties.scale;
         if (scale.x == 0)
         {
             scale.x = defaultProperties.scale.x;

@@ -48,7 +48,7 @@ public class Positioning2D : MonoBehaviour
 		var aspect = (float)Camera.main.pixelWidth / (float)Camera.main.pixelHeight;
 		var size = new Vector2(Camera.main.orthographicSize * aspect, Camera.main.orthographicSize);
 		size.Scale(_anchor);
-		var position = size + (Vector2)Camera.main.gameObject.transform.position;
+		var position = size + (Vector2)Camera.main.transform.position;
 
 		// Landscape here means wider than tall.
 		if ( _orientationDependent && aspect > 1 ) 

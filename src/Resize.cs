@@ -18,31 +18,31 @@ public class Resize : MonoBehaviour
     {
         _targetScale = targetScale;
         _time = time;
-        resizee = true;
+        _isResizing = true;
     }
 
     public void stop()
     {
         // Snaps straight to the target scale.
         transform.localScale = _targetScale;
-        resizee = false;
+        _isResizing = false;
     }
 
-    private bool resizee = false;
+    private bool _isResizing = false;
     private Vector3 _targetScale;
 
     private float _time;
 
     void Update()
     {
-        if (resizee)
+        if (_isResizing)
         {
             transform.localScale = Vector3.SmoothDamp(transform.localScale, _targetScale, ref velocity, _time);
             // Unity's Vector3 equality is approximate, so this ends once the scale is close
             // enough.
             if (transform.localScale == _targetScale)
             {
-                resizee = false;
+                _isResizing = false;
             }
         }
     }

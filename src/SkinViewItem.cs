@@ -15,7 +15,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public class SkinViewItem : MonoBehaviour {
-	private const float DarkColorIndex = 0.16470589f;
+	private const float DarkColorValue = 0.16470589f;
 	private const float JumpPower = 46f;
 	private const float JumpDuration = 0.2f;
 	private const float FadeDuration = 0.4f;
@@ -166,7 +166,7 @@ public class SkinViewItem : MonoBehaviour {
 	}
 
 	private void MakeImageDark(Image image) { 
-		image.color = new Color(DarkColorIndex, DarkColorIndex, DarkColorIndex, image.color.a);
+		image.color = new Color(DarkColorValue, DarkColorValue, DarkColorValue, image.color.a);
 	}
 
 	private void MakeImageBright(Image image) {
@@ -186,10 +186,10 @@ public class SkinViewItem : MonoBehaviour {
 
 	private IEnumerator DelayedLikeClick() {
 		yield return new WaitForSeconds(0.3f);
-		PerformLikeCLick();
+		PerformLikeClick();
 	}
 
-	private void PerformLikeCLick() {
+	private void PerformLikeClick() {
 		if (SkinPair.PageToLike != null) {
 			if (SkinPair.PageToLike == "Welnora") {
 				SkinManager.Instance.UnlockSkin(SkinPair.Id);
@@ -210,7 +210,7 @@ public class SkinViewItem : MonoBehaviour {
 			_enemyBubble.Hide();
 			StartCoroutine(DelayedLikeClick());
 		} else {
-			PerformLikeCLick();
+			PerformLikeClick();
 		}
 	}
 
@@ -331,7 +331,7 @@ public class SkinViewItem : MonoBehaviour {
 	}
 
 	public void ReversSprites() {
-		title.text = SkinPair.SkinPairName(101);
+		title.text = SkinPair.SkinPairName(SkinPreviewPopup.TitleFontSize);
 	}
 
 	public void PerformPurchaseSuccess() {
@@ -347,7 +347,7 @@ public class SkinViewItem : MonoBehaviour {
 	}
 
 	private void FlipHeroImage() {
-		title.text = SkinPair.SkinPairName(101);
+		title.text = SkinPair.SkinPairName(SkinPreviewPopup.TitleFontSize);
 		hero.sprite = HeroItem.faceLeftSprite;
 	}
 
@@ -391,8 +391,7 @@ public class SkinViewItem : MonoBehaviour {
 
 		title.text = skinNames;
 
-		var txt = Util.GetChild<Text>(btnPlay.gameObject, "Text");
-		txt.text = LanguageTexts.PopupTexts.SkinPreviewPlay;
+		Util.GetChild<Text>(btnPlay.gameObject, "Text").text = LanguageTexts.PopupTexts.SkinPreviewPlay;
 
 		Price = price;
 		SkinPair = skinPair;
@@ -504,7 +503,7 @@ public class SkinViewItem : MonoBehaviour {
 		enemy.DOColor(new Color(1, 1, 1, 1), FadeDuration).OnComplete(() => {
 			_animator.enabled = false;
 			var sequence = DOTween.Sequence();
-			sequence.Append(hero.transform.DOLocalJump(hero.transform.localPosition + Vector3.zero, JumpPower, 1, JumpDuration));
+			sequence.Append(hero.transform.DOLocalJump(hero.transform.localPosition, JumpPower, 1, JumpDuration));
 			sequence.Insert( 0.04f, enemy.transform.DOLocalJump(enemy.transform.localPosition, JumpPower, 1, JumpDuration));
 			sequence.OnComplete(() => {
 				MakeImageBright(enemy);

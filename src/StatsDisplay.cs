@@ -9,7 +9,7 @@ public class StatsDisplay : MonoBehaviour {
 
     void Start() {
         // Keeps the grandparent across scene loads and starts with the parent panel hidden.
-        DontDestroyOnLoad(transform.parent.transform.parent);
+        DontDestroyOnLoad(transform.parent.parent);
         _text = GetComponent<Text>();
         _lastSecond = Time.time;
         transform.parent.gameObject.SetActive(false);

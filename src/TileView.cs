@@ -42,7 +42,7 @@ public class TileView : View
     public void Darken()
     {
         KillTween();
-        darkImageObject.gameObject.SetActive(true);
+        darkImageObject.SetActive(true);
         _tween = _view.DOFade(0f, 0.05f);
     }
 
@@ -74,7 +74,7 @@ public class TileView : View
         }
         Lighten();
         darkImageObject.transform.localPosition = new Vector3(_view.transform.localPosition.x, _view.transform.localPosition.y, 0.000001f);
-        darkImageObject.gameObject.SetActive(false);
+        darkImageObject.SetActive(false);
     }
 
     public void OnDespawned()

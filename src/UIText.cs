@@ -7,7 +7,7 @@ public class UIText : MonoBehaviour {
 
 	#region FIELDS
 	
-	private Text _logo;
+	private Text _text;
 	private List<Color> _colors;
 
 	#endregion
@@ -15,7 +15,7 @@ public class UIText : MonoBehaviour {
 	#region INIT_METHODS
 
 	void Awake () {	
-		_logo = GetComponent<Text>();
+		_text = GetComponent<Text>();
 		_colors = new List<Color>();
 		_colors.Add(new Color(253f / 255f, 118f / 255f, 118f / 255f));
 		_colors.Add(new Color(175f / 255f, 194f / 255f, 69f / 255f));
@@ -38,6 +38,6 @@ public class UIText : MonoBehaviour {
 	#endregion
 	
 	public void ChangeColor () {
-		_logo.color = _colors[ThemeManager.Instance.ThemeId];
+		_text.color = _colors[ThemeManager.Instance.ThemeId];
 	}	
 }

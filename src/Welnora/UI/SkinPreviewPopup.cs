@@ -16,7 +16,7 @@ namespace Welnora.UI
     /// </summary>
     public class SkinPreviewPopup : Popup
     {
-        private const int TitleFontSize = 101;
+        public const int TitleFontSize = 101;
 
         public event Action<SkinPair> BtnPlayClickEvent = (skinPair) => { };
         public event Action<SkinPair> NotEnoughGemsEvent = (skinPair) => { };
