@@ -31,7 +31,6 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) => Print(_name + "." + methodName, args);
         public T Call<T>(string methodName, params object[] args) { Print(_name + "." + methodName, args); return Answer<T>(methodName); }
-        public void CallStatic(string methodName, params object[] args) => Print(_name + "." + methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) { Print(_name + "." + methodName, args); return Answer<T>(methodName); }
         public T GetStatic<T>(string fieldName) => Answer<T>(fieldName);
     }

@@ -100,11 +100,7 @@ namespace UnityEngine.UI
             for (var t = transform; t != null; t = t.parent)
             {
                 var group = t.GetComponent<CanvasGroup>();
-                if (group != null && group.enabled)
-                {
-                    if (!group.interactable) return false;
-                    if (group.ignoreParentGroups) break;
-                }
+                if (group != null && group.enabled && !group.interactable) return false;
             }
             return true;
         }

@@ -55,8 +55,7 @@ namespace UnityEngine
         public byte[] bytes { get; } = new byte[0];
         public string text => Encoding.UTF8.GetString(bytes);
         public string error { get; }
-        public bool isDone => true;
-        public override bool keepWaiting => !isDone;
+        public override bool keepWaiting => false;
 
         public static string EscapeURL(string s) => HttpUtility.UrlEncode(s, Encoding.UTF8);
     }
