@@ -59,7 +59,7 @@ namespace Welnora.UI
 		private GameObject _shareExclamation;
 		private GameObject _shareIcon;
 
-		private CanvasGroup _canvasCorup;
+		private CanvasGroup _canvasGroup;
 		public LevelEndCharactersScript charackterScript;
 		
 		public event System.Action BtnSkinsClickEvent = delegate { };
@@ -89,7 +89,7 @@ namespace Welnora.UI
 				_btnShare = buttons.FindChild("BtnShare").GetChild(0).GetComponent<Button>();
 
 				
-				_btnSkins = buttons.transform.FindChild("BtnSkins").GetChild(0).GetComponent<Button>();
+				_btnSkins = buttons.FindChild("BtnSkins").GetChild(0).GetComponent<Button>();
 				
 				_exclamation = Util.GetChild(_btnSkins.gameObject, "Image/Exclamation");
 				_icon = Util.GetChild(_btnSkins.gameObject, "Image/SkinIcon");
@@ -99,7 +99,7 @@ namespace Welnora.UI
 				_btnLeaderboard = buttons.FindChild("BtnLeaderboard").GetChild(0).GetComponent<Button>();
 				_freeSpace = transform.FindChild("FreeSpace").GetComponent<Button>();
 				_btnWatchAd = Util.GetChild<Button>(gameObject, "WatchAd/Background");
-				_btnWatchAd.onClick.AddListener(OnWatchAddClick);
+				_btnWatchAd.onClick.AddListener(OnWatchAdClick);
 				_btnPlay = buttons.FindChild("BtnPlay").GetChild(0).GetComponent<Button>();
 				_gemHeap = Util.GetChild<GemHeapScript>(gameObject, "GemsHeap");
 				PolaroidFrame =  Util.GetChild<Image>(gameObject, "PolaroidFrame");
@@ -127,7 +127,7 @@ namespace Welnora.UI
 
 				textHint = transform.FindChild("TextHint/Text").GetComponent<Text>();
 				
-				_canvasCorup = GetComponent<CanvasGroup>();
+				_canvasGroup = GetComponent<CanvasGroup>();
 				InitListeners();
 			}
 		}
@@ -226,7 +226,7 @@ namespace Welnora.UI
 
 		public void HideScoreUI()
 		{
-			Util.GetChild(UIManager.Instance.LevelEndPopup.gameObject, "Image").gameObject.SetActive(false);
+			Util.GetChild(UIManager.Instance.LevelEndPopup.gameObject, "Image").SetActive(false);
 			UIManager.Instance.ScoreUI.Hide();
 		}
 
@@ -293,13 +293,13 @@ namespace Welnora.UI
 		IEnumerator SetInteractableCanvasGroup()
 		{
 			yield return new WaitForSeconds(1f);
-			_canvasCorup.interactable = true;
+			_canvasGroup.interactable = true;
 		}
 
 		public void SwitchToPolaroidMode()
 		{
 			UserActivity.Instance.image = Util.GetChild<Image>(UIManager.Instance.LevelEndPopup.gameObject, "Image");
-			_canvasCorup.interactable = false;
+			_canvasGroup.interactable = false;
 			PolaroidFrame.gameObject.SetActive(true);
 			_animator.SetTrigger("Shot");
 			AudioPlayer.Instance.PlaySound(GameSound.CameraShutter);
@@ -353,7 +353,7 @@ namespace Welnora.UI
 			});
 			_btnHome.onClick.AddListener(Restart);
 			_btnRate.onClick.AddListener(() => { BtnRateClickEvent(); });
-			_btnShare.onClick.AddListener(() => { OnBtnShareClick(); });
+			_btnShare.onClick.AddListener(OnBtnShareClick);
 			_freeSpace.onClick.AddListener(Replay);
 			_btnPlay.onClick.AddListener(Replay);
 		}
@@ -382,7 +382,7 @@ namespace Welnora.UI
 			_versusText.text = skinPair.SkinPairName(130);
 		}
 
-		private void OnWatchAddClick()
+		private void OnWatchAdClick()
 		{
 			EnableWatchAd(false);
 			EnableButtons(false);
@@ -414,7 +414,7 @@ namespace Welnora.UI
 			}
 		}
 
-		private void OnCurrencyBalanceChanged(VirtualCurrency arg1, int arg2, int arg3)
+		private void OnCurrencyBalanceChanged(VirtualCurrency virtualCurrency, int balance, int amountAdded)
 		{
 			StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
 			EnableExclamation(GameManager.Instance.CheckNewAvailableSkin());

@@ -107,15 +107,15 @@ namespace Welnora.UI {
 
             // Removing before adding keeps one subscription per handler if Init runs again.
             // Removing a handler that was never added does nothing.
-            _heroSprite.GetComponent<CharacterTapJumping>().JumpingAnimStarted -= OnCharackterTapAnimStarted;
-            _enemySprite.GetComponent<CharacterTapJumping>().JumpingAnimStarted -= OnCharackterTapAnimStarted;
-            _heroSprite.GetComponent<CharacterTapJumping>().JumpingAnimStarted += OnCharackterTapAnimStarted;
-            _enemySprite.GetComponent<CharacterTapJumping>().JumpingAnimStarted += OnCharackterTapAnimStarted;
+            _heroSprite.GetComponent<CharacterTapJumping>().JumpingAnimStarted -= OnCharacterTapAnimStarted;
+            _enemySprite.GetComponent<CharacterTapJumping>().JumpingAnimStarted -= OnCharacterTapAnimStarted;
+            _heroSprite.GetComponent<CharacterTapJumping>().JumpingAnimStarted += OnCharacterTapAnimStarted;
+            _enemySprite.GetComponent<CharacterTapJumping>().JumpingAnimStarted += OnCharacterTapAnimStarted;
 
-            _heroSprite.GetComponent<CharacterTapJumping>().JumpingAnimEnded -= OnCharackterTapAnimEnded;
-            _enemySprite.GetComponent<CharacterTapJumping>().JumpingAnimEnded -= OnCharackterTapAnimEnded;
-            _heroSprite.GetComponent<CharacterTapJumping>().JumpingAnimEnded += OnCharackterTapAnimEnded;
-            _enemySprite.GetComponent<CharacterTapJumping>().JumpingAnimEnded += OnCharackterTapAnimEnded;
+            _heroSprite.GetComponent<CharacterTapJumping>().JumpingAnimEnded -= OnCharacterTapAnimEnded;
+            _enemySprite.GetComponent<CharacterTapJumping>().JumpingAnimEnded -= OnCharacterTapAnimEnded;
+            _heroSprite.GetComponent<CharacterTapJumping>().JumpingAnimEnded += OnCharacterTapAnimEnded;
+            _enemySprite.GetComponent<CharacterTapJumping>().JumpingAnimEnded += OnCharacterTapAnimEnded;
 
             // AddListener appends, so each Init call adds the click listeners again and each click
             // then raises its event once per call.
@@ -126,11 +126,11 @@ namespace Welnora.UI {
         /// Tapping a character counts as pressing Play. Buttons lock when the jump starts, and the
         /// play event fires when it ends.
         /// </summary>
-        void OnCharackterTapAnimStarted() {
+        void OnCharacterTapAnimStarted() {
             DisableButtons();
         }
 
-        void OnCharackterTapAnimEnded() {
+        void OnCharacterTapAnimEnded() {
             DisableButtons();
             BtnPlayClickEvent();
         }
@@ -249,7 +249,7 @@ namespace Welnora.UI {
             EnableButtons();
         }
 
-        IEnumerator DelayedSengBtnLanguageClickEvent() {
+        IEnumerator DelayedSendBtnLanguageClickEvent() {
             yield return new WaitForSeconds(0.3f);
             EnableButtons();
             BtnLanguageClickEvent();

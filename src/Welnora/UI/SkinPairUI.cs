@@ -75,10 +75,10 @@ namespace Welnora.UI {
 
       _borderGO = btnTransform.gameObject.GetChild("Border");
 
-      _borderForSelected = btnTransform.gameObject.GetChild ("BorderSelected").gameObject;
+      _borderForSelected = btnTransform.gameObject.GetChild ("BorderSelected");
 
-      _borderGO.gameObject.SetActive(false);
-      _borderForSelected.gameObject.SetActive (false);
+      _borderGO.SetActive(false);
+      _borderForSelected.SetActive (false);
 
       State = SkinPairUIState.Locked;
 
@@ -91,9 +91,9 @@ namespace Welnora.UI {
 
       Transform statesTransform = btnTransform.gameObject.GetChild("States").transform;
 
-      _lockedGO = statesTransform.gameObject.GetChild("Locked").gameObject;
-      _unlockedGO = statesTransform.gameObject.GetChild("Unlocked").gameObject;
-      _selectedGO = statesTransform.gameObject.GetChild("Selected").gameObject;
+      _lockedGO = statesTransform.gameObject.GetChild("Locked");
+      _unlockedGO = statesTransform.gameObject.GetChild("Unlocked");
+      _selectedGO = statesTransform.gameObject.GetChild("Selected");
       _price = btnTransform.gameObject.GetChild("Price");
 
       _gemIcon = _price.GetChild("GemIcon");
@@ -132,7 +132,7 @@ namespace Welnora.UI {
 
     public Text GetPriceText()
     {
-      return _price.gameObject.GetChild<Text>("TxtPrice");
+      return _price.GetChild<Text>("TxtPrice");
     }
 
     public void SetItemPrice (bool isAvailableForPurchase)
@@ -142,7 +142,7 @@ namespace Welnora.UI {
       if (this == null || gameObject == null) return;
       if (_price == null) return;
       if (_skinpair == null) return;
-      Text priceTxt = _price.gameObject.GetChild<Text>("TxtPrice");
+      Text priceTxt = _price.GetChild<Text>("TxtPrice");
       // A gem-priced pair shows its numeric price with the gem icon and hides the Like label. A
       // likeable pair hides both the price and the gem, leaving the like and follow labels that
       // Init sets up.

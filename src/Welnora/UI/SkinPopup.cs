@@ -66,7 +66,7 @@ namespace Welnora.UI
 
         private Text _txtGoodOld;
 
-        private Text _txtTopLague;
+        private Text _txtTopLeague;
 
         private bool _allowClosing;
 
@@ -200,10 +200,10 @@ namespace Welnora.UI
                 RectTransform texts = (RectTransform)page.FindChild("TextsLayer");
                 foreach (var childTransform in page)
                 {
-                    SkinPairUI sk = ((Transform)childTransform).GetComponent<SkinPairUI>();
-                    if (sk != null)
+                    SkinPairUI skinPairUI = ((Transform)childTransform).GetComponent<SkinPairUI>();
+                    if (skinPairUI != null)
                     {
-                        foreach (var transToReposition in sk.textsToReparent)
+                        foreach (var transToReposition in skinPairUI.textsToReparent)
                         {
                             bool isActive = transToReposition.gameObject.activeInHierarchy;
                             transToReposition.gameObject.SetActive(isActive);
@@ -351,7 +351,7 @@ namespace Welnora.UI
 
         public void RemoveContent()
         {
-            foreach (Transform child in _content.transform)
+            foreach (Transform child in _content)
             {
                 Destroy(child.gameObject);
             }

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Welnora.UI
 {
 /*
-	Loads image from splash screens based on device model and immediately returns texture.
+	Loads image from splash screens based on device model and shows it on its child Image.
 */
 	public class UISplashImage : MonoBehaviour
 	{
